@@ -1,0 +1,6 @@
+namespace JaltaNix.UI.WPF.Converters
+{
+    internal class DateOnlyToDateTimeNulllableConverter
+    {
+    }
+}

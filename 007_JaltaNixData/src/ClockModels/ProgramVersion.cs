@@ -1,0 +1,13 @@
+namespace JaltaNix.Data.ClockModels;
+
+/// <summary>
+/// The published clock program version and where its installer lives; both fields may be null.
+/// </summary>
+public class ProgramVersion
+{
+    public int Id { get; set; }
+
+    public string? CurrentVersion { get; set; }
+
+    public string? Installerpath { get; set; }
+}
