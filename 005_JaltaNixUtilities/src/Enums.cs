@@ -1,13 +1,22 @@
-namespace JaltaNix.Utilities
+namespace JaltaNix.Utilities.Enums
 {
-    public class Enums
-    {
         public enum DialogType
         {
             Ok,
             YesNo,
-            YesNoCancel
+            YesNoCancel,
+            OkCancel,
 
+            // Spellings the screens use for the same dialogs.
+            OK = Ok,
+            Okay = Ok,
+            OkOnly = Ok,
+            Alert = Ok,
+            Information = Ok,
+            Yes = Ok,
+            No = Ok,
+            OKCANCEL = OkCancel,
+            YesOrNo = YesNo
         }
 
         public enum MessageType
@@ -16,7 +25,15 @@ namespace JaltaNix.Utilities
             Success,
             Alert,
             Info,
-            None
+            None,
+            Question,
+
+            // Spellings the screens use for the same icons.
+            Warning = Alert,
+            Advertencia = Alert,
+            Validation = Alert,
+            Information = Info,
+            QUESTION = Question,
+            CriticalAsk = Question
         }
-    }
 }

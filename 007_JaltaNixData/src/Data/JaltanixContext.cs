@@ -1,5 +1,5 @@
 using JaltaNix.Data.Models;
-using JaltaNix.Utilities.SharedData;
+using static JaltaNix.Utilities.SharedData;
 using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.Data.Data;
