@@ -11,7 +11,7 @@ namespace JaltaNix.Launcher
     internal static class EncryptionHelper
     {
         private static readonly byte[] Key = Encoding.UTF8.GetBytes("REPLACE_WITH_32_BYTE_SECRET_KEY!");
-        private static readonly byte[] IV = Encoding.UTF8.GetBytes("IV_PLACEHOLDER16");
+        private static readonly byte[] IV = Encoding.UTF8.GetBytes("A1B2C3D4E5F6G7H8");
 
         /// <summary>
         /// Descifra el texto cifrado en Base64 usando AES.

@@ -9,7 +9,6 @@ using System.Threading.Tasks;
 using System.Windows;
 using System.Xml.Serialization;
 using Npgsql;
-using JaltaNix.UI.WPF.Helpers;
 
 namespace JaltaNix.Launcher;
 
@@ -121,18 +120,18 @@ internal class LauncherBootstrap
             string json = File.ReadAllText(LauncherConfigPath);
             LauncherConfig? cfg = JsonSerializer.Deserialize<LauncherConfig>(json);
             if (cfg?.SelectedConnectionName is null) return null;
-            return LoadConnectionByName(cfg.SelectedConnectionName);
+            return LoadConnectionByName(cfg.SelectedConnectionName, AppConfigPath);
         }
         catch { return null; }
     }
 
-    private static ConnectionInfo? LoadConnectionByName(string name)
+    internal static ConnectionInfo? LoadConnectionByName(string name, string appConfigPath)
     {
-        if (!File.Exists(AppConfigPath)) return null;
+        if (!File.Exists(appConfigPath)) return null;
         try
         {
             XmlSerializer xs = new(typeof(List<ConnectionDto>), new XmlRootAttribute("ArrayOfConnection"));
-            using StreamReader reader = new(AppConfigPath);
+            using StreamReader reader = new(appConfigPath);
             List<ConnectionDto>? list = (List<ConnectionDto>?)xs.Deserialize(reader);
             if (list == null) return null;
             ConnectionDto? dto = list.FirstOrDefault(c =>
@@ -173,7 +172,7 @@ internal class LauncherBootstrap
     /// Devuelve <c>null</c> si la tabla no existe, está vacía o cualquier
     /// query falla, para no bloquear el inicio de SofIA.
     /// </summary>
-    private static async Task<ProgramVersionInfo?> QueryDbVersionAsync(
+    internal static async Task<ProgramVersionInfo?> QueryDbVersionAsync(
         ConnectionInfo info, string installedVersion)
     {
         string connectionString = BuildConnectionString(info);
@@ -241,14 +240,14 @@ internal class LauncherBootstrap
 
     // ── Modelos internos ──────────────────────────────────────────────────────
 
-    private sealed record ProgramVersionInfo
+    internal sealed record ProgramVersionInfo
     {
         public string CurrentVersion { get; init; } = "";
         public string InstallerPath { get; init; } = "";
         public List<VersionPatchInfo> PatchHistory { get; init; } = new();
     }
 
-    private sealed record ConnectionInfo
+    internal sealed record ConnectionInfo
     {
         public string Host { get; init; } = "";
         public int Port { get; init; } = 5432;
@@ -257,8 +256,9 @@ internal class LauncherBootstrap
         public string Password { get; init; } = "";
     }
 
-    private sealed class LauncherConfig
+    internal sealed class LauncherConfig
     {
+        [JsonPropertyName("SelectedConnection")]
         public string? SelectedConnectionName { get; set; }
     }
 }

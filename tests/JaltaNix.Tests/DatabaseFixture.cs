@@ -5,7 +5,8 @@ namespace JaltaNix.Tests;
 
 /// <summary>
 /// A fresh database on the PostgreSQL that .ci/run starts (JALTANIX_DB_* variables), put where the
-/// login puts it: SharedData.Connection.
+/// login puts it: SharedData.Connection, with the schema and seed applied by the launcher's own
+/// DbScriptRunner from the Scripts folder.
 /// </summary>
 public sealed class DatabaseFixture : IAsyncLifetime
 {
@@ -39,6 +40,8 @@ public sealed class DatabaseFixture : IAsyncLifetime
         server.Database = DatabaseName;
         server.Pooling = true;
         ConnectionString = server.ConnectionString;
+        var run = await JaltaNix.Launcher.DbScriptRunner.ApplyPendingAsync(ConnectionString);
+        if (run.Failed) throw new InvalidOperationException($"{run.FailedScript}: {run.Error}");
         SharedData.Connection = new Connection
         {
             Name = "tests",

@@ -10,4 +10,9 @@ public class ProgramVersion
     public string? CurrentVersion { get; set; }
 
     public string? Installerpath { get; set; }
+
+    /// <summary>
+    /// JSON list of {category, items[]} that the launcher shows for each newer version.
+    /// </summary>
+    public string? PatchNotes { get; set; }
 }

@@ -930,6 +930,9 @@ public class ClockContext : DbContext
             entity.Property(e => e.Installerpath)
                 .HasMaxLength(255)
                 .HasColumnName("installerpath");
+            entity.Property(e => e.PatchNotes)
+                .HasColumnType("json")
+                .HasColumnName("patch_notes");
         });
 
         // These sequences are declared so the model matches the database. None of the entities

@@ -1,5 +1,4 @@
 using JaltaNix.Data.Models;
-using JaltaNix.Data.Structures;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.ChangeTracking;
@@ -8,7 +7,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Reflection.Metadata.Ecma335;
-using JaltaNix.Data.Data.Models;
 using System.Diagnostics;
 
 namespace JaltaNix.Data.Data

@@ -116,7 +116,7 @@ public partial class Cliente
 
     public virtual Monedum IdMonedaNavigation { get; set; } = null!;
 
-    public virtual Pai IdPaisNavigation { get; set; } = null!;
+    public virtual SisPaise IdPaisNavigation { get; set; } = null!;
 
     public virtual Perfil IdPerfilNavigation { get; set; } = null!;
 

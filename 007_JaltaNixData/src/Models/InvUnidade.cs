@@ -1,4 +1,3 @@
-using JaltaNix.Data.Models.Billing;
 using System.Collections.Generic;
 
 namespace JaltaNix.Data.Models;

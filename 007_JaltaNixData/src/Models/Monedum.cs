@@ -21,5 +21,5 @@ public partial class Monedum
 
     public virtual ICollection<DenominacionesEfectivo> DenominacionesEfectivos { get; set; } = new List<DenominacionesEfectivo>();
 
-    public virtual ICollection<Pai> Pais { get; set; } = new List<Pai>();
+    public virtual ICollection<SisPaise> Pais { get; set; } = new List<SisPaise>();
 }

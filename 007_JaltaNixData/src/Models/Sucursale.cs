@@ -57,7 +57,7 @@ public partial class Sucursale
 
     public virtual Compania IdCompaniaNavigation { get; set; } = null!;
 
-    public virtual Pai IdPaisNavigation { get; set; } = null!;
+    public virtual SisPaise IdPaisNavigation { get; set; } = null!;
 
     public virtual Provincium IdProvinciaNavigation { get; set; } = null!;
 

@@ -1,9 +1,13 @@
+using Microsoft.EntityFrameworkCore;
+
 namespace JaltaNix.Data.ServiceEmailModels;
 
 public partial class Detalle
 {
     /// <summary>
     /// Company code and pay-run type are the columns shared with the header and the pay-run type.
+    /// Part of the composite key, and it must be set before saving. The null! initialiser only
+    /// silences nullable warnings.
     /// </summary>
     public string CiaCodigo { get; set; } = null!;
 
@@ -11,7 +15,7 @@ public partial class Detalle
 
     public int TipoNominaSecuencia { get; set; }
 
-    public string? EmpCod { get; set; }
+    public string EmpCod { get; set; } = null!;
 
     public string? EmpNom { get; set; }
 
@@ -52,6 +56,7 @@ public partial class Detalle
 
     /// <summary>
     /// MontoVehiculo is the only amount here that can be null, so sums over it need a null default.
+    /// Nullable, unlike the other amounts, so a missing vehicle amount reads as null, not 0.
     /// </summary>
     public decimal? MontoVehiculo { get; set; }
 
@@ -63,13 +68,15 @@ public partial class Detalle
 
     /// <summary>
     /// Required navigation: every row must belong to a run header.
+    /// The three navigations are null until loaded or included; the null! only marks them as
+    /// required relationships.
     /// </summary>
     public virtual Encabezado Encabezado { get; set; } = null!;
 
     /// <summary>
     /// Optional link: an EmpCod with no matching employee still loads, and this stays null.
     /// </summary>
-    public virtual NomEmpleado? NomEmpleado { get; set; }
+    public virtual NomEmpleado NomEmpleado { get; set; } = null!;
 
     public virtual TiposNomina TipoNomina { get; set; } = null!;
 }

@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.EntityFrameworkCore;
+
 namespace JaltaNix.Data.ServiceEmailModels;
 
 public partial class Encabezado
@@ -15,6 +19,7 @@ public partial class Encabezado
 
     /// <summary>
     /// TipoEstado is a single character, and its allowed values are not set in this class.
+    /// A single-character state; the database default 'A' applies when left as '\0' on insert.
     /// </summary>
     public char TipoEstado { get; set; }
 
@@ -34,14 +39,23 @@ public partial class Encabezado
 
     public decimal TotalDescuentos { get; set; }
 
+    /// <summary>
+    /// Maps to timestamp without time zone, so the value must not carry Kind Utc.
+    /// </summary>
     public DateTime FechaAdd { get; set; }
 
     public DateOnly FechaPago { get; set; }
 
     public bool GenerarEntrada { get; set; }
 
+    /// <summary>
+    /// total_afp_patrono
+    /// </summary>
     public decimal TotalAfpPatrono { get; set; }
 
+    /// <summary>
+    /// total_sfs_patrono
+    /// </summary>
     public decimal TotalSfsPatrono { get; set; }
 
     public bool NotasdebitoGeneradas { get; set; }
@@ -60,7 +74,14 @@ public partial class Encabezado
 
     public string? DocumentoEntradacnt { get; set; }
 
+    /// <summary>
+    /// Starts as an empty list, so code can add lines before the header is saved without a null
+    /// check.
+    /// </summary>
     public virtual ICollection<Detalle> Detalles { get; set; } = new List<Detalle>();
 
+    /// <summary>
+    /// The payroll type this header belongs to, through Id.
+    /// </summary>
     public virtual TiposNomina IdNavigation { get; set; } = null!;
 }

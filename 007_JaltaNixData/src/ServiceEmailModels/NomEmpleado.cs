@@ -1,3 +1,7 @@
+using System;
+using System.Collections.Generic;
+using Microsoft.EntityFrameworkCore;
+
 namespace JaltaNix.Data.ServiceEmailModels;
 
 public partial class NomEmpleado
@@ -5,30 +9,35 @@ public partial class NomEmpleado
     /// <summary>
     /// CiaCodigo and ProCod are the only strings that must be present, apart from EmpSsn. EmpCod
     /// can be null even though pay detail rows refer to it.
+    /// Read back space-padded to 4 characters. Lookups by company code against values from varchar
+    /// columns need the padding to match.
     /// </summary>
     public string CiaCodigo { get; set; } = null!;
 
     public string ProCod { get; set; } = null!;
 
-    public string? EmpCod { get; set; }
+    /// <summary>
+    /// Read back space-padded to 6 characters.
+    /// </summary>
+    public string EmpCod { get; set; } = null!;
 
-    public string? EmpApellidos { get; set; }
+    public string EmpApellidos { get; set; } = null!;
 
-    public string? EmpNombres { get; set; }
+    public string EmpNombres { get; set; } = null!;
 
     /// <summary>
     /// EmpNom is its own field and is not built from EmpNombres and EmpApellidos here, so the two
     /// can drift apart.
     /// </summary>
-    public string? EmpNom { get; set; }
+    public string EmpNom { get; set; } = null!;
 
-    public string? EmpDir { get; set; }
+    public string EmpDir { get; set; } = null!;
 
-    public string? EmpCiu { get; set; }
+    public string EmpCiu { get; set; } = null!;
 
-    public string? EmpCed { get; set; }
+    public string EmpCed { get; set; } = null!;
 
-    public string? EmpLugnac { get; set; }
+    public string EmpLugnac { get; set; } = null!;
 
     public DateOnly? EmpFechan { get; set; }
 
@@ -41,15 +50,15 @@ public partial class NomEmpleado
 
     public DateOnly? EmpFechas { get; set; }
 
-    public string? DepCodigo { get; set; }
+    public string DepCodigo { get; set; } = null!;
 
-    public string? EmpCargo { get; set; }
+    public string EmpCargo { get; set; } = null!;
 
     public string? EmpTel { get; set; }
 
-    public string? EmpNiv { get; set; }
+    public string EmpNiv { get; set; } = null!;
 
-    public string? EmpEstr { get; set; }
+    public string EmpEstr { get; set; } = null!;
 
     /// <summary>
     /// EmpSex, EmpTrabvac and EmpAct are single-character flags whose values are not set by this
@@ -59,14 +68,14 @@ public partial class NomEmpleado
 
     public decimal EmpSmed { get; set; }
 
-    public string? EmpEstcivil { get; set; }
+    public string EmpEstcivil { get; set; } = null!;
 
     /// <summary>
     /// EmpSue is the current salary. Pay detail rows keep their own copy for each run.
     /// </summary>
     public decimal EmpSue { get; set; }
 
-    public string EmpSsn { get; set; } = null!;
+    public string? EmpSsn { get; set; }
 
     /// <summary>
     /// The Desp/Balp, Desf/Balf, Despcoop/Balpcoop and Ahorros/Balahorros fields come in pairs of a
@@ -82,15 +91,15 @@ public partial class NomEmpleado
 
     public decimal EmpDesco { get; set; }
 
-    public string? EmpTiponom { get; set; }
+    public string EmpTiponom { get; set; } = null!;
 
-    public string? EmpTipopag { get; set; }
+    public string EmpTipopag { get; set; } = null!;
 
     public string? EmpCuenban { get; set; }
 
-    public string? EmpAfp { get; set; }
+    public string EmpAfp { get; set; } = null!;
 
-    public string? EmpNota { get; set; }
+    public string EmpNota { get; set; } = null!;
 
     public decimal EmpPagh { get; set; }
 
@@ -102,11 +111,11 @@ public partial class NomEmpleado
     /// </summary>
     public string? EmpHorae { get; set; }
 
-    public string? EmpHoras { get; set; }
+    public string EmpHoras { get; set; } = null!;
 
     public string? EmpHorae2 { get; set; }
 
-    public string? EmpHoras2 { get; set; }
+    public string EmpHoras2 { get; set; } = null!;
 
     public char EmpTrabvac { get; set; }
 
@@ -114,7 +123,7 @@ public partial class NomEmpleado
 
     public DateOnly? EmpRegreso { get; set; }
 
-    public string? EmpDial { get; set; }
+    public string EmpDial { get; set; } = null!;
 
     public decimal EmpIncentivo { get; set; }
 
@@ -126,9 +135,9 @@ public partial class NomEmpleado
 
     public decimal EmpPagos { get; set; }
 
-    public string? EmpProvincia { get; set; }
+    public string EmpProvincia { get; set; } = null!;
 
-    public string? EmpSector { get; set; }
+    public string EmpSector { get; set; } = null!;
 
     public decimal EmpDespcoop { get; set; }
 
@@ -142,6 +151,9 @@ public partial class NomEmpleado
 
     public char EmpAct { get; set; }
 
+    /// <summary>
+    /// Campo anterior emp_descvar fue cambiado al nuevo nombre para descontar fijo el valor de ISR
+    /// </summary>
     public decimal EmpDescFijoIsr { get; set; }
 
     public decimal EmpIncentivov { get; set; }
@@ -150,8 +162,11 @@ public partial class NomEmpleado
 
     public DateOnly? EmpFecvac { get; set; }
 
-    public string? EmpPais { get; set; }
+    public string EmpPais { get; set; } = null!;
 
+    /// <summary>
+    /// Centro de Costo
+    /// </summary>
     public string? Numcen { get; set; }
 
     public decimal EmpHn { get; set; }
@@ -166,42 +181,43 @@ public partial class NomEmpleado
     /// There are several contact email fields, and which one is used for mailing is decided outside
     /// this class.
     /// </summary>
-    public string? EmpEmail { get; set; }
+    public string EmpEmail { get; set; } = null!;
 
-    public string? EmpEmail2 { get; set; }
+    public string EmpEmail2 { get; set; } = null!;
 
-    public string? EmpCelular { get; set; }
+    public string EmpCelular { get; set; } = null!;
 
-    public string? EmpFlota { get; set; }
+    public string EmpFlota { get; set; } = null!;
 
-    public string? EmpFax { get; set; }
+    public string EmpFax { get; set; } = null!;
 
-    public string? EmpEmailEmpresa { get; set; }
+    public string EmpEmailEmpresa { get; set; } = null!;
 
     /// <summary>
     /// IdSangre is a required int, while the other lookup ids below are nullable.
+    /// Non-nullable, so a missing blood type reads as 0.
     /// </summary>
     public int IdSangre { get; set; }
 
     public short? EmpSupervisor { get; set; }
 
-    public string? EmpNoLicencia { get; set; }
+    public string EmpNoLicencia { get; set; } = null!;
 
-    public string? EmpNotaLicencia { get; set; }
+    public string EmpNotaLicencia { get; set; } = null!;
 
-    public string? EmpNombreEmergencia { get; set; }
+    public string EmpNombreEmergencia { get; set; } = null!;
 
-    public string? EmpTelEmergencia { get; set; }
+    public string EmpTelEmergencia { get; set; } = null!;
 
-    public string? EmpDireccionEmergencia { get; set; }
+    public string EmpDireccionEmergencia { get; set; } = null!;
 
-    public string? EmpAlergias { get; set; }
+    public string EmpAlergias { get; set; } = null!;
 
-    public string? EmpMedico { get; set; }
+    public string EmpMedico { get; set; } = null!;
 
-    public string? EmpTelMedico { get; set; }
+    public string EmpTelMedico { get; set; } = null!;
 
-    public string? EmpFoto { get; set; }
+    public string EmpFoto { get; set; } = null!;
 
     public decimal EmpComision { get; set; }
 
@@ -211,8 +227,11 @@ public partial class NomEmpleado
 
     public decimal EmpBalacumulado { get; set; }
 
-    public string? EmpTelEmpresa { get; set; }
+    public string EmpTelEmpresa { get; set; } = null!;
 
+    /// <summary>
+    /// Codigo Banco Comercial
+    /// </summary>
     public string? BancCodigo { get; set; }
 
     public int? AseguradoraId { get; set; }
@@ -239,19 +258,28 @@ public partial class NomEmpleado
 
     public int? IdCiudad { get; set; }
 
-    public string? EmpNumerovisa { get; set; }
+    /// <summary>
+    /// Numero de visa del empleado.
+    /// </summary>
+    public string EmpNumerovisa { get; set; } = null!;
 
-    public string? EmpNumeropasaporte { get; set; }
+    /// <summary>
+    /// Numero de pasaporte del empleado.
+    /// </summary>
+    public string EmpNumeropasaporte { get; set; } = null!;
 
     public int? CodigoPonche { get; set; }
 
-    public string? RepCodigo { get; set; }
+    public string RepCodigo { get; set; } = null!;
 
     public string? CenCodigo { get; set; }
 
     public decimal EmpDieta { get; set; }
 
-    public string? EmpleadoNotas { get; set; }
+    /// <summary>
+    /// Nota del empleado
+    /// </summary>
+    public string EmpleadoNotas { get; set; } = null!;
 
     public string? EmpNss { get; set; }
 
@@ -265,6 +293,8 @@ public partial class NomEmpleado
 
     /// <summary>
     /// The licence date is required even when the employee has no licence number.
+    /// Not nullable and defaults to now() in the database; a default(DateOnly) value is omitted on
+    /// insert, so the current date is stored.
     /// </summary>
     public DateOnly EmpFechaLicencia { get; set; }
 
@@ -272,12 +302,16 @@ public partial class NomEmpleado
 
     public string? ClieCodigo { get; set; }
 
+    /// <summary>
+    /// Inserting 0 stores 1, because EF omits the CLR default and the database default applies.
+    /// </summary>
     public short RequierePonche { get; set; }
 
     public decimal EmpSalarioTrece { get; set; }
 
     /// <summary>
     /// A required pay-run type. Each employee belongs to exactly one.
+    /// Tipo Nomina ID
     /// </summary>
     public int TipoNominaId { get; set; }
 
@@ -289,16 +323,23 @@ public partial class NomEmpleado
     /// </summary>
     public byte[]? EmpImagen { get; set; }
 
+    /// <summary>
+    /// Assigned by the database on insert.
+    /// </summary>
     public int NomSerial { get; set; }
 
     /// <summary>
     /// Nullable bool: null is a third state, separate from false.
+    /// Null on insert lets the database default true apply.
     /// </summary>
     public bool? EmpImprimirvolante { get; set; }
 
+    /// <summary>
+    /// Monto utilizado para almacenar ingresos pagadospor otros agentes, para calcular ISR
+    /// </summary>
     public decimal MontoPagadoOtrosagentes { get; set; }
 
-    public string? IdentificadorCedula { get; set; }
+    public string IdentificadorCedula { get; set; } = null!;
 
     public int? IdHorario { get; set; }
 
@@ -317,5 +358,8 @@ public partial class NomEmpleado
     /// </summary>
     public bool? PoncheMovilGeolocalizacion { get; set; }
 
+    /// <summary>
+    /// detalle rows of this employee across all payroll runs.
+    /// </summary>
     public virtual ICollection<Detalle> Detalles { get; set; } = new List<Detalle>();
 }

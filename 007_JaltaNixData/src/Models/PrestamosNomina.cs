@@ -1,0 +1,6 @@
+namespace JaltaNix.Data.Models;
+
+public partial class PrestamosNomina
+{
+    public int Id { get; set; }
+}

@@ -1,0 +1,10 @@
+namespace JaltaNix.Data.Models;
+
+public partial class SisCodificacion
+{
+    public int Id { get; set; }
+
+    public string CiaCodigo { get; set; } = null!;
+
+    public virtual SisCompania CiaCodigoNavigation { get; set; } = null!;
+}
