@@ -1671,11 +1671,17 @@ public partial class JaltanixContext : DbContext
         foreach (var foreignKey in modelBuilder.Model.GetEntityTypes().SelectMany(e => e.GetForeignKeys()))
             foreignKey.DeleteBehavior = DeleteBehavior.ClientSetNull;
 
-        // As in the live schema, a required text column defaults to '' so a form that leaves it unset
-        // still saves; keys and foreign keys stay without a default.
+        // As in the live schema, a required text column defaults to '', a number to 0 and a flag to
+        // false, so a form (or a script) that leaves one unset still saves; keys and foreign keys
+        // stay without a default.
         foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(e => e.GetProperties()))
-            if ((property.ClrType == typeof(string) || property.ClrType == typeof(char))
-                && !property.IsNullable && !property.IsKey() && !property.IsForeignKey())
-                property.SetDefaultValueSql("''");
+        {
+            if (property.IsNullable || property.IsKey() || property.IsForeignKey()) continue;
+            var type = property.ClrType;
+            if (type == typeof(string) || type == typeof(char)) property.SetDefaultValueSql("''");
+            else if (type == typeof(bool)) property.SetDefaultValueSql("false");
+            else if (type == typeof(int) || type == typeof(short) || type == typeof(long) || type == typeof(decimal)
+                || type == typeof(double)) property.SetDefaultValueSql("0");
+        }
     }
 }
