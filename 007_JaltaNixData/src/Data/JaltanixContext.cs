@@ -542,6 +542,7 @@ public partial class JaltanixContext : DbContext
 
         modelBuilder.Entity<Comisione>(entity =>
         {
+            entity.HasKey(e => e.IdComision);
             entity.ToTable("comisione");
             entity.HasOne(d => d.Encabezado).WithMany(p => p.Comisiones)
                 .HasForeignKey(d => new { d.CiaCodigo, d.Id, d.TipoSecuencia });
@@ -730,6 +731,7 @@ public partial class JaltanixContext : DbContext
 
         modelBuilder.Entity<DetalleSaldoFavor>(entity =>
         {
+            entity.HasKey(e => e.Indice);
             entity.ToTable("detalle_saldo_favor");
             entity.HasOne(d => d.NomEmpleado).WithMany(p => p.DetalleSaldoFavors)
                 .HasForeignKey(d => new { d.CiaCodigo, d.EmpCod });
@@ -1660,16 +1662,6 @@ public partial class JaltanixContext : DbContext
             entity.HasKey(e => e.UniqueId);
             entity.ToTable("voucher_invoice");
         });
-
-        modelBuilder.Entity<ProgramVersion>(entity =>
-        {
-            entity.ToTable("program_versions");
-            entity.Property(e => e.PatchNotes).HasColumnType("json");
-        });
-
-        // Relationships restrict deletes, as in the live schema: a row still referenced is refused.
-        foreach (var foreignKey in modelBuilder.Model.GetEntityTypes().SelectMany(e => e.GetForeignKeys()))
-            foreignKey.DeleteBehavior = DeleteBehavior.ClientSetNull;
 
         // As in the live schema, a required text column defaults to '', a number to 0 and a flag to
         // false, so a form (or a script) that leaves one unset still saves; keys and foreign keys
