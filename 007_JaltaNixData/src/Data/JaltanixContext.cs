@@ -1668,6 +1668,9 @@ public partial class JaltanixContext : DbContext
         // stay without a default.
         foreach (var property in modelBuilder.Model.GetEntityTypes().SelectMany(e => e.GetProperties()))
         {
+            // Dates with time are local times, as the live schema keeps them.
+            if (property.ClrType == typeof(DateTime) || property.ClrType == typeof(DateTime?))
+                property.SetColumnType("timestamp without time zone");
             if (property.IsNullable || property.IsKey() || property.IsForeignKey()) continue;
             var type = property.ClrType;
             if (type == typeof(string) || type == typeof(char)) property.SetDefaultValueSql("''");
