@@ -3,7 +3,12 @@ using System.Linq.Expressions;
 using AutoMapper;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.ATT;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.RRHH;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cnt;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cxc;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.Logistic;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 
 namespace JaltaNix.UI.BusinessLogic
 {
@@ -12,28 +17,104 @@ namespace JaltaNix.UI.BusinessLogic
         public AutoMapperConfig()
         {
             CreateMap<NomPonchViewModel, NomPonchesReloj>()
-               .ForMember(dest => dest.PonFecha,
+               .ForMember(dest => dest.FechaPonche,
                 opt => opt.MapFrom(src => new DateTime(src.PonFecha.Year, src.PonFecha.Month, src.PonFecha.Day)));
 
             CreateMap<NomPonchesRelojViewModel, NomHorasNormale>()
-                .ForMember(dest => dest.HntMontoNormal,
+                .ForMember(dest => dest.Monto,
                 opt => opt.MapFrom(src => src.CantHorasNormales * src.MontoHorasNormales));
             CreateMap<NomPonchesRelojViewModel, NomHorasDoble>()
-                .ForMember(dest => dest.HdbMontoDoble,
+                .ForMember(dest => dest.Monto,
                 opt => opt.MapFrom(src => src.CantHorasDobles * src.MontoHorasDobles));
 
             // Extra hours follow the same hours-times-rate rule as the normal and double hours
             // above.
             CreateMap<NomPonchesRelojViewModel, NomHorasExtra>()
-                .ForMember(dest => dest.HextMonto,
+                .ForMember(dest => dest.Monto,
                 opt => opt.MapFrom(src => src.CantHorasExtras * src.MontoHorasExtras));
             CreateMap<NomPonchesRelojViewModel, NomHorasFeriada>()
-                .ForMember(dest => dest.HfeMonto,
+                .ForMember(dest => dest.Monto,
                 opt => opt.MapFrom(src => src.CantHorasFestivas * src.MontoHorasFestivas));
             CreateMap<NomPonchesRelojViewModel, NomHorasNocturna>()
-                .ForMember(dest => dest.HnoMonto,
+                .ForMember(dest => dest.Monto,
                 opt => opt.MapFrom(src => src.CantHorasNocturnas * src.MontoHorasNocturnas));
 
+            // Nom: payroll types, headers and details, discounts, loans, bank files.
+            CreateMap<TiposNomina, TiposNominaViewModel>().ReverseMap();
+            CreateMap<Encabezado, EncabezadoViewModel>().ReverseMap();
+            CreateMap<Detalle, DetalleViewModel>();
+            CreateMap<SisDenominacion, SisDenominacionViewModel>();
+            CreateMap<TiposDescuento, TiposDescuentoViewModel>().ReverseMap();
+            CreateMap<OtrosIngreso, OtrosIngresoViewModel>();
+            CreateMap<OtrosDescuento, OtrosDescuentoViewModel>();
+            CreateMap<Comisione, ComisioneViewModel>();
+            CreateMap<NomPrestamo, NomPrestamoViewModel>().ReverseMap();
+            CreateMap<NomConfarchbanco, NomConfarchbancoViewModel>().ReverseMap();
+            CreateMap<CxcFactura, CxcFacturaViewModel>();
+
+            // Cnt: accounting families, batches and cost centres.
+            CreateMap<Cntrefam, CntrefamViewModel>();
+            CreateMap<Cntrebat, CntrebatViewModel>().ReverseMap();
+            CreateMap<Cntrecen, CntrecenViewModel>();
+
+            // Cxc and logistics: banks, routes, delivery people, settlements.
+            CreateMap<CxcBanco, CxcBancoViewModel>().ReverseMap();
+            CreateMap<CxcRuta, CxcRutaViewModel>().ReverseMap();
+            CreateMap<CxcRepartidore, CxcRepartidoreViewModel>();
+            CreateMap<Liquidacion, LiquidacionViewModel>().ReverseMap();
+
+            // ATT: schedules and location punches.
+            CreateMap<EmpHorario, EmpHorarioViewModel>().ReverseMap();
+            CreateMap<EmpHorariosDetalle, EmpHorariosDetalleViewModel>().ReverseMap();
+            CreateMap<PoncheLocalizacion, PoncheLocalizacionViewModel>().ReverseMap();
+            CreateMap<DiasFestivo, DiasFestivosViewModel>();
+
+            // Rrhh: employees and their catalogues, absences, sanctions, settlements.
+            CreateMap<NomEmpleado, NomEmpleadoViewModel>().ReverseMap();
+            CreateMap<NomDepartamento, NomDepartamentoViewModel>();
+            CreateMap<NomCargo, NomCargoViewModel>();
+            CreateMap<NomNacionalidade, NomNacionalidadeViewModel>().ReverseMap();
+            CreateMap<NomTipoSangre, NomTipoSangreViewModel>();
+            CreateMap<NomNivelesAcademico, NomNivelesAcademicoViewModel>();
+            CreateMap<NomEmpsueldo, NomEmpSueldoViewModel>();
+            CreateMap<NomFamiliare, NomFamiliareViewModel>().ReverseMap();
+            CreateMap<NomAdmFondosp, NomAdmFondospViewModel>().ReverseMap();
+            CreateMap<NomAdmRiesgo, NomAdmRiesgoViewModel>().ReverseMap();
+            CreateMap<NomAfp, NomAfpViewModel>().ReverseMap();
+            CreateMap<NomTipoAusencia, NomTipoAusenciaViewModel>().ReverseMap();
+            // Absences, permissions, medical leaves: the employee and type names come from the included navigations.
+            CreateMap<NomEmpAusencia, NomEmpAusenciaViewModel>()
+                .ForMember(d => d.EmpNom, o => o.MapFrom(s => s.NomEmpleado.EmpNom))
+                .ForMember(d => d.TipoAusenciaNom, o => o.MapFrom(s => s.IdTipoAusenciaNavigation.TipoAusNombre));
+            CreateMap<NomEmpAusenciaViewModel, NomEmpAusencia>();
+            CreateMap<NomTipoSancione, NomTipoSancioneViewModel>().ReverseMap();
+            CreateMap<NomEmpSancione, NomEmpSancioneViewModel>().ReverseMap();
+            CreateMap<NomEmpAmonestacione, NomEmpAmonestacioneViewModel>().ReverseMap();
+            CreateMap<NomTipoAmonestacion, NomTipoAmonestacionViewModel>().ReverseMap();
+            CreateMap<NomConfLiquidacionInfo, NomConfLiquidacionInfoViewModel>().ReverseMap();
+            CreateMap<NomLiquidacion, NomLiquidacionViewModel>();
+            CreateMap<NomSolicitudVacacione, NomSolicitudVacacioneViewModel>();
+            CreateMap<NomLicenciasMedica, NomLicenciasMedicaViewModel>()
+                .ForMember(d => d.EmpNom, o => o.MapFrom(s => s.NomEmpleado!.EmpNom))
+                .ForMember(d => d.TipoLicNombre, o => o.MapFrom(s => s.IdTipoLicenciaNavigation.TipoLicNombre));
+            CreateMap<NomTiposLicenciasMedica, NomTiposLicenciasMedicaViewModel>();
+            CreateMap<NomEmppermiso, NomEmppermisoViewModel>()
+                .ForMember(d => d.EmpNom, o => o.MapFrom(s => s.NomEmpleado.EmpNom))
+                .ForMember(d => d.TipoPermisoNombre, o => o.MapFrom(s => s.IdTipopermisoNavigation.TipopNombre));
+            CreateMap<NomTippermiso, NomTippermisoViewModel>();
+            CreateMap<Reconocimiento, ReconocimientoViewModel>();
+            CreateMap<Motivo, MotivoViewModel>();
+
+            // SIS: companies, places, modules and screens.
+            CreateMap<SisCompania, SisCompaniaViewModel>();
+            CreateMap<SisPaise, sisPaiseViewModel>();
+            CreateMap<SisCiudade, SisCiudadeViewModel>().ReverseMap();
+            CreateMap<SisSector, SisSectorViewModel>().ReverseMap();
+            CreateMap<SisProvincium, SisProvinciumViewModel>();
+            CreateMap<Modulo, ModuloViewModel>();
+            CreateMap<SubModulo, SubModuloViewModel>();
+            CreateMap<Pantalla, PantallaViewModel>().ReverseMap();
+            CreateMap<PermisosUsuario, PermisosUsuariosViewModel>().ReverseMap();
         }
     }
 }

@@ -7,7 +7,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 
-namespace CustomControls;
+namespace JaltaNix.UI.WPF.CustomControls;
 
 public partial class CustomRibbonForm : UserControl
 {

@@ -3,7 +3,7 @@ using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Shapes;
 
-namespace CustomControls
+namespace JaltaNix.UI.WPF.CustomControls
 {
     /// <summary>
     /// Lógica de interacción para CustomRibbonReportView.xaml

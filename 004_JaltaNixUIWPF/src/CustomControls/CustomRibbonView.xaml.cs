@@ -9,7 +9,7 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows.Shapes;
 
-namespace CustomControls
+namespace JaltaNix.UI.WPF.CustomControls
 {
     /// <summary>
     /// Lógica de interacción para CustomRibbonView.xaml

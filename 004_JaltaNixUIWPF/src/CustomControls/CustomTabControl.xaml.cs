@@ -10,7 +10,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Ribbon;
 using System.Windows.Input;
 
-namespace CustomControls
+namespace JaltaNix.UI.WPF.CustomControls
 {
     /// <summary>
     /// Lógica de interacción para CustomTabControl.xaml
@@ -565,6 +565,14 @@ namespace CustomControls
             {
                 window.Close();
             }
+        }
+
+        /// <summary>Closes the tabs after one CloseGuard confirmation, as CloseAllTabs does.</summary>
+        public void CloseTabs(List<TabItem> tabs)
+        {
+            if (!CloseGuard.ConfirmClose(tabs)) return;
+            tabs.ForEach(tabControl.Items.Remove);
+            if (Window.GetWindow(this) is SecondaryWindow window && tabControl.Items.Count == 0) window.Close();
         }
 
         public void CloseAllButThisTab(TabItem tab)

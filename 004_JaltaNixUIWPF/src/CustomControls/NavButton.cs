@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media; // ImageSource
 
-namespace CustomControls;
+namespace JaltaNix.UI.WPF.CustomControls;
 
 public class NavButton : Button
 {

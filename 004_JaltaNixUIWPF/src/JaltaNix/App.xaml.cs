@@ -21,6 +21,7 @@ namespace JaltaNix
     {
         public App()
         {
+            InitializeComponent(); // App.xaml resources first, so the theme ThemeService merges below is not replaced
             //cosas de la cultura
             Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("es-DO");
             // Only this thread's culture is set here. es-DO then governs number, date and currency

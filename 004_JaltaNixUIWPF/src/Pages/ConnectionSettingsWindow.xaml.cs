@@ -1,5 +1,4 @@
 using JaltaNix.Utilities;
-using JaltaNix.Utilities.Extensions;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows;

@@ -1,7 +1,6 @@
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Dps;
 using JaltaNix.Utilities;
-using JaltaNix.Utilities.Extensions;
 using Microsoft.EntityFrameworkCore;
 using System.Diagnostics;
 using System.IO;
@@ -32,9 +31,9 @@ public partial class LoginWindow : Window
         DC.FailLogin += OnFailLogin;
         DC.IsAccessDenied = false;
         DC.ShowProgressBar = false;
-        DC.HasConnections = connectionComboBox.Items.Count > 0;
         userTextBox.Focus();
         FillConnectionsCombo();
+        DC.HasConnections = connectionComboBox.Items.Count > 0;
         Enter();
     }
 

@@ -111,7 +111,7 @@ public static class TypeLinks
         var title = Capitalize(catalog.PluralName);
         // The leading slash is added here because the navigation path is built from the normalized
         // route.
-        PageNavigation.NavigateToPage("/" + ScreenPermissions.Normalize(catalog.ListRoute), title, breadcrumbTitle: title);
+        PageNavigation.NavigateToPage("/" + ScreenPermissions.Normalize(catalog.ListRoute), title, Path: title);
         // Brings the main window forward, since the list may be opened from a menu in another
         // window; nothing happens if no main window is open.
         System.Windows.Application.Current.Windows.OfType<MainWindow>().FirstOrDefault()?.Activate();

@@ -1,7 +1,5 @@
 using System.Data;
 
-using JaltaNix.UI.BusinessLogic.Dashboard.Modules;
-
 namespace JaltaNix.UI.BusinessLogic.Dashboard.Alerts;
 
 /// <summary>Las alertas del período, ya ordenadas por prioridad, y cuántas reglas fallaron al evaluarse.</summary>

@@ -1,6 +1,10 @@
+using System.Threading;
+using System.Threading.Tasks;
+
 namespace JaltaNix.UI.BusinessLogic.Dashboard.Alerts;
 
 /// <summary>
+/// Contract for one dashboard alert check; each rule reports at most one alert per evaluation.
 /// Una comprobación del tablero, lista para evaluarse.
 ///
 /// Cada regla es su propia clase, con su propia consulta; el catálogo entero
@@ -24,6 +28,8 @@ public interface IAlertRule
     /// <summary>
     /// Returns null when the rule finds nothing to report. Exceptions are caught and counted by the
     /// engine, except cancellation.
+    /// IncompleteEmployeeDataRule returns null when nothing is found, so callers must treat null as
+    /// no alert.
     /// </summary>
     Task<DashboardAlert?> EvaluateAsync(AlertContext context, CancellationToken ct);
 }

@@ -1,4 +1,3 @@
-using JaltaNix.UI.BusinessLogic.Dashboard.Modules;
 using JaltaNix.UI.BusinessLogic.Dashboard.Queries;
 
 namespace JaltaNix.UI.BusinessLogic.Dashboard.Alerts;

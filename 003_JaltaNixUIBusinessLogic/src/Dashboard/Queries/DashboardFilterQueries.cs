@@ -168,7 +168,7 @@ public static class DashboardFilterQueries
                 h.FechaFinal,
                 PeriodKind.Payroll,
                 PayrollTypeId: h.Id,
-                SequenceNumber: h.TipoSecuencia))
+                PayrollSequence: h.TipoSecuencia))
             .ToList();
     }
 

@@ -49,7 +49,7 @@ public static class EmployeeDashboardQueries
             .ToList();
 
         return new HeadcountKpi(
-            Active: CountAt(filter.PeriodEnd),
+            Current: CountAt(filter.PeriodEnd),
             Previous: CountAt(filter.GetPrevious().PeriodEnd),
             Trend: trend);
     }
@@ -113,9 +113,9 @@ public static class EmployeeDashboardQueries
 
         return new SalaryKpi(
             Average: current.Average(),
-            PreviousAverage: previous.Count > 0 ? previous.Average() : null,
-            Highest: current.Max(),
-            Lowest: current.Min(),
+            Previous: previous.Count > 0 ? previous.Average() : null,
+            Max: current.Max(),
+            Min: current.Min(),
             Employees: current.Count,
             Trend: trend);
     }

@@ -1,6 +1,4 @@
 using JaltaNix.Data.Models;
-using JaltaNix.Data.Repository;
-using JaltaNix.Utilities.Logging;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Data.SqlTypes;
@@ -13,7 +11,7 @@ namespace JaltaNix.UI.BusinessLogic.Dashboard.Queries;
 /// can be negative once the pay date has passed.
 /// </summary>
 public sealed record OpenPayrollInfo(
-    string TypeName, 
+    string? TypeName, 
     DateOnly Start, 
     DateOnly End, 
     DateOnly PayDate, 
@@ -26,7 +24,7 @@ public sealed record OpenPayrollInfo(
 public sealed record LoanInfo(
     string? EmpCod, 
     string? EmpNom,
-    string TypeName,
+    string? TypeName,
     DateOnly? Date,
     decimal Amount,
     decimal Balance,

@@ -6,9 +6,6 @@ using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.Dashboard.Queries;
 
-public record OpenPayrollInfo(string? TypeName, DateOnly Start, DateOnly End, DateOnly PayDate, int Employees, int DaysToPay);
-public record LoanInfo(string? EmpCod, string? EmpNom, string? TypeName, DateOnly? Date, decimal Amount, decimal Balance, bool IsActiveEmployee);
-
 public static class PayrollDashboardQueries
 {
     private const char NominaAbierta = 'A';

@@ -7,6 +7,7 @@ using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using Microsoft.EntityFrameworkCore;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
+using JaltaNix.UI.BusinessLogic.ViewModels;
 
 namespace JaltaNix.UI.BusinessLogic.DataServices.Services;
 

@@ -10,11 +10,9 @@ using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 using JaltaNix.Utilities;
 using System.Windows;
 using JaltaNix.UI.BusinessLogic.DataServices.IServices;
-using JaltaNix.UI.BusinessLogic.AutoMapping;
 using AutoMapper;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.DataServices.Core;
 using Mapster;
 using Microsoft.EntityFrameworkCore;
 

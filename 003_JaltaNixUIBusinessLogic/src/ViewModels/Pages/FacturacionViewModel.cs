@@ -3,7 +3,6 @@ using JaltaNix.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.Mappers;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using AutoMapper;
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages;

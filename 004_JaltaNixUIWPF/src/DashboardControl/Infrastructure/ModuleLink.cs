@@ -12,7 +12,7 @@ public sealed record ModuleLink(string Uri, string Header, string Path)
     /// Goes through the same tab mechanism as the menu, so Uri, Header and Path must match the
     /// menu's page entry for the tab to line up with it.
     /// </summary>
-    public void Open() => PageNavigation.NavigateToPage(Uri, Header, path: Path);
+    public void Open() => PageNavigation.NavigateToPage(Uri, Header, Path: Path);
 
     /// <summary>
     /// Uri is a pack-relative XAML page path and must match the file location exactly; a wrong path

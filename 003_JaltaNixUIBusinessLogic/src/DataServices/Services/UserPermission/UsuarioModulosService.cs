@@ -5,11 +5,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.UI.BusinessLogic.DataServices.IServices.UserPermision;
-using JaltaNix.UI.BusinessLogic.AutoMapping;
 using AutoMapper;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.DataServices.Core;
 using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.DataServices.Services.UserPermission

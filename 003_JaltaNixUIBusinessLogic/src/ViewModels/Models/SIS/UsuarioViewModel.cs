@@ -1,7 +1,7 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using JaltaNix.Data.Models;
 
-namespace JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
+namespace JaltaNix.UI.BusinessLogic.ViewModels;
 
 public partial class UsuarioViewModel : ObservableObject
 {

@@ -15,7 +15,6 @@ using AutoMapper;
 using JaltaNix.Utilities;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cnt;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.Adm;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.ATT;
 using JaltaNix.Data.Models;
 

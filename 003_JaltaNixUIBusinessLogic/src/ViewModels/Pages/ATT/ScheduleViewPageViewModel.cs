@@ -1,10 +1,8 @@
 using AutoMapper;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
-using JaltaNix.Data.Base;
 using JaltaNix.Data.Data;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
-using JaltaNix.UI.BusinessLogic.Config;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.ATT;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.Utilities;

@@ -8,10 +8,7 @@ using JaltaNix.UI.BusinessLogic.DataServices.Services;
 using JaltaNix.Utilities;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cxc;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.Sistema;
-using JaltaNix.UI.BusinessLogic.ViewModels.Filters;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Identity.Client;
 using Mapster;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics

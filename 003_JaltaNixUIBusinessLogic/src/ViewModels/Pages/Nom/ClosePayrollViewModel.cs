@@ -24,7 +24,7 @@ public partial class ClosePayrollViewModel : BaseViewModel
 		{
 			// Closes the payroll for all employees of this header; the returned text is shown to
 			// the user.
-			string resultMessage = await PayrollService.ClosePayroll(Encabezado, null, allEmployees: true);
+			string resultMessage = await PayrollService.ClosePayroll(Encabezado, null);
 			WeakReferenceMessenger.Default.Send(new DialogWindowStringMessage { Message = resultMessage, Window = "ClosePayrollWindow" });
 		}
 	}

@@ -3,7 +3,6 @@ using System.ComponentModel.DataAnnotations;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using JaltaNix.Utilities;
-using JaltaNix.UI.BusinessLogic.Interfaces;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages;
 using JaltaNix.UI.BusinessLogic.Services;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;

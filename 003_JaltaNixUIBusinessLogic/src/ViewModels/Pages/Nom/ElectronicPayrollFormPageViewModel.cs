@@ -1,7 +1,5 @@
 using JaltaNix.Data.Models;
-using JaltaNix.Data.Repository.Implementation;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
-using JaltaNix.Utilities.Helpers;
 using JaltaNix.UI.BusinessLogic.Services;
 using JaltaNix.Utilities;
 using AutoMapper;

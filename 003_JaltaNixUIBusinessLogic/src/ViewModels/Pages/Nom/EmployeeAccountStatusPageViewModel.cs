@@ -4,7 +4,6 @@ using System.Globalization;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.DataServices.IServices;
-using JaltaNix.UI.BusinessLogic.Datas;
 using JaltaNix.UI.BusinessLogic.Filtering;
 using JaltaNix.UI.BusinessLogic.Filtering.Fields;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
@@ -45,9 +44,9 @@ public partial class EmployeeAccountStatusPageViewModel : BaseViewModel
 	decimal balanceGeneral;
 
 	public FilterPanelViewModel Filters { get; } = new();
-	private readonly EmployeeFilterField empleado = new("Empleado", "Empleado", required: true);
-	private readonly DateRangeFilterField fecha = new("Fecha", "Fecha", required: true);
-	private readonly TextFilterField documento = new("Documento", "Documento", required: true);
+	private readonly EmployeeFilterField empleado = new("Empleado", "Empleado", pinned: true);
+	private readonly DateRangeFilterField fecha = new("Fecha", "Fecha", pinned: true);
+	private readonly TextFilterField documento = new("Documento", "Documento", pinned: true);
 
 	private FilterCriteria appliedCriteria = new FilterCriteria(Array.Empty<FilterCriterion>());
 

@@ -1,7 +1,6 @@
 using JaltaNix.Data.Models;
 using JaltaNix.SharedKernel.WeakReferenceMessages;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
-using JaltaNix.UI.BusinessLogic.Services.BaseClass;
 using JaltaNix.Utilities;
 using AutoMapper;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -9,7 +8,6 @@ using CommunityToolkit.Mvvm.Input;
 using CommunityToolkit.Mvvm.Messaging;
 using System.Collections.ObjectModel;
 using System.Windows;
-using JaltaNix.UI.BusinessLogic.Services.Exceptions;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
 

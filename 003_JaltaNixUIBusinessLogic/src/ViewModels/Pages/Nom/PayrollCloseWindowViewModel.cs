@@ -1,6 +1,5 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
-using JaltaNix.UI.BusinessLogic.Utils;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
 
 

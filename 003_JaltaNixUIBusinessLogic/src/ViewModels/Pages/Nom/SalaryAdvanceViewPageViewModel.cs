@@ -8,7 +8,6 @@ using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.FunctionsBanks;
 using System.ComponentModel.DataAnnotations;
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Dashboard.FunctionsSecurity;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
 

@@ -12,7 +12,6 @@ using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using System;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.Sistema;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
@@ -289,7 +288,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
                 var data = await repository.GetListAsync(
                     filter: x => x.Compania.Trim() == SharedData.CiaCodigo.Trim() &&
                     x.Tabla.Contains(nameof(NomAdmRiesgo)) &&
-                    x.LlavePrimaria.Trim().Equals($"{nameof(NomAdmRiesgo.AdmRiesgoId)}={SelectedNomAdmRiesgo.AdmRiesgoId}"),
+                    x.LlavePrimaria.Trim().Equals($"{nameof(Data.Models.NomAdmRiesgo.AdmRiesgoId)}={SelectedNomAdmRiesgo.AdmRiesgoId}"),
                     null,
                     x => x.Usuario);
 

@@ -16,7 +16,7 @@ using System.Linq.Expressions;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
-    public class AbsenceViewPageViewModel : ObservableObject
+    public partial class AbsenceViewPageViewModel : ObservableObject
     {
         #region  ========  Propiedades  ========
 

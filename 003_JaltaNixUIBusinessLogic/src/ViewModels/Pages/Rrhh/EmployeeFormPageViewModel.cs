@@ -1,6 +1,4 @@
-using JaltaNix.Data.Interfaces;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.Central;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cnt;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cxc;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;

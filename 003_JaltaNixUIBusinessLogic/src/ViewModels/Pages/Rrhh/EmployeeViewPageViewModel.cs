@@ -3,7 +3,6 @@ using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
-using JaltaNix.UI.BusinessLogic.ViewModels.Tools;
 using JaltaNix.Utilities;
 using AutoMapper;
 using CommunityToolkit.Mvvm.ComponentModel;
@@ -16,7 +15,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cnt;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cxc;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.Ifi;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;

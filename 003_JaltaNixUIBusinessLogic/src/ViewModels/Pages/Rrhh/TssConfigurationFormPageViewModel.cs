@@ -16,7 +16,6 @@ using JaltaNix.Data.Models;
 using JaltaNix.Utilities;
 using JaltaNix.SharedKernel;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models;
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Report;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 

@@ -3,7 +3,6 @@ using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.Bases;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;

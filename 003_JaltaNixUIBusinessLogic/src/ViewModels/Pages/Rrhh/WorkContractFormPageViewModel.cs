@@ -1,9 +1,7 @@
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.Messages;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.Utilities;
-using JaltaNix.Utilities.Helpers;
 using AutoMapper;
 using CommunityToolkit.Mvvm.ComponentModel;
 using Microsoft.EntityFrameworkCore;

@@ -6,7 +6,6 @@ using System.Linq.Expressions;
 using System.Threading.Tasks;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
-using JaltaNix.Data.Models.ModelsExtend;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.Utilities;

@@ -25,12 +25,12 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.Reports
 
         public FilterPanelViewModel Filters { get; } = new FilterPanelViewModel();
 
-        private readonly MultiChoiceFilterField empleado = new("Empleado", "Empleado", isRequired: true) { ShowPhotos = true };
-        private readonly DateRangeFilterField fecha = new("Fecha", "Fecha", isRequired: true);
-        private readonly MultiChoiceFilterField tipoNomina = new("TipoNomina", "Tipo Nómina", isRequired: true);
-        private readonly MultiChoiceFilterField tipoIngreso = new("TipoIngreso", "Tipo Ingreso", isRequired: true);
+        private readonly MultiChoiceFilterField empleado = new("Empleado", "Empleado", pinned: true) { ShowPhotos = true };
+        private readonly DateRangeFilterField fecha = new("Fecha", "Fecha", pinned: true);
+        private readonly MultiChoiceFilterField tipoNomina = new("TipoNomina", "Tipo Nómina", pinned: true);
+        private readonly MultiChoiceFilterField tipoIngreso = new("TipoIngreso", "Tipo Ingreso", pinned: true);
 
-        private FilterCriteria appliedCriteria = new();
+        private FilterCriteria appliedCriteria = new(Array.Empty<FilterCriterion>());
 
         public OtherIncomeReportPageViewModel()
         {

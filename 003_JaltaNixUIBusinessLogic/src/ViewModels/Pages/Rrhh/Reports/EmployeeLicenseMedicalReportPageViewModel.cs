@@ -23,9 +23,9 @@ public partial class EmployeeLicenseMedicalReportPageViewModel : ObservableObjec
 
    public FilterPanelViewModel Filters { get; } = new();
 
-   private readonly MultiChoiceFilterField empleado = new("Empleado", "Empleado", isRequired: true) { ShowPhotos = true };
-   private readonly MultiChoiceFilterField tipoLicencia = new("TipoLicencia", "Tipo de Licencia", isRequired: true);
-   private readonly DateRangeFilterField fecha = new("Fecha", "Fecha", isRequired: true);
+   private readonly MultiChoiceFilterField empleado = new("Empleado", "Empleado", pinned: true) { ShowPhotos = true };
+   private readonly MultiChoiceFilterField tipoLicencia = new("TipoLicencia", "Tipo de Licencia", pinned: true);
+   private readonly DateRangeFilterField fecha = new("Fecha", "Fecha", pinned: true);
    private readonly ChoiceFilterField baseFecha;
    private readonly MultiChoiceFilterField departamento = new("Departamento", "Departamento");
    private readonly MultiChoiceFilterField autorizadaPor = new("AutorizadaPor", "Autorizada Por") { ShowPhotos = true };
@@ -38,7 +38,7 @@ public partial class EmployeeLicenseMedicalReportPageViewModel : ObservableObjec
    private const string FechaFinal = "F";
    [ObservableProperty]
    private bool showProgressBar = false;
-   private FilterCriteria appliedCriteria = new();
+   private FilterCriteria appliedCriteria = new(Array.Empty<FilterCriterion>());
 
    public EmployeeLicenseMedicalReportPageViewModel()
    {
@@ -47,7 +47,7 @@ public partial class EmployeeLicenseMedicalReportPageViewModel : ObservableObjec
       this.baseFecha = new ChoiceFilterField("BaseFecha", "En Base a Fecha", [
              new FilterOption(FechaInicio, "De Inicio"),
              new FilterOption(FechaFinal, "De Final"),
-         ], isRequired: true)
+         ], pinned: true)
       { DefaultCode = FechaInicio };
 
       this.agruparPor = new ChoiceFilterField("AgruparPor", "Agrupar Por", [

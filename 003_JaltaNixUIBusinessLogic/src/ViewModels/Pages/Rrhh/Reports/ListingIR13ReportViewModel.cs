@@ -12,9 +12,9 @@ public partial class ListingIR13ReportViewModel : ObservableObject
     /// <summary>Barra de filtros (UN.1) que sustituye al filtro de año individual de la v1.</summary>
     public FilterPanelViewModel Filters { get; } = new();
 
-    private readonly YearFilterField year = new("Year", "Año a Listar", required: true)
+    private readonly YearFilterField year = new("Year", "Año a Listar", pinned: true)
         { DefaultValue = DateTime.Now };
-    private FilterCriteria appliedCriteria = new();
+    private FilterCriteria appliedCriteria = new(Array.Empty<FilterCriterion>());
 
     [ObservableProperty]
     private bool showProgressBar = false;

@@ -29,7 +29,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports
         public FilterPanelViewModel Filters { get; } = new FilterPanelViewModel();
 
         private readonly MonthYearFilterField mes =
-            new("Mes", "Mes a Listar", isRequired: true)
+            new("Mes", "Mes a Listar", pinned: true)
             {
                 DefaultValue = DateTime.Now
             };

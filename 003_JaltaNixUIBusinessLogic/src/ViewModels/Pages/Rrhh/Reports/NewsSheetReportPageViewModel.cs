@@ -1,7 +1,6 @@
 using CommunityToolkit.Mvvm.ComponentModel;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.Services.Tools;
 using JaltaNix.Utilities;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using Microsoft.EntityFrameworkCore;

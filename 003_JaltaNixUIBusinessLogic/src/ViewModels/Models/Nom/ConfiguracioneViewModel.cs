@@ -1,0 +1,66 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+using System.ComponentModel.DataAnnotations;
+
+namespace JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
+
+public partial class ConfiguracioneViewModel : ValidatableModel
+{
+    [ObservableProperty] private int empSecuencia;
+    [ObservableProperty] private decimal maxDenominacion;
+    [ObservableProperty] private short avisoXCumpleanos;
+    [ObservableProperty] private short sabadoLaboral;
+    [ObservableProperty] private short domingoLaboral;
+    [ObservableProperty] private int cantDiasOcio;
+    [ObservableProperty] private short pagarVacaciones;
+    [ObservableProperty] private short mostrarEmpleadoVacaciones;
+    [ObservableProperty] private short avisoXVacaciones;
+    [ObservableProperty] private decimal diasSalarioDiario;
+    [ObservableProperty] private decimal horasSalarioHoras;
+    [Range(typeof(decimal), "0", "79228162514264337593543950335", ErrorMessage = "El porcentaje no puede ser negativo")] [ObservableProperty] private decimal porcientoHorasExtras;
+    [Range(typeof(decimal), "0", "79228162514264337593543950335", ErrorMessage = "El porcentaje no puede ser negativo")] [ObservableProperty] private decimal porcientoHorasNocturnas;
+    [ObservableProperty] private decimal porcientoHorasExtraordinarias;
+    [Range(typeof(decimal), "0", "79228162514264337593543950335", ErrorMessage = "El porcentaje no puede ser negativo")] [ObservableProperty] private decimal porcientoDiasFeriados;
+    [ObservableProperty] private short entradaContable;
+    [ObservableProperty] private string? tipoEntrada;
+    [ObservableProperty] private int tipoNomina;
+    [ObservableProperty] private decimal salarioCotizable;
+    [ObservableProperty] private int cantidadSalarioCotizable;
+    [ObservableProperty] private int retenerTss;
+    [ObservableProperty] private int tipoIngresoDiasFeriados;
+    [ObservableProperty] private bool transferirNominacntCierre;
+    [ObservableProperty] private decimal? porcientoRetencionTssExtranjeros;
+    [ObservableProperty] private string? ciaCodigo;
+    [ObservableProperty] private int? tipoIngresoHorasNormales;
+    [ObservableProperty] private int? tipoIngresoHorasExtras;
+    [ObservableProperty] private int? tipoDescuentoSeguroSocial;
+    [ObservableProperty] private int? tipoIngresoComision;
+    [ObservableProperty] private bool secuenciaEmpleadoManual;
+    [ObservableProperty] private string? tipoSolicitudCk;
+    [ObservableProperty] private int manejaPonche;
+    [ObservableProperty] private int manejaHorasExtras;
+    [ObservableProperty] private string? notaCredito;
+    [ObservableProperty] private bool generarNdBanco;
+    [ObservableProperty] private short formatoNdBanco;
+    [ObservableProperty] private int? tipoIngresoHorasNocturnas;
+    [ObservableProperty] private int? mostrarhorasen;
+    [ObservableProperty] private int tipoIngresoHorasDoble;
+    [ObservableProperty] private int mostraPrecioHoras;
+    [ObservableProperty] private string? volanteMetodo;
+    [RegularExpression(@"^([01]\d|2[0-3]):[0-5]\d$", ErrorMessage = "La hora debe tener el formato HH:mm")] [ObservableProperty] private string? inicioHorasNocturnas;
+    [RegularExpression(@"^([01]\d|2[0-3]):[0-5]\d$", ErrorMessage = "La hora debe tener el formato HH:mm")] [ObservableProperty] private string? finHorasNocturnas;
+    [ObservableProperty] private decimal porcientoInfotep;
+    [ObservableProperty] private string? cuentaContableVacaciones;
+    [ObservableProperty] private string? tipoRopagodirectoprestamo;
+    [ObservableProperty] private int tipoDescuentoLicenciaHosp;
+    [ObservableProperty] private int confDescuentoIsr;
+    [ObservableProperty] private int chkMetodoVacaciones;
+    [ObservableProperty] private decimal montoSalarioMinCotAfp;
+    [ObservableProperty] private decimal montoSalarioMinCotSfs;
+    [ObservableProperty] private bool setBonoVacacional;
+    [ObservableProperty] private bool setMostrarOpcionesLiquidacionEmpleado;
+    [ObservableProperty] private bool setDescuentoIsrFijo;
+    [ObservableProperty] private int setFechaArchivoAutodeterminacion;
+    [ObservableProperty] private int? tipoNominaBonificacion;
+    [ObservableProperty] private int? tipoIngresoBonificacion;
+    [ObservableProperty] private bool afectaCaja;
+}

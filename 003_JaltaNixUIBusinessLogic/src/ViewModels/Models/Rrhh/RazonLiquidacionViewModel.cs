@@ -1,0 +1,9 @@
+using CommunityToolkit.Mvvm.ComponentModel;
+
+namespace JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
+
+public partial class RazonLiquidacionViewModel : ObservableObject
+{
+    [ObservableProperty] private int id;
+    [ObservableProperty] private string descripcion;
+}
