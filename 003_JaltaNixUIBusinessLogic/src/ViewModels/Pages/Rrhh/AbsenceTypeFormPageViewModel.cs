@@ -11,14 +11,30 @@ using System.ComponentModel.DataAnnotations;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using System.Windows;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
     /// <summary>
     /// A view model for an absence type form page.
     /// </summary>
-    public partial class AbsenceTypeFormPageViewModel : ObservableObject
+    public partial class AbsenceTypeFormPageViewModel : FormPageViewModel<NomTipoAusencia, NomTipoAusenciaViewModel>
     {
+        /// <summary>
+        /// The page (StandardFormPage) saves and deletes through the base, with the rules of Save and
+        /// Delete below: no two types with one name, and no delete while an absence uses the type.
+        /// </summary>
+        protected override async Task<string?> CheckSaveAsync(NomTipoAusencia entity)
+        {
+            entity.TipoAusNota ??= string.Empty;
+            using var dbContext = new JaltanixContext();
+            return await dbContext.NomTipoAusencias.AnyAsync(x => x.TipoAusNombre == entity.TipoAusNombre && x.IdTipoAusencia != entity.IdTipoAusencia)
+                ? "Ya existe una Ausencia con este nombre" : null;
+        }
+
+        protected override Task<string?> CheckDeleteAsync(NomTipoAusencia entity) =>
+            AbsenceTypeViewPageViewModel.RefuseInUseAsync(entity.IdTipoAusencia);
+
         /// <summary>
         /// Gets or sets the list of Absence Type views.
         /// </summary>

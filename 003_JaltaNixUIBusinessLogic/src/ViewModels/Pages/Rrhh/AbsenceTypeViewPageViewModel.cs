@@ -10,11 +10,25 @@ using CommunityToolkit.Mvvm.Input;
 using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 
-public partial class AbsenceTypeViewPageViewModel : ObservableObject
+public partial class AbsenceTypeViewPageViewModel : ListPageViewModel<NomTipoAusencia, NomTipoAusenciaViewModel>
 {
+    /// <summary>
+    /// The page (StandardListPage) deletes through the base: a type that an employee absence still
+    /// uses is refused, as Delete below does.
+    /// </summary>
+    protected override Task<string?> CheckDeleteAsync(NomTipoAusencia entity) => RefuseInUseAsync(entity.IdTipoAusencia);
+
+    internal static async Task<string?> RefuseInUseAsync(int idTipoAusencia)
+    {
+        using var dbContext = new JaltanixContext();
+        return await dbContext.NomEmpAusencias.AnyAsync(x => x.IdTipoAusencia == idTipoAusencia)
+            ? "Este registro no se puede eliminar pues tiene datos dependientes" : null;
+    }
+
     [ObservableProperty] private double progressPercentage;
     [ObservableProperty] private List<NomTipoAusenciaViewModel> typeAusenceView;
     [ObservableProperty] private List<NomTipoAusenciaViewModel> typeAusenceViewList;
