@@ -10,7 +10,7 @@ namespace JaltaNix.Tests;
 /// </summary>
 public sealed class DatabaseFixture : IAsyncLifetime
 {
-    public const string DatabaseName = "jaltanix_tests";
+    public static readonly string DatabaseName = Env("JALTANIX_DB_NAME", "jaltanix_tests");
 
     public string ConnectionString { get; private set; } = "";
 
