@@ -45,9 +45,15 @@ namespace JaltaNix.UI.BusinessLogic
             CreateMap<Detalle, DetalleViewModel>();
             CreateMap<SisDenominacion, SisDenominacionViewModel>();
             CreateMap<TiposDescuento, TiposDescuentoViewModel>().ReverseMap();
+            CreateMap<TiposPrestamo, TiposPrestamoViewModel>().ReverseMap();
+            CreateMap<TiposIngreso, TiposIngresoViewModel>().ReverseMap();
+            CreateMap<DescuentoSeguro, DescuentoSeguroViewModel>().ReverseMap();
+            CreateMap<NomTablaisr, NomTablaisrViewModel>().ReverseMap();
+            CreateMap<OtrosIngreso, JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.PayrollMovementRow>().ReverseMap();
+            CreateMap<OtrosDescuento, JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.PayrollMovementRow>().ReverseMap();
             CreateMap<OtrosIngreso, OtrosIngresoViewModel>();
             CreateMap<OtrosDescuento, OtrosDescuentoViewModel>();
-            CreateMap<Comisione, ComisioneViewModel>();
+            CreateMap<Comisione, ComisioneViewModel>().ReverseMap();
             CreateMap<NomPrestamo, NomPrestamoViewModel>().ReverseMap();
             CreateMap<NomConfarchbanco, NomConfarchbancoViewModel>().ReverseMap();
             CreateMap<CxcFactura, CxcFacturaViewModel>();
@@ -55,7 +61,8 @@ namespace JaltaNix.UI.BusinessLogic
             // Cnt: accounting families, batches and cost centres.
             CreateMap<Cntrefam, CntrefamViewModel>();
             CreateMap<Cntrebat, CntrebatViewModel>().ReverseMap();
-            CreateMap<Cntrecen, CntrecenViewModel>();
+            CreateMap<Cntrecen, CntrecenViewModel>().ReverseMap();
+            CreateMap<Sucursal, ViewModels.Models.Config.SucursalViewModel>().ReverseMap();
 
             // Cxc and logistics: banks, routes, delivery people, settlements.
             CreateMap<CxcBanco, CxcBancoViewModel>().ReverseMap();
@@ -67,19 +74,25 @@ namespace JaltaNix.UI.BusinessLogic
             CreateMap<EmpHorario, EmpHorarioViewModel>().ReverseMap();
             CreateMap<EmpHorariosDetalle, EmpHorariosDetalleViewModel>().ReverseMap();
             CreateMap<PoncheLocalizacion, PoncheLocalizacionViewModel>().ReverseMap();
-            CreateMap<DiasFestivo, DiasFestivosViewModel>();
+            CreateMap<DiasFestivo, DiasFestivosViewModel>().ReverseMap();
+            CreateMap<EmpDiaLibre, EmpDiaLibreViewModel>().ReverseMap();
+            CreateMap<Reloj, RelojViewModel>().ReverseMap();
+            CreateMap<TipoEvento, JaltaNix.UI.BusinessLogic.ViewModels.Models.TipoEventoViewModel>().ReverseMap();
+            CreateMap<NomEmpleadoEmpHorario, EmployeeAssignmentRowViewModel>().ReverseMap();
+            CreateMap<NomEmpleadoPoncheLocalizacion, NomEmpleadoPoncheLocalizacionViewModel>().ReverseMap();
 
             // Rrhh: employees and their catalogues, absences, sanctions, settlements.
             CreateMap<NomEmpleado, NomEmpleadoViewModel>().ReverseMap();
-            CreateMap<NomDepartamento, NomDepartamentoViewModel>();
-            CreateMap<NomCargo, NomCargoViewModel>();
+            CreateMap<NomDepartamento, NomDepartamentoViewModel>().ReverseMap();
+            CreateMap<NomCargo, NomCargoViewModel>().ReverseMap();
             CreateMap<NomNacionalidade, NomNacionalidadeViewModel>().ReverseMap();
-            CreateMap<NomTipoSangre, NomTipoSangreViewModel>();
-            CreateMap<NomNivelesAcademico, NomNivelesAcademicoViewModel>();
+            CreateMap<NomTipoSangre, NomTipoSangreViewModel>().ReverseMap();
+            CreateMap<NomNivelesAcademico, NomNivelesAcademicoViewModel>().ReverseMap();
             CreateMap<NomEmpsueldo, NomEmpSueldoViewModel>();
             CreateMap<NomFamiliare, NomFamiliareViewModel>().ReverseMap();
             CreateMap<NomAdmFondosp, NomAdmFondospViewModel>().ReverseMap();
             CreateMap<NomAdmRiesgo, NomAdmRiesgoViewModel>().ReverseMap();
+            CreateMap<Centro, CentroViewModel>().ReverseMap();
             CreateMap<NomAfp, NomAfpViewModel>().ReverseMap();
             CreateMap<NomTipoAusencia, NomTipoAusenciaViewModel>().ReverseMap();
             // Absences, permissions, medical leaves: the employee and type names come from the included navigations.
@@ -97,22 +110,24 @@ namespace JaltaNix.UI.BusinessLogic
             CreateMap<NomLicenciasMedica, NomLicenciasMedicaViewModel>()
                 .ForMember(d => d.EmpNom, o => o.MapFrom(s => s.NomEmpleado!.EmpNom))
                 .ForMember(d => d.TipoLicNombre, o => o.MapFrom(s => s.IdTipoLicenciaNavigation.TipoLicNombre));
-            CreateMap<NomTiposLicenciasMedica, NomTiposLicenciasMedicaViewModel>();
+            CreateMap<NomTiposLicenciasMedica, NomTiposLicenciasMedicaViewModel>().ReverseMap();
             CreateMap<NomEmppermiso, NomEmppermisoViewModel>()
                 .ForMember(d => d.EmpNom, o => o.MapFrom(s => s.NomEmpleado.EmpNom))
                 .ForMember(d => d.TipoPermisoNombre, o => o.MapFrom(s => s.IdTipopermisoNavigation.TipopNombre));
-            CreateMap<NomTippermiso, NomTippermisoViewModel>();
+            CreateMap<NomTippermiso, NomTippermisoViewModel>().ReverseMap();
             CreateMap<Reconocimiento, ReconocimientoViewModel>();
-            CreateMap<Motivo, MotivoViewModel>();
+            CreateMap<Motivo, MotivoViewModel>().ReverseMap();
+            CreateMap<Capacitacione, CapacitacioneViewModel>().ReverseMap();
 
             // SIS: companies, places, modules and screens.
             CreateMap<SisCompania, SisCompaniaViewModel>();
-            CreateMap<SisPaise, sisPaiseViewModel>();
+            CreateMap<SisPaise, sisPaiseViewModel>().ReverseMap();
             CreateMap<SisCiudade, SisCiudadeViewModel>().ReverseMap();
             CreateMap<SisSector, SisSectorViewModel>().ReverseMap();
-            CreateMap<SisProvincium, SisProvinciumViewModel>();
-            CreateMap<Modulo, ModuloViewModel>();
-            CreateMap<SubModulo, SubModuloViewModel>();
+            CreateMap<SisProvincium, SisProvinciumViewModel>().ReverseMap();
+            CreateMap<Modulo, ModuloViewModel>().ReverseMap();
+            CreateMap<SubModulo, SubModuloViewModel>().ReverseMap();
+            CreateMap<SisUsuario, SisUsuarioViewModel>().ReverseMap();
             CreateMap<Pantalla, PantallaViewModel>().ReverseMap();
             CreateMap<PermisosUsuario, PermisosUsuariosViewModel>().ReverseMap();
         }

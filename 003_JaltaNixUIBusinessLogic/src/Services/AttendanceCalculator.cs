@@ -1,5 +1,7 @@
+using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.Utilities;
+using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.Services;
 
@@ -15,6 +17,64 @@ public static class AttendanceCalculator
     public const string Incompleto = "Incompleto";
 
     private static readonly TimeSpan OneDay = new TimeSpan(24, 0, 0);
+
+    /// <summary>
+    /// Un día por empleado y fecha con ponches (nom_ponchex) entre from y to: los ponches se toman
+    /// en pares entrada–salida; lo esperado sale del detalle del horario para ese día (el del
+    /// ponche, o si no el del empleado), descontando el descanso. Llega tarde quien ponchó su
+    /// entrada después del inicio de labor más la flexibilidad (si el horario es flexible); en
+    /// día festivo no se espera nada. Un número impar de ponches deja el día incompleto.
+    /// </summary>
+    public static async Task<List<AttendanceDay>> CalculateAsync(JaltanixContext db, string cia, DateOnly from,
+        DateOnly to, string? empCod, CancellationToken ct = default)
+    {
+        var punches = await db.NomPonchexes.AsNoTracking()
+            .Where(p => p.CiaCodigo == cia && p.Fecha >= from && p.Fecha <= to
+                        && (string.IsNullOrEmpty(empCod) || p.EmpCod == empCod))
+            .Select(p => new { p.EmpCod, p.Fecha, p.Hora, p.IdHorario, p.NomEmpleado!.EmpNom, EmpHorario = p.NomEmpleado.IdHorario })
+            .ToListAsync(ct);
+        var schedules = await db.EmpHorarios.AsNoTracking().Include(h => h.EmpHorariosDetalles).ToDictionaryAsync(h => h.Id, ct);
+        var holidays = (await db.DiasFestivos.Where(f => f.Fecha >= from && f.Fecha <= to).Select(f => f.Fecha).ToListAsync(ct)).ToHashSet();
+
+        return punches.GroupBy(p => (p.EmpCod, p.Fecha)).OrderBy(g => g.Key.EmpCod).ThenBy(g => g.Key.Fecha).Select(g =>
+        {
+            var first = g.First();
+            var times = g.Select(p => ConvertirHora(p.Hora)).Order().ToList();
+            var schedule = schedules.GetValueOrDefault(first.IdHorario ?? first.EmpHorario ?? 0);
+            var dayName = DayName(g.Key.Fecha.ToDateTime(TimeOnly.MinValue));
+            var detail = schedule?.EmpHorariosDetalles.FirstOrDefault(d => d.EmpDias?.Trim() == dayName
+                && !string.IsNullOrWhiteSpace(d.InicioLabor) && !string.IsNullOrWhiteSpace(d.FinalLabor));
+            var isHoliday = holidays.Contains(g.Key.Fecha);
+            var isComplete = times.Count % 2 == 0;
+            var incidents = new List<string>();
+
+            var ranges = times.Chunk(2).Select(r => r.Length == 2 ? $"{r[0]:hh\\:mm}–{r[1]:hh\\:mm}" : $"{r[0]:hh\\:mm}–").ToList();
+            var worked = times.Chunk(2).Where(r => r.Length == 2).Aggregate(TimeSpan.Zero, (t, r) => t + Span(r[0], r[1]));
+            var expected = TimeSpan.Zero;
+            var late = 0;
+            if (detail != null && !isHoliday)
+            {
+                var start = ConvertirHora(detail.InicioLabor);
+                expected = Span(start, ConvertirHora(detail.FinalLabor));
+                if (!string.IsNullOrWhiteSpace(detail.InicioDescanso) && !string.IsNullOrWhiteSpace(detail.FinalDescanso))
+                    expected -= Span(ConvertirHora(detail.InicioDescanso), ConvertirHora(detail.FinalDescanso));
+                var tolerance = schedule!.Flexible ? schedule.FlexibilidadEntrada ?? 0 : 0;
+                if ((times[0] - start).TotalMinutes > tolerance) late = (int)(times[0] - start).TotalMinutes;
+            }
+
+            if (isHoliday) incidents.Add(DiaFestivo);
+            if (late > 0) incidents.Add(LlegoTarde);
+            if (!isComplete) incidents.Add(Incompleto);
+            else if (worked < expected) incidents.Add(FaltaTiempo);
+            else if (worked > expected) incidents.Add(SobraTiempo);
+
+            return new AttendanceDay(g.Key.EmpCod!, first.EmpNom, g.Key.Fecha, dayName, schedule?.NomHorario,
+                ranges, isComplete, isHoliday, expected, worked, late, incidents);
+        }).ToList();
+    }
+
+    /// <summary>From start to end, past midnight when end is earlier.</summary>
+    private static TimeSpan Span(TimeSpan start, TimeSpan end) => end >= start ? end - start : end + OneDay - start;
 
     /// <summary>
     /// Nombre en español del día de la semana de la fecha.

@@ -1,6 +1,7 @@
 using DocumentFormat.OpenXml;
 using DocumentFormat.OpenXml.Packaging;
 using DocumentFormat.OpenXml.Wordprocessing;
+using System.IO;
 using System.Globalization;
 using DrawingMl = DocumentFormat.OpenXml.Drawing;
 using EmuDrawing = DocumentFormat.OpenXml.Drawing.Wordprocessing;

@@ -34,6 +34,13 @@ namespace JaltaNix.UI.WPF.Utilities
                 [Key.F7]  = ribbon.btnSave,
                 [Key.F11] = ribbon.BtnPrint,
             };
+            // Los botones del ribbon ejecutan los comandos del ViewModel base.
+            ribbon.btnNew.Command = viewModel.RibbonNewCommand;
+            ribbon.btnDelete.Command = viewModel.RibbonDeleteCommand;
+            ribbon.btnEdit.Command = viewModel.RibbonEditCommand;
+            ribbon.btnCancel.Command = viewModel.RibbonCancelCommand;
+            ribbon.btnSave.Command = viewModel.RibbonSaveCommand;
+            ribbon.BtnPrint.Command = viewModel.RibbonPrintCommand;
 
             // PreviewKeyDown (túnel): el atajo se ejecuta sólo si su botón está visible y habilitado.
             page.PreviewKeyDown += (s, e) =>

@@ -39,6 +39,15 @@ namespace JaltaNix.UI.WPF.Utilities
                 [Key.F5]  = ribbon.btnRefresh,
                 [Key.F11] = ribbon.BtnPrint,
             };
+            // Los botones del ribbon ejecutan los comandos del ViewModel base.
+            ribbon.btnNew.Command = viewModel.RibbonNewCommand;
+            ribbon.btnShow.Command = viewModel.RibbonShowCommand;
+            ribbon.btnDelete.Command = viewModel.RibbonDeleteCommand;
+            ribbon.btnRefresh.Command = viewModel.LoadCommand;
+            ribbon.btnExportExcel.Command = viewModel.RibbonExportExcelCommand;
+            ribbon.btnExportCsv.Command = viewModel.RibbonExportCsvCommand;
+            ribbon.BtnPrint.Command = viewModel.RibbonPrintCommand;
+            ribbon.btnHistory.Command = viewModel.RibbonHistoryCommand;
 
             // Preview (tunnelling) event, so the shortcut is seen before focused controls such as
             // the grid can consume F-keys.

@@ -370,6 +370,8 @@ public partial class JaltanixContext : DbContext
 
     public virtual DbSet<TiposNomina> TiposNominas { get; set; }
 
+    public virtual DbSet<TipoEvento> TipoEventos { get; set; }
+
     public virtual DbSet<TiposPrestamo> TiposPrestamos { get; set; }
 
     public virtual DbSet<VisitaCliente> VisitaClientes { get; set; }
@@ -1629,6 +1631,21 @@ public partial class JaltanixContext : DbContext
             entity.ToTable("tipos_nominas", "nom");
         });
 
+        modelBuilder.Entity<TipoEvento>(entity =>
+        {
+            entity.HasKey(e => e.Codigo);
+            entity.ToTable("tipo_evento");
+        });
+
+        modelBuilder.Entity<EmpleadoEvento>(entity =>
+        {
+            entity.ToTable("empleado_evento");
+            entity.HasOne(d => d.CiaCodigoNavigation).WithMany()
+                .HasForeignKey(d => d.CiaCodigo);
+            entity.HasOne(d => d.IdTipoEventoNavigation).WithMany(p => p.EmpleadoEventos)
+                .HasForeignKey(d => d.IdTipoEvento);
+        });
+
         modelBuilder.Entity<TiposPrestamo>(entity =>
         {
             entity.HasKey(e => e.TipoPrestamoId);
@@ -1662,6 +1679,16 @@ public partial class JaltanixContext : DbContext
             entity.HasKey(e => e.UniqueId);
             entity.ToTable("voucher_invoice");
         });
+
+        modelBuilder.Entity<ProgramVersion>(entity =>
+        {
+            entity.ToTable("program_versions");
+            entity.Property(e => e.PatchNotes).HasColumnType("json");
+        });
+
+        // Relationships restrict deletes, as in the live schema: a row still referenced is refused.
+        foreach (var foreignKey in modelBuilder.Model.GetEntityTypes().SelectMany(e => e.GetForeignKeys()))
+            foreignKey.DeleteBehavior = DeleteBehavior.ClientSetNull;
 
         // As in the live schema, a required text column defaults to '', a number to 0 and a flag to
         // false, so a form (or a script) that leaves one unset still saves; keys and foreign keys

@@ -73,12 +73,12 @@ namespace JaltaNix.UI.BusinessLogic.DataServices.Services
                 encabezado.TipoEstado = 'A';
                 encabezado.TipoEntradacnt = string.Empty;
                 encabezado.DocumentoEntradacnt = string.Empty;
-                encabezado.Id = (decimal)TipoNomina.Id;
+                encabezado.Id = TipoNomina.Id;
                 encabezado.TipoDiasFrecuencia = TipoNomina.TipoDiasFrecuencia;
                 // The new sequence is the caller's copy of TipoSecuencia plus one. For example, a
                 // type at sequence 7 opens period 8. If the caller's copy is out of date, this
                 // number can differ from the one stored below.
-                encabezado.TipoSecuencia = (decimal)(TipoNomina.TipoSecuencia + 1);
+                encabezado.TipoSecuencia = TipoNomina.TipoSecuencia + 1;
 
                 await dbContext.AddAsync(encabezado);
 

@@ -29,7 +29,7 @@ public partial class NominaRetornoDetalleViewModel : ObservableObject
     [ObservableProperty] private decimal balance_saldo_favor;
     [ObservableProperty] private decimal monto_saldo_favor;
 
-    /// <summary>Net to pay: salary, income, commission, vehicle and vacation less AFP, SFS, ISR, loans and discounts.</summary>
+    /// <summary>Net to pay: salary, income, commission, vehicle and vacation less AFP, SFS, ISR, insurance, loans and discounts.</summary>
     public decimal total => Emp_sue + Monto_ingresos + Monto_comision + Monto_vehiculo + Monto_vacaciones
-        - Monto_afp - Monto_sfs - Monto_isr - Monto_prest - Monto_desc;
+        - Monto_afp - Monto_sfs - Monto_isr - Monto_seguros - Monto_prest - Monto_desc;
 }

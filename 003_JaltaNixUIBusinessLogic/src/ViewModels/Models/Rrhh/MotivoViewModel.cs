@@ -1,9 +1,10 @@
 using CommunityToolkit.Mvvm.ComponentModel;
+using System.ComponentModel.DataAnnotations;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 
-public partial class MotivoViewModel : ObservableObject
+public partial class MotivoViewModel : ValidatableModel
 {
     [ObservableProperty] private int id;
-    [ObservableProperty] private string descripcion;
+    [Required(ErrorMessage = "La descripción del motivo es obligatoria")] [ObservableProperty] private string descripcion;
 }

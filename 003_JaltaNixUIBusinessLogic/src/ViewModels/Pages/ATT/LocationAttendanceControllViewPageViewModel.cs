@@ -15,7 +15,7 @@ using System.Diagnostics.CodeAnalysis;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT;
 
-public partial class LocationAttendanceControllViewPageViewModel : ObservableObject
+public partial class LocationAttendanceControllViewPageViewModel : Base.ListPageViewModel<PoncheLocalizacion, PoncheLocalizacionViewModel>
 {
     [ObservableProperty]
     private bool _showProgressBar = false;

@@ -9,6 +9,7 @@ using JaltaNix.Utilities;
 using System.ComponentModel.DataAnnotations;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq.Expressions;
+using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT;
 
@@ -18,8 +19,35 @@ public class ListTemporal
     public string Name { get; set; }
 }
 
-public partial class ScheduleFormPageViewModel : ObservableObject
+public partial class ScheduleFormPageViewModel : Base.FormPageViewModel<EmpHorario, EmpHorarioViewModel>
 {
+    /// <summary>
+    /// The page hands the list's row over as EmpHorario; StandardFormPage saves Item through the base with
+    /// the rules of Save and Delete below: a trimmed unique name, at most 44 weekly hours, no delete while an employee has it.
+    /// </summary>
+    partial void OnEmpHorarioChanged(EmpHorarioViewModel? value) => Item = value;
+
+    protected override async Task<string?> CheckSaveAsync(EmpHorario entity)
+    {
+        entity.NomHorario = entity.NomHorario.Trim();
+        entity.CodHorario = string.Empty;
+        if (entity.EmpHorariosDetalles.Sum(d => Hours.CalcularTiempoTranscurrido(d.InicioLabor ?? "", d.FinalLabor ?? "", d.InicioDescanso ?? "", d.FinalDescanso ?? "").TotalHours) > 44)
+            return "El horario supera el límite legal de 44 horas semanales";
+        using var dbContext = new JaltanixContext();
+        return await dbContext.EmpHorarios.AnyAsync(x => x.NomHorario == entity.NomHorario && x.Id != entity.Id) ? "Ya existe un horario con ese nombre" : null;
+    }
+
+    protected override Task<string?> CheckDeleteAsync(EmpHorario entity) => ScheduleViewPageViewModel.RefuseInUseAsync(entity.Id);
+
+    /// <summary>
+    /// A stored schedule is shown with its days (sorted) and weekly total, as LoadInclude reads them.
+    /// </summary>
+    public override async Task OpenAsync(bool isNew)
+    {
+        await base.OpenAsync(isNew);
+        if (!IsNew) await LoadInclude();
+    }
+
     [ObservableProperty]
 
     [NotNull]

@@ -18,8 +18,19 @@ using System.Threading.Tasks;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT
 {
-    public partial class ScheduleViewPageViewModel : ObservableObject
+    public partial class ScheduleViewPageViewModel : Base.ListPageViewModel<EmpHorario, EmpHorarioViewModel>
     {
+        /// <summary>
+        /// The page (StandardListPage) deletes through the base: a schedule an employee still has is refused, as Delete below does.
+        /// </summary>
+        protected override Task<string?> CheckDeleteAsync(EmpHorario entity) => RefuseInUseAsync(entity.Id);
+
+        internal static async Task<string?> RefuseInUseAsync(int id)
+        {
+            using var dbContext = new JaltanixContext();
+            return await dbContext.NomEmpleados.AnyAsync(x => x.IdHorario == id) ? "Este registro no se puede eliminar pues tiene datos dependientes" : null;
+        }
+
         #region Events
 
         public event EventHandler<EventArgs>? Notification;

@@ -1,5 +1,4 @@
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom.Roles;
 using JaltaNix.SharedKernel.WeakReferenceMessages;
 using JaltaNix.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;

@@ -10,11 +10,36 @@ using System;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
 using System.Threading.Tasks;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
+using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom
 {
-    public partial class DiscountTypeFormPageViewModel : ObservableObject
+    public partial class DiscountTypeFormPageViewModel : FormPageViewModel<TiposDescuento, TiposDescuentoViewModel>
     {
+        /// <summary>
+        /// The page (StandardFormPage) saves through the base with Save's rules: the session's company,
+        /// and no two discount types of one company with one name.
+        /// </summary>
+        protected override async Task<string?> CheckSaveAsync(TiposDescuento entity)
+        {
+            entity.CiaCodigo = SharedData.CiaCodigo;
+            using var dbContext = new JaltanixContext();
+            return await dbContext.TiposDescuentos.AnyAsync(x => x.CiaCodigo.Trim() == entity.CiaCodigo.Trim() && x.TipoNombre == entity.TipoNombre && x.IdTipo != entity.IdTipo)
+                ? "Ya existe un Descuento con ese nombre" : null;
+        }
+
+        /// <summary>
+        /// The [Código] link's search: the company's discount types.
+        /// </summary>
+        public async Task<List<TiposDescuentoViewModel>> GetLookupAsync()
+        {
+            using var dbContext = new JaltanixContext();
+            return Mapper.Map<List<TiposDescuentoViewModel>>(await dbContext.TiposDescuentos.Where(x => x.CiaCodigo == SharedData.CiaCodigo).AsNoTracking().ToListAsync());
+        }
+
+        public void SetAccount(string code) => Item!.CuentaDescuento = code;
+
         [ObservableProperty]
         public TiposDescuentoViewModel tiposDescuentoView;
         [ObservableProperty]

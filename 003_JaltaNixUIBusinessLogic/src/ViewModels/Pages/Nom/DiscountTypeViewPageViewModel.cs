@@ -12,11 +12,19 @@ using JaltaNix.Data.Data;
 using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations.Schema;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
+using JaltaNix.UI.BusinessLogic.Filtering;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
 
-public partial class DiscountTypeViewPageViewModel : ObservableObject
+public partial class DiscountTypeViewPageViewModel : ListPageViewModel<TiposDescuento, TiposDescuentoViewModel>
 {
+  /// <summary>
+  /// The page (StandardListPage) lists, as GetData does, the company's types newest first.
+  /// </summary>
+  protected override IQueryable<TiposDescuento> Query(JaltanixContext context, FilterCriteria criteria) =>
+    context.TiposDescuentos.Where(x => x.CiaCodigo == SharedData.CiaCodigo && x.IdTipo > 0).OrderByDescending(x => x.IdTipo);
+
   [ObservableProperty]
   private List<AuditoriumViewModel>? auditoriumList;
 

@@ -8,11 +8,42 @@ using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.FunctionsBanks;
 using System.ComponentModel.DataAnnotations;
+using JaltaNix.UI.BusinessLogic.Filtering;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
 
-public partial class SalaryAdvanceViewPageViewModel : ObservableObject
+public partial class SalaryAdvanceViewPageViewModel : ListPageViewModel<NomPrestamo, NomPrestamoViewModel>
 {
+    /// <summary>
+    /// Employee code the page filters by (FilterEmployee); empty lists every advance of the company.
+    /// </summary>
+    [ObservableProperty] private string? searchText;
+
+    [RelayCommand]
+    private Task Search() => Load();
+
+    protected override IQueryable<NomPrestamo> Query(JaltanixContext context, FilterCriteria criteria) =>
+        context.NomPrestamos.Where(x => x.CiaCodigo == SharedData.CiaCodigo && (string.IsNullOrEmpty(SearchText) || x.EmpCod == SearchText)).OrderByDescending(x => x.PrestamoId);
+
+    /// <summary>
+    /// As Delete: the accounting or bank document the advance generated is cancelled first; a
+    /// refused cancellation keeps the advance.
+    /// </summary>
+    protected override async Task<string?> CheckDeleteAsync(NomPrestamo entity)
+    {
+        using var dbContext = new JaltanixContext();
+        var tretra = await dbContext.Cntretras.FirstOrDefaultAsync(x => x.Doctra == entity.DocumentoGenerado && x.CiaCodigo == SharedData.CiaCodigo);
+        var cntreites = await dbContext.Cntreites.Where(x => x.Doctra == entity.DocumentoGenerado && x.CiaCodigo == SharedData.CiaCodigo).ToListAsync();
+        if (tretra == null || cntreites.Count == 0) return null;
+        var response = FunctionsBank.CancelAccountingOrBankDocument(tretra, cntreites, dbContext, true);
+        if (!response.Success) return response.Message;
+        await dbContext.SaveChangesAsync();
+        return null;
+    }
+
     [ObservableProperty]
     private bool verBool;
 

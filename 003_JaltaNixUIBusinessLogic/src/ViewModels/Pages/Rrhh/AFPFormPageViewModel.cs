@@ -7,11 +7,25 @@ using AutoMapper;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using System.ComponentModel.DataAnnotations;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
+using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 
-public partial class AFPFormPageViewModel : ObservableObject
+public partial class AFPFormPageViewModel : FormPageViewModel<NomAdmFondosp, NomAdmFondospViewModel>
 {
+    /// <summary>
+    /// The page (StandardFormPage) saves through the base with the rule of Save below: the name is
+    /// trimmed and no two AFPs share it.
+    /// </summary>
+    protected override async Task<string?> CheckSaveAsync(NomAdmFondosp entity)
+    {
+        entity.AdmFondoNombre = entity.AdmFondoNombre.Trim();
+        using var dbContext = new JaltanixContext();
+        return await dbContext.NomAdmFondosps.AnyAsync(x => x.AdmFondoNombre == entity.AdmFondoNombre && x.AdmFondosId != entity.AdmFondosId)
+            ? "Ya existe un AdmFondo con este nombre" : null;
+    }
+
     [ObservableProperty]
     private NomAdmFondospViewModel nomAdmFondosp;
 

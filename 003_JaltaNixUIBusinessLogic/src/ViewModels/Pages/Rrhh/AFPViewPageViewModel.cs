@@ -14,10 +14,11 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel.DataAnnotations;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 
-public partial class AFPViewPageViewModel : ObservableObject
+public partial class AFPViewPageViewModel : ListPageViewModel<NomAdmFondosp, NomAdmFondospViewModel>
 {
     #region Variables List
     [ObservableProperty]

@@ -7,11 +7,25 @@ using AutoMapper;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using System.ComponentModel.DataAnnotations;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
+using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
-    public partial class ARSFormPageViewModel : ObservableObject
+    public partial class ARSFormPageViewModel : FormPageViewModel<NomAdmRiesgo, NomAdmRiesgoViewModel>
     {
+        /// <summary>
+        /// The page (StandardFormPage) saves through the base with the rule of Save below: the
+        /// name is trimmed and no two ARS share it.
+        /// </summary>
+        protected override async Task<string?> CheckSaveAsync(NomAdmRiesgo entity)
+        {
+            entity.AdmRiesgoNombre = entity.AdmRiesgoNombre.Trim();
+            using var dbContext = new JaltanixContext();
+            return await dbContext.NomAdmRiesgos.AnyAsync(x => x.AdmRiesgoNombre == entity.AdmRiesgoNombre && x.AdmRiesgoId != entity.AdmRiesgoId)
+                ? "Ya existe un AdmRiesgo con este nombre" : null;
+        }
+
         [ObservableProperty]
         private NomAdmRiesgoViewModel nomAdmRiesgo;
 

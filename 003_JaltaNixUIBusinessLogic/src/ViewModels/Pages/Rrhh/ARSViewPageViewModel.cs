@@ -12,10 +12,11 @@ using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using System;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
-    public partial class ARSViewPageViewModel : ObservableObject
+    public partial class ARSViewPageViewModel : ListPageViewModel<NomAdmRiesgo, NomAdmRiesgoViewModel>
     {
         #region [ ======= Event ======= ]
 

@@ -8,6 +8,7 @@ using AutoMapper;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
 using Microsoft.EntityFrameworkCore;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -16,8 +17,21 @@ using System.Threading.Tasks;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 
-public partial class SanctionsTypeFormPageViewModel : ObservableObject
+public partial class SanctionsTypeFormPageViewModel : FormPageViewModel<NomTipoSancione, NomTipoSancioneViewModel>
 {
+    /// <summary>
+    /// The page (StandardFormPage) saves and deletes through the base, with the rules of Save and
+    /// Delete below: no two types with one name, and no delete while a sanction uses the type.
+    /// </summary>
+    protected override Task<string?> CheckSaveAsync(NomTipoSancione entity)
+    {
+        entity.TipoSanNota ??= string.Empty;
+        return Refusals.IfAnyAsync<NomTipoSancione>(x => x.TipoSanNombre == entity.TipoSanNombre && x.IdTipoSancion != entity.IdTipoSancion,
+            "Ya existe una TipoSancion con este nombre");
+    }
+
+    protected override Task<string?> CheckDeleteAsync(NomTipoSancione entity) => SanctionsTypeViewPageViewModel.RefuseInUseAsync(entity.IdTipoSancion);
+
     [ObservableProperty]
     public List<NomTipoSancioneViewModel>? listTipoSancionView;
 

@@ -15,11 +15,20 @@ using CommunityToolkit.Mvvm.Input;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 
 using Microsoft.EntityFrameworkCore;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 
-public partial class SanctionsTypeViewPageViewModel : ObservableObject
+public partial class SanctionsTypeViewPageViewModel : ListPageViewModel<NomTipoSancione, NomTipoSancioneViewModel>
 {
+    /// <summary>
+    /// The page (StandardListPage) deletes through the base: a type an employee sanction uses is
+    /// refused, as Delete below does.
+    /// </summary>
+    protected override Task<string?> CheckDeleteAsync(NomTipoSancione entity) => RefuseInUseAsync(entity.IdTipoSancion);
+
+    internal static Task<string?> RefuseInUseAsync(int id) => Refusals.IfAnyAsync<NomEmpSancione>(x => x.IdTipoSancion == id, Refusals.InUse);
+
 
     [ObservableProperty] private List<AuditoriumViewModel> auditoriumList;
     #region Properties

@@ -1,9 +1,7 @@
 using System.Windows;
 using JaltaNix.Data.Models;
-using JaltaNix.Data.Results;
 using JaltaNix.SharedKernel;
 using JaltaNix.UI.BusinessLogic.ViewModels.Base;
-using JaltaNix.UI.BusinessLogic.ViewModels.Generics;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.ATT;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT;
 using JaltaNix.UI.WPF.Utilities;
@@ -31,7 +29,7 @@ namespace JaltaNix.UI.WPF.Pages.ATT.Holidays
             this.uri = uri;
 
             // Attach to controls
-            this.Attach<DiasFestivo, DiasFestivosViewModel>(
+            StandardFormPage.Attach<DiasFestivo, DiasFestivosViewModel>(this,
                 customRibbon, ViewModel, msgbar, "Día feriado");
 
             //Copy the properties

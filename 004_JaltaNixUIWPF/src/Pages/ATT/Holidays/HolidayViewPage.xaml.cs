@@ -1,5 +1,4 @@
 using JaltaNix.Data.Models;
-using JaltaNix.Data.Models.Logs.Queries;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.ATT;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT;
 using JaltaNix.UI.WPF.Utilities;
@@ -21,7 +20,7 @@ namespace JaltaNix.UI.WPF.Pages.ATT.Holidays
         {
             InitializeComponent();
 
-            this.Attach<DiasFestivo, DiasFestivosViewModel>(
+            StandardListPage.Attach<DiasFestivo, DiasFestivosViewModel>(this,
                 customRibbon, ViewModel, FilterDataGrid, msgbar, OpenForm);
         }
 

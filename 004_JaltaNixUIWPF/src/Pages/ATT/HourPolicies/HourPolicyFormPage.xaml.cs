@@ -36,7 +36,7 @@ namespace JaltaNix.UI.WPF.Pages.ATT.HourPolicies
             customRibbon.btnDelete.Visibility = System.Windows.Visibility.Collapsed;
             // The ribbon gets the same flag as viewModel.Enabled. Edit, Cancel and a successful
             // save keep the two in step.
-            customRibbon.ButtonEnabled(enable: false, forceNotify: false);
+            customRibbon.ButtonEnabled(false, false);
 
             Mouse.OverrideCursor = Cursors.Wait;
             PerformLoad(viewModel);

@@ -33,7 +33,7 @@ namespace JaltaNix.UI.WPF.Pages.Config.CostCenter
 
             // Must run before Centro is assigned and Open starts, so the ribbon and alert bar are
             // hooked to the view model first.
-            this.Attach<Cntrecen, CntrecenViewModel>(customRibbon, ViewModel, msgbar, "Centro de costo");
+            StandardFormPage.Attach<Cntrecen, CntrecenViewModel>(this, customRibbon, ViewModel, msgbar, "Centro de costo");
             ViewModel.Centro = centro;
             
             // Fire-and-forget: the constructor returns before OpenAsync completes.

@@ -30,7 +30,7 @@ public partial class BankMaintenanceFormPage : Page
     private async void Page_Loaded(object sender, RoutedEventArgs e)
     {
         // The permission check uses the path of the list page that opened the form.
-        _ = await customRibbon.ValidPermision(this.uri);
+        await customRibbon.ValidPermision(this.uri);
     }
 
     private async void CodeLink_Click(object sender, RoutedEventArgs e)

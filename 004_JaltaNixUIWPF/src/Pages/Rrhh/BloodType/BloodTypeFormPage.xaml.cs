@@ -31,6 +31,6 @@ public partial class BloodTypeFormPage : Page
     {
         // The permission check uses the path of the list page that opened the form, not this
         // page's own.
-        _ = await customRibbon.ValidPermision(this.uri);
+        await customRibbon.ValidPermision(this.uri);
     }
 }

@@ -35,6 +35,6 @@ public partial class ChargeFormPage : Page
     {
         // The list page's source path is checked rather than this form's own, so the form gets the
         // rights of the page that opened it.
-        _ = await customRibbon.ValidPermision(this.uri);
+        await customRibbon.ValidPermision(this.uri);
     }
 }

@@ -3,7 +3,6 @@ using System.Windows.Controls;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 using JaltaNix.UI.WPF.Utilities;
-using JaltaNix.UI.WPF.Utilities.Navigation;
 
 namespace JaltaNix.UI.WPF.Pages.Rrhh.Recognition;
 
@@ -59,8 +58,8 @@ public partial class MotiveViewPage : Page
         // A main window pulls the tab out as its own window; a secondary window adds it as a tab
         // instead.
         if (Window.GetWindow(this) is MainWindow mainWindow)
-            mainWindow.tabControl.DisengageTab(tab, restore: false);
+            mainWindow.tabControl.DisengageTab(tab, false);
         else if (Window.GetWindow(this) is SecondaryWindow secondaryWindow)
-            secondaryWindow.tabSecondControl.AddTab(tab, restore: false);
+            secondaryWindow.tabSecondControl.AddTab(tab, false);
     }
 }

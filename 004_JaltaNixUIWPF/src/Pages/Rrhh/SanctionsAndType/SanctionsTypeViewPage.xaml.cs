@@ -3,7 +3,6 @@ using System.Windows;
 using System.Windows.Controls;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
-using JaltaNix.UI.WPF.Rrhh.SanctionsAndType;
 using JaltaNix.UI.WPF.Utilities;
 
 namespace JaltaNix.UI.WPF.Pages.Rrhh.SanctionsAndType;

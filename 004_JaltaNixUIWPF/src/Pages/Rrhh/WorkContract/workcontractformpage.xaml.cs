@@ -1,6 +1,5 @@
 using JaltaNix.Data.Data;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
-using JaltaNix.UI.WPF.UserControls.Components;
 using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.Utilities;
 
@@ -156,7 +155,7 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
 
                 byte[]? processedDocx = templateType is not null
                     ? await MLogic.Services.WordTemplatePdfService.ProcessAsync(
-                        templateId: templateType.Id,
+                        idType: templateType.Id,
                         placeholders: GetPlaceholders())
                     : null;
 

@@ -5,7 +5,6 @@ namespace JaltaNix.UI.WPF.Pages.Sis.City
 	using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Sis;
 	using JaltaNix.UI.WPF.Utilities;
 	using AutoMapper;
-	using AutoMapper.EquivalencyExpression;
 	using System;
 	using System.Windows;
 	using System.Windows.Controls;

@@ -1,5 +1,5 @@
 using System.Windows.Controls;
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Sis.Screens;
+using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Sis;
 
 namespace JaltaNix.UI.WPF.Pages.Sis.Screens;
 /// <summary>

@@ -1,5 +1,4 @@
 using JaltaNix.SharedKernel.WeakReferenceMessages;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.WarehousesModule;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages;
 using CommunityToolkit.Mvvm.Messaging;
 using System.Windows;

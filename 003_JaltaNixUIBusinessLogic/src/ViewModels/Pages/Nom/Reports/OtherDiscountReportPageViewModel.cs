@@ -151,6 +151,35 @@ public partial class OtherDiscountReportPageViewModel : ObservableObject
         ShowProgressBar = false;
     }
 
+    // One row per other discount of the company's payrolls, dated by the payroll's pay date; the
+    // amount is the discount type's.
+    private static async Task<List<OtherDiscountQueryResult>> QueryOtherDiscounts(FilterCriteria criteria)
+    {
+        using var dbContext = new JaltanixContext();
+        var (desde, hasta) = criteria.Range("Fecha");
+        var empleados = criteria.Codes("Empleado");
+        var nominas = criteria.Codes("TipoNomina").Select(int.Parse).ToList();
+        var tipos = criteria.Codes("TipoDescuento").Select(int.Parse).ToList();
+
+        return await (from o in dbContext.OtrosDescuentos
+                      join h in dbContext.Encabezados on new { Cia = o.CiaCodigo, o.Id, o.TipoSecuencia } equals new { Cia = h.CiaCodigo, h.Id, h.TipoSecuencia }
+                      where o.CiaCodigo == SharedData.CiaCodigo
+                            && (empleados.Count == 0 || empleados.Contains(o.EmpCod))
+                            && (nominas.Count == 0 || nominas.Contains(o.Id))
+                            && (tipos.Count == 0 || tipos.Contains(o.TipoId))
+                            && (desde == null || h.FechaPago >= desde) && (hasta == null || h.FechaPago <= hasta)
+                      orderby h.FechaPago
+                      select new OtherDiscountQueryResult
+                      {
+                          FechaDescuento = h.FechaPago,
+                          Monto = o.Tipo.TipoMonto,
+                          TipoSecuencia = o.TipoSecuencia,
+                          RecurrenciaId = o.Tipo.TipoRecurrente,
+                          TipoDescuentoNombre = o.Tipo.TipoNombre,
+                          NominaDescripcion = h.IdNavigation.TipoDescripcion
+                      }).ToListAsync();
+    }
+
     private OtherDiscountRowViewModel MapToRow(OtherDiscountQueryResult item) => new()
     {
         FechaDescuento = item.FechaDescuento,

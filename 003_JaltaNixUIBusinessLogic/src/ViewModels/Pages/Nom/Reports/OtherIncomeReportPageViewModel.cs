@@ -145,6 +145,35 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.Reports
             this.ShowProgressBar = false;
         }
 
+        // One row per other income of the company's payrolls, dated by the payroll's pay date;
+        // the amount is the income type's.
+        private async Task<List<OtherIncomeQueryResult>> QueryOtherIncomes(FilterCriteria criteria)
+        {
+            using var dbContext = new JaltanixContext();
+            var (desde, hasta) = criteria.Range("Fecha");
+            var empleados = criteria.Codes("Empleado");
+            var nominas = criteria.Codes("TipoNomina").Select(int.Parse).ToList();
+            var tipos = criteria.Codes("TipoIngreso").Select(int.Parse).ToList();
+
+            return await (from o in dbContext.OtrosIngresos
+                          join h in dbContext.Encabezados on new { Cia = o.CiaCodigo, o.Id, o.TipoSecuencia } equals new { Cia = h.CiaCodigo, h.Id, h.TipoSecuencia }
+                          where o.CiaCodigo == SharedData.CiaCodigo
+                                && (empleados.Count == 0 || empleados.Contains(o.EmpCod))
+                                && (nominas.Count == 0 || nominas.Contains(o.Id))
+                                && (tipos.Count == 0 || tipos.Contains(o.TipoId))
+                                && (desde == null || h.FechaPago >= desde) && (hasta == null || h.FechaPago <= hasta)
+                          orderby h.FechaPago
+                          select new OtherIncomeQueryResult
+                          {
+                              FechaIngreso = h.FechaPago,
+                              Monto = o.Tipo.TipoMonto,
+                              TipoSecuencia = o.TipoSecuencia,
+                              RecurrenciaId = o.Tipo.TipoRecurrente,
+                              TipoIngresoNombre = o.Tipo.TipoNombre,
+                              NominaDescripcion = h.IdNavigation.TipoDescripcion
+                          }).ToListAsync();
+        }
+
         /// <summary>
         /// Names are trimmed before display.
         /// </summary>

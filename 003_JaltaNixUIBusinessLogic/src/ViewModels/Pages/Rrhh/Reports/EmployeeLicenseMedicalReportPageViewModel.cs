@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
+using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
 
@@ -170,6 +171,45 @@ public partial class EmployeeLicenseMedicalReportPageViewModel : ObservableObjec
       this.appliedCriteria = criteria;
       await this.GetData(criteria);
       ShowProgressBar = false;
+   }
+
+   // The company's medical leaves that match every filter of the panel; the date range is read
+   // against the start or the end date as "En Base a Fecha" says.
+   private async Task GetData(FilterCriteria criteria)
+   {
+      using var dbContext = new JaltanixContext();
+      var empleados = criteria.Codes("Empleado");
+      var tipos = criteria.Codes("TipoLicencia").Select(int.Parse).ToList();
+      var departamentos = criteria.Codes("Departamento");
+      var autorizadores = criteria.Codes("AutorizadaPor");
+      var (desde, hasta) = criteria.Range("Fecha");
+      var porFinal = criteria.Text("BaseFecha") == FechaFinal;
+      var soloHospitalarias = criteria.Flag("EsHospitalaria");
+      var medico = criteria.Text("Medico");
+      var nota = criteria.Text("Nota");
+
+      ListLicenciaMedica = await (from l in dbContext.NomLicenciasMedicas
+                                  where l.CiaCodigo == SharedData.CiaCodigo
+                                        && (empleados.Count == 0 || empleados.Contains(l.EmpCod))
+                                        && (tipos.Count == 0 || tipos.Contains(l.IdTipoLicencia))
+                                        && (departamentos.Count == 0 || departamentos.Contains(l.NomEmpleado.DepCodigo))
+                                        && (autorizadores.Count == 0 || autorizadores.Contains(l.LicAutorizada))
+                                        && (desde == null || (porFinal ? l.LicFechaFinal : l.LicFechaInicial) >= desde)
+                                        && (hasta == null || (porFinal ? l.LicFechaFinal : l.LicFechaInicial) <= hasta)
+                                        && (!soloHospitalarias || l.EsHospitalaria)
+                                        && (string.IsNullOrEmpty(medico) || l.LicMedico.Contains(medico))
+                                        && (string.IsNullOrEmpty(nota) || l.LicNota.Contains(nota))
+                                  orderby l.LicFechaInicial
+                                  select new NomLicenciasMedicaViewModel
+                                  {
+                                     CiaCodigo = l.CiaCodigo, EmpCod = l.EmpCod, IdLicencia = l.IdLicencia, IdTipoLicencia = l.IdTipoLicencia,
+                                     LicFechaAdd = l.LicFechaAdd, LicFechaInicial = l.LicFechaInicial, LicFechaFinal = l.LicFechaFinal,
+                                     LicFechaEfectiva = l.LicFechaEfectiva, LicDias = l.LicDias, LicAutorizada = l.LicAutorizada,
+                                     LicMedico = l.LicMedico, LicReferencia = l.LicReferencia, LicNota = l.LicNota, EsHospitalaria = l.EsHospitalaria,
+                                     EmpNom = l.NomEmpleado.EmpNom, TipoLicNombre = l.IdTipoLicenciaNavigation.TipoLicNombre,
+                                     NameAutorizador = dbContext.NomEmpleados.Where(e => e.CiaCodigo == l.CiaCodigo && e.EmpCod == l.LicAutorizada)
+                                        .Select(e => e.EmpNom).FirstOrDefault()
+                                  }).ToListAsync();
    }
 
    public DataTable FilterData()

@@ -4,6 +4,7 @@ using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.Utilities;
 using CommunityToolkit.Mvvm.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
+using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
 
@@ -50,5 +51,29 @@ public partial class InfotepSheetReportPageViewModel : ObservableObject
         await GetData();
 
         ShowProgressBar = false;
+    }
+
+    // The month's INFOTEP sheet as fixed-width lines: a header (E, RNC, MMyyyy), one line per
+    // employee with the salary the company's closed payrolls of that type paid in the month
+    // (D, cédula, name, amount) and a summary (S, lines, total). ExcluirEmpleado leaves out
+    // employees who were paid nothing.
+    private async Task GetData()
+    {
+        using var db = new JaltanixContext();
+        var rows = await db.NomEmpleados
+            .Where(e => e.CiaCodigo == SharedData.CiaCodigo && (SelectedTiposNomina == 0 || e.TipoNominaId == SelectedTiposNomina))
+            .OrderBy(e => e.EmpCod)
+            .Select(e => new
+            {
+                e.EmpCed, e.EmpNom,
+                Salario = db.Detalles.Where(d => d.CiaCodigo == e.CiaCodigo && d.EmpCod == e.EmpCod && d.Encabezado.TipoEstado == 'C'
+                                                 && d.Encabezado.FechaPago.Year == MonthToList.Year && d.Encabezado.FechaPago.Month == MonthToList.Month)
+                    .Sum(d => (decimal?)(d.EmpSue + d.MontoVacaciones + d.Comision + d.OtrosIngresos)) ?? 0
+            }).ToListAsync();
+        if (ExcluirEmpleado) rows = rows.Where(r => r.Salario > 0).ToList();
+
+        Registros = [$"EIT{SharedData.RNC.Trim(),-11}{MonthToList:MMyyyy}",
+            .. rows.Select(r => $"D{r.EmpCed.Replace("-", "").Trim(),-11}{r.EmpNom?.Trim(),-50}{r.Salario,16:0.00}"),
+            $"S{rows.Count:000000}{rows.Sum(r => r.Salario),16:0.00}"];
     }
 }

@@ -1,3 +1,5 @@
+using JaltaNix.Data.Data;
+using Microsoft.EntityFrameworkCore;
 using JaltaNix.UI.BusinessLogic.Filtering;
 using JaltaNix.UI.BusinessLogic.Filtering.Fields;
 using JaltaNix.Utilities;
@@ -69,6 +71,50 @@ public partial class ListingIR13ReportViewModel : ObservableObject
         await GetData(criteria);
 
         ShowProgressBar = false;
+    }
+
+    // One row per employee with what the company's closed payrolls paid in the year (by pay
+    // date), plus the year's Christmas salary and, when BoniFilter is on, its bonus.
+    private async Task GetData(FilterCriteria criteria)
+    {
+        var year = (criteria.Value<DateTime?>("Year") ?? DateTime.Now).Year;
+        using var db = new JaltanixContext();
+        var lines = await db.Detalles
+            .Where(d => d.CiaCodigo == SharedData.CiaCodigo && d.Encabezado.TipoEstado == 'C' && d.Encabezado.FechaPago.Year == year)
+            .GroupBy(d => d.EmpCod)
+            .Select(g => new
+            {
+                EmpCod = g.Key,
+                Sueldo = g.Sum(d => d.EmpSue),
+                Vacaciones = g.Sum(d => d.MontoVacaciones),
+                Comision = g.Sum(d => d.Comision),
+                Otros = g.Sum(d => d.OtrosIngresos + (d.MontoVehiculo ?? 0)),
+                Afp = g.Sum(d => d.DescAfp + d.DescSfs),
+                Isr = g.Sum(d => d.DescIsr)
+            }).ToListAsync();
+        var regalia = await db.NomRegalia.Where(r => r.CiaCodigo == SharedData.CiaCodigo && r.Ano == year)
+            .GroupBy(r => r.EmpCod).ToDictionaryAsync(g => g.Key ?? "", g => g.Sum(r => r.Regalia));
+        var yearText = year.ToString();
+        var bonificacion = BoniFilter
+            ? await db.NomBonificacions.Where(b => b.CiaCodigo == SharedData.CiaCodigo && b.Ano == yearText)
+                .GroupBy(b => b.EmpCod).ToDictionaryAsync(g => g.Key ?? "", g => g.Sum(b => b.Monto))
+            : [];
+        var empleados = await db.NomEmpleados.Where(e => e.CiaCodigo == SharedData.CiaCodigo)
+            .ToDictionaryAsync(e => e.EmpCod, e => new { e.EmpNom, e.EmpCed });
+
+        ListTemp = lines.OrderBy(l => l.EmpCod).Select((l, i) =>
+        {
+            var reg = regalia.GetValueOrDefault(l.EmpCod);
+            var bon = bonificacion.GetValueOrDefault(l.EmpCod);
+            var emp = empleados.GetValueOrDefault(l.EmpCod);
+            return new Temp
+            {
+                cantidad = (i + 1).ToString(), codigo = l.EmpCod, nombre = emp?.EmpNom?.Trim(), cedula = emp?.EmpCed?.Trim(),
+                sueldos = l.Sueldo + l.Vacaciones, vacaciones = l.Vacaciones, comision = l.Comision,
+                otrosre = l.Otros + l.Comision, regalia = reg, bonificacion = bon, otrospagos = reg + bon,
+                totalpag = l.Sueldo + l.Vacaciones + l.Otros + l.Comision + reg + bon, afp = l.Afp, isr = l.Isr
+            };
+        }).ToList();
     }
 
     public DataTable FilterData()
