@@ -37,7 +37,9 @@ INSERT INTO pantalla (id_modulo, nombre, ruta) VALUES
     (1, 'Sucursales', '/Pages/Config/Branch/BranchViewPage.xaml'),
     (1, 'Bancos Comerciales', '/Pages/Rrhh/BankMaintenance/BankMaintenanceViewPage.xaml'),
     (1, 'Bonificacion', '/Pages/Rrhh/Bonus/BonusFormPage.xaml'),
+    (1, 'Empleados', '/Pages/Rrhh/Employee/EmployeeViewPage.xaml'),
     (1, 'Ajuste Salarial', '/Pages/Rrhh/SalaryAdjustment/SalaryAdjustmentFormPage.xaml'),
+    (1, 'Ajuste Salarial por escala', '/Pages/Rrhh/GroupScaleSalaryAdjustment/GroupScaleSalaryAdjustmentFormPage.xaml'),
     (1, 'Amonestaciones', '/Pages/Rrhh/AdmonitionAndType/AdmonitionViewPage.xaml'),
     (1, 'Ausencias', '/Pages/Rrhh/Absence/AbsenceViewPage.xaml'),
     (1, 'Licencias Medicas', '/Pages/Rrhh/MedicalLicenseAndType/MedicalLicenseViewPage.xaml'),
@@ -59,6 +61,12 @@ INSERT INTO pantalla (id_modulo, nombre, ruta) VALUES
     (1, 'Planilla de Infotep', '/Pages/Rrhh/Reports/InfotepSheetReportPage.xaml'),
     (1, 'Planilla de Autodeterminación', '/Pages/Rrhh/Reports/ListingSelf-determinationPage.xaml'),
     (1, 'Cambio estado de empleado', '/Pages/Rrhh/EmployeeStatusChange/EmployeeStatusChangeFormPage.xaml'),
+    (1, 'Reporte de IR-13', '/Pages/Rrhh/Reports/ListingtIR13Page.xaml'),
+    (1, 'Reporte Amonestaciones de Empleados', '/Pages/Rrhh/Reports/EmployeeAdmonitionReportPage.xaml'),
+    (1, 'Reporte Sanciones de Empleados', '/Pages/Rrhh/Reports/EmployeeSanctionsReportPage.xaml'),
+    (1, 'Planilla de Personal Fijo', '/Pages/Rrhh/Reports/FixedEmployeeSheetReportPage.xaml'),
+    (1, 'Configuración TSS', '/Pages/Rrhh/TssConfiguration/TssConfigurationViewPage.xaml'),
+    (1, 'Configuracion Representante Legal', '/Pages/Rrhh/LegalRepresentative/LegalRepresentativePage.xaml'),
     (3, 'Ajuste de compensación de horas', '/Pages/ATT/CompensationAdjustment/CompensationAdjustmentViewPage.xaml'),
     (3, 'Días Feriados', '/Pages/ATT/Holidays/HolidayViewPage.xaml'),
     (3, 'Horarios', '/Pages/ATT/Schedules/ScheduleViewPage.xaml'),
@@ -99,7 +107,14 @@ INSERT INTO pantalla (id_modulo, nombre, ruta) VALUES
     (4, 'Provincias', '/Pages/Sis/Province/ProvidenceViewPage.xaml'),
     (4, 'Ciudades', '/Pages/Sis/City/CityViewPage.xaml'),
     (4, 'Sectores', '/Pages/Sis/District/DistrictViewPage.xaml'),
-    (4, 'Contraseña', '/Pages/Sis/Password/PasswordFormPage.xaml');
+    (4, 'Contraseña', '/Pages/Sis/Password/PasswordFormPage.xaml'),
+    (4, 'Mapas', '/Utilities/MapViewPage.xaml'),
+    (4, 'Auditoría', '/Pages/Sis/Audit/AuditViewPage.xaml'),
+    (4, 'Plantillas de Reportes', '/Pages/Sis/ReportTemplate/ReportTemplateManagerPage.xaml'),
+    (4, 'Generar Documento', '/Pages/Sis/ReportTemplate/ReportGeneratorPage.xaml');
+
+INSERT INTO tipo_identificacion (id, tipo_ident) VALUES (1, 'Cédula'), (2, 'Pasaporte');
+SELECT setval(pg_get_serial_sequence('tipo_identificacion', 'id'), 2);
 
 INSERT INTO permisos_usuario (id_usuario, cia_codigo, id_pantalla, visualizar, editar, borrar, imprimir)
 SELECT 1, '0001', id, true, true, true, true FROM pantalla;

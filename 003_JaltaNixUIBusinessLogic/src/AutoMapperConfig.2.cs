@@ -79,6 +79,11 @@ namespace JaltaNix.UI.BusinessLogic
             CreateMap<Reloj, RelojViewModel>().ReverseMap();
             CreateMap<TipoEvento, JaltaNix.UI.BusinessLogic.ViewModels.Models.TipoEventoViewModel>().ReverseMap();
             CreateMap<NomEmpleadoEmpHorario, EmployeeAssignmentRowViewModel>().ReverseMap();
+            CreateMap<NomEmpleado, ScheduleAdjustmentRowViewModel>().ReverseMap();
+            CreateMap<NomPonchex, PoncheViewModel>().ForMember(d => d.HoraGuardada, o => o.MapFrom(s => s.Hora)).ForMember(d => d.Cargo, o => o.MapFrom(s => s.NomEmpleado != null ? s.NomEmpleado.EmpCargo : null)).ForMember(d => d.TieneUbicacion, o => o.MapFrom(s => s.JsonDataEmploye != null));
+            CreateMap<PoncheViewModel, NomPonchex>();
+            CreateMap<NomHorasExtra, CompensationHourViewModel>().ForMember(d => d.Codigo, o => o.MapFrom(s => s.EmpCod)).ForMember(d => d.Nombre, o => o.MapFrom(s => s.NomEmpleado != null ? s.NomEmpleado.EmpNom : null)).ForMember(d => d.Tipo, o => o.MapFrom(s => 2)).ForMember(d => d.TipoHora, o => o.MapFrom(s => "Extras")).ForMember(d => d.TipoNomina, o => o.MapFrom(s => s.TipNom)).ForMember(d => d.Secuencia, o => o.MapFrom(s => s.NominaSecuenciaId)).ForMember(d => d.Horas, o => o.MapFrom(s => s.CantHoras)).ForMember(d => d.AutorizadoPor, o => o.MapFrom(s => s.Autorizado));
+            CreateMap<CompensationHourViewModel, NomHorasExtra>().ForMember(d => d.TipNom, o => o.MapFrom(s => s.TipoNomina)).ForMember(d => d.NominaSecuenciaId, o => o.MapFrom(s => s.Secuencia)).ForMember(d => d.CantHoras, o => o.MapFrom(s => s.Horas)).ForMember(d => d.Autorizado, o => o.MapFrom(s => s.AutorizadoPor));
             CreateMap<NomEmpleadoPoncheLocalizacion, NomEmpleadoPoncheLocalizacionViewModel>().ReverseMap();
 
             // Rrhh: employees and their catalogues, absences, sanctions, settlements.
@@ -88,7 +93,7 @@ namespace JaltaNix.UI.BusinessLogic
             CreateMap<NomNacionalidade, NomNacionalidadeViewModel>().ReverseMap();
             CreateMap<NomTipoSangre, NomTipoSangreViewModel>().ReverseMap();
             CreateMap<NomNivelesAcademico, NomNivelesAcademicoViewModel>().ReverseMap();
-            CreateMap<NomEmpsueldo, NomEmpSueldoViewModel>();
+            CreateMap<NomEmpsueldo, NomEmpSueldoViewModel>().ReverseMap();
             CreateMap<NomFamiliare, NomFamiliareViewModel>().ReverseMap();
             CreateMap<NomAdmFondosp, NomAdmFondospViewModel>().ReverseMap();
             CreateMap<NomAdmRiesgo, NomAdmRiesgoViewModel>().ReverseMap();
@@ -105,8 +110,10 @@ namespace JaltaNix.UI.BusinessLogic
             CreateMap<NomEmpAmonestacione, NomEmpAmonestacioneViewModel>().ReverseMap();
             CreateMap<NomTipoAmonestacion, NomTipoAmonestacionViewModel>().ReverseMap();
             CreateMap<NomConfLiquidacionInfo, NomConfLiquidacionInfoViewModel>().ReverseMap();
-            CreateMap<NomLiquidacion, NomLiquidacionViewModel>();
-            CreateMap<NomSolicitudVacacione, NomSolicitudVacacioneViewModel>();
+            CreateMap<NomLiquidacion, NomLiquidacionViewModel>().ForMember(d => d.NombreEmpleado, o => o.MapFrom(s => s.NomEmpleado!.EmpNom)).ReverseMap().ForMember(d => d.NomEmpleado, o => o.Ignore());
+            CreateMap<NomSolicitudVacacione, NomSolicitudVacacioneViewModel>().ForMember(d => d.EmpNom, o => o.MapFrom(s => s.NomEmpleado!.EmpNom)).ReverseMap().ForMember(d => d.NomEmpleado, o => o.Ignore());
+            CreateMap<NomVacacione, NomVacacioneViewModel>().ReverseMap();
+            CreateMap<RazonLiquidacion, RazonLiquidacionViewModel>().ReverseMap();
             CreateMap<NomLicenciasMedica, NomLicenciasMedicaViewModel>()
                 .ForMember(d => d.EmpNom, o => o.MapFrom(s => s.NomEmpleado!.EmpNom))
                 .ForMember(d => d.TipoLicNombre, o => o.MapFrom(s => s.IdTipoLicenciaNavigation.TipoLicNombre));
@@ -116,6 +123,9 @@ namespace JaltaNix.UI.BusinessLogic
                 .ForMember(d => d.TipoPermisoNombre, o => o.MapFrom(s => s.IdTipopermisoNavigation.TipopNombre));
             CreateMap<NomTippermiso, NomTippermisoViewModel>().ReverseMap();
             CreateMap<Reconocimiento, ReconocimientoViewModel>();
+            CreateMap<ReconocimientoViewModel, Reconocimiento>();
+            CreateMap<NomLicenciasMedicaViewModel, NomLicenciasMedica>();
+            CreateMap<NomEmppermisoViewModel, NomEmppermiso>();
             CreateMap<Motivo, MotivoViewModel>().ReverseMap();
             CreateMap<Capacitacione, CapacitacioneViewModel>().ReverseMap();
 

@@ -5,7 +5,7 @@ using JaltaNix.Utilities;
 
 namespace JaltaNix.Tests;
 
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class AttendanceCalculatorTests
 {
     public AttendanceCalculatorTests() => (SharedData.UsuaItem, SharedData.id, SharedData.CiaCodigo) = (1m, 1m, "0001");

@@ -9,7 +9,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.Tests;
 
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class AttendanceTests
 {
     public AttendanceTests() => (SharedData.UsuaItem, SharedData.id, SharedData.CiaCodigo) = (1m, 1m, "0001");

@@ -12,7 +12,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.Tests;
 
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class BusinessLogicTests
 {
     public BusinessLogicTests() => (SharedData.UsuaItem, SharedData.id, SharedData.CiaCodigo) = (1m, 1m, "0001");

@@ -7,7 +7,7 @@ using Npgsql;
 
 namespace JaltaNix.Tests;
 
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class DataTests(DatabaseFixture db)
 {
     private static async Task QueryEverySet(DbContext context)

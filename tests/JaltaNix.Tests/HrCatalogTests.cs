@@ -16,7 +16,7 @@ namespace JaltaNix.Tests;
 /// HR catalogs (#22–#32) through the view models their pages drive: a form opened as the list
 /// hands it over and saved with the ribbon, the list loaded, an edit, and the delete rules.
 /// </summary>
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class HrCatalogTests
 {
     private const string InUse = "Este registro no se puede eliminar pues tiene datos dependientes";

@@ -13,7 +13,7 @@ using Microsoft.EntityFrameworkCore;
 namespace JaltaNix.Tests;
 
 /// <summary>HR catalogs #33–#42 through the view models their pages drive.</summary>
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class HrTypeTests
 {
     private const string InUse = "Este registro no se puede eliminar pues tiene datos dependientes";

@@ -7,7 +7,7 @@ using EncryptionHelper = JaltaNix.Utilities.EncryptionHelper;
 
 namespace JaltaNix.Tests;
 
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class LauncherTests(DatabaseFixture db)
 {
     private async Task<string> ScratchAsync(string name)

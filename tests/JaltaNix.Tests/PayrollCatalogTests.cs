@@ -9,7 +9,7 @@ using Microsoft.EntityFrameworkCore;
 namespace JaltaNix.Tests;
 
 /// <summary>Payroll catalogs and transactions: types, advances, commissions, per-capita, other income and discounts.</summary>
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class PayrollCatalogTests
 {
     private const string InUse = "Este registro no se puede eliminar pues tiene datos dependientes";
@@ -144,7 +144,7 @@ public class PayrollCatalogTests
         Assert.Equal("Debe seleccionar un tipo de avance", await Save(new SalaryAdvanceFormPageViewModel(), new NomPrestamoViewModel(), p => (p.EmpCod, p.PreMonto) = ("AVA1", 100)));
         var type = new TiposPrestamo { CiaCodigo = "0001", TipoPrestamoNombre = "Personal" };
         await Store(type);
-        Assert.Equal(Added, await Save(new SalaryAdvanceFormPageViewModel(), new NomPrestamoViewModel(), p => (p.EmpCod, p.PreMonto, p.TipoPrestamoId) = ("AVA1", 3000, type.TipoPrestamoId)));
+        Assert.Equal(Added, await Save(new SalaryAdvanceFormPageViewModel(), new NomPrestamoViewModel { EmpCod = "AVA1" }, p => (p.PreMonto, p.TipoPrestamoId) = (3000, type.TipoPrestamoId)));
 
         var list = new SalaryAdvanceViewPageViewModel { SearchText = "AVA1" };
         await list.SearchCommand.ExecuteAsync(null);
@@ -160,9 +160,9 @@ public class PayrollCatalogTests
     {
         await Employee("COM1");
         var closed = await Payroll('C');
-        var form = new CommissionFormPageViewModel { Comision = new ComisioneViewModel() };
+        // As EmployeeActions opens it: a new commission for the employee.
+        var form = new CommissionFormPageViewModel { Comision = new ComisioneViewModel { EmpCod = "COM1", CiaCodigo = "0001" } };
         await form.OpenAsync(true);
-        await form.SetEmployeeAsync("COM1");
         form.Item!.Monto = 750;
         (form.Item.Id, form.Item.TipoSecuencia) = (closed.Id, closed.TipoSecuencia);
         await form.RibbonSaveCommand.ExecuteAsync(null);

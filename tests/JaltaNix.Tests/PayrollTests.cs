@@ -15,7 +15,7 @@ namespace JaltaNix.Tests;
 /// with a 2,000 income (counts for AFP, SFS and ISR) and a loan (instalment 1,000, balance 2,500);
 /// employee 2 earns 100,000; AFP 2.87 %, SFS 3.04 %, the 2026 ISR brackets.
 /// </summary>
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class PayrollTests
 {
     public PayrollTests() => (SharedData.UsuaItem, SharedData.id, SharedData.CiaCodigo) = (1m, 1m, "0001");

@@ -9,7 +9,7 @@ using Microsoft.EntityFrameworkCore;
 namespace JaltaNix.Tests;
 
 /// <summary>Start of the program on the seeded database: login, company, menu and permissions.</summary>
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class ShellTests
 {
     /// <summary>

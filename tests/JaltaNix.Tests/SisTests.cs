@@ -13,7 +13,7 @@ using Microsoft.EntityFrameworkCore;
 namespace JaltaNix.Tests;
 
 /// <summary>System administration: users and their permissions, the menu's rows, places, one's own password.</summary>
-[Collection("database")]
+[Collection("database"), FreshDatabase]
 public class SisTests
 {
     private const string InUse = "Este registro no se puede eliminar pues tiene datos dependientes";

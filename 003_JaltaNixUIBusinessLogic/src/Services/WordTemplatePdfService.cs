@@ -165,10 +165,10 @@ namespace JaltaNix.UI.BusinessLogic.Services
         }
 
         /// <summary>
-        /// Devuelve (Name, TemplateFile) de la plantilla con ese Id,
+        /// Devuelve (nombre, bytes) de la plantilla con ese Id,
         /// o null si no existe.
         /// </summary>
-        public static async Task<(string Name, byte[] TemplateFile)?> GetTemplateBytesAsync(int id)
+        public static async Task<(string fileName, byte[] bytes)?> GetTemplateBytesAsync(int id)
         {
             using var db = new JaltanixContext();
             var t = await db.ReportTemplates

@@ -46,7 +46,7 @@ public static class FunctionCsv
 
     private static void Write(IEnumerable<string?> header, IEnumerable<IEnumerable<string?>> rows, string? fileName)
     {
-        string? path = fileName is null ? PickFile("CSV (*.csv)|*.csv", "") : Report.FileView() + fileName + ".csv";
+        string? path = fileName is null ? PickFile("CSV (*.csv)|*.csv", "") : JaltaNix.Utilities.Routes.Report.FileView() + fileName + ".csv";
         if (path is null) return;
         File.WriteAllLines(path, rows.Prepend(header).Select(r => string.Join(",", r.Select(Quote))), Encoding.UTF8);
     }

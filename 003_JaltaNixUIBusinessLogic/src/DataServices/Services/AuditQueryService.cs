@@ -25,6 +25,8 @@ public class AuditQueryService
         : $"%{filtros.Texto.Trim()}%";
 
     int skip = pageIndex * pageSize;
+    // fecha_hora is timestamp without time zone; a plain DateTime would be sent as timestamptz.
+    static Npgsql.NpgsqlParameter Ts(DateTime d) => new() { Value = d, NpgsqlDbType = NpgsqlTypes.NpgsqlDbType.Timestamp };
 
     // 1. Total de grupos (para paginación)
     var totalGrupos = await dbContext.Database
@@ -32,7 +34,7 @@ public class AuditQueryService
     SELECT COALESCE(a.id_transaccion::text, 'row-' || a.id::text) AS group_key
     FROM sis.auditoria a
     WHERE TRIM(a.compania) = {cia}
-      AND a.fecha_hora BETWEEN {filtros.FechaInicio} AND {filtros.FechaFin}
+      AND a.fecha_hora BETWEEN {Ts(filtros.FechaInicio)} AND {Ts(filtros.FechaFin)}
       AND ({filtros.UsuarioId} = 0 OR a.usuario_id = {filtros.UsuarioId})
       AND ({accion} = '' OR a.tipo_accion = {accion})
       AND ({texto} = '' OR a.tabla ILIKE {texto} OR a.proceso ILIKE {texto} OR a.llave_primaria ILIKE {texto})
@@ -50,7 +52,7 @@ public class AuditQueryService
        COUNT(DISTINCT a.tabla)::int AS ""TotalTablas""
 FROM sis.auditoria a
 WHERE TRIM(a.compania) = {cia}
-  AND a.fecha_hora BETWEEN {filtros.FechaInicio} AND {filtros.FechaFin}
+  AND a.fecha_hora BETWEEN {Ts(filtros.FechaInicio)} AND {Ts(filtros.FechaFin)}
   AND ({filtros.UsuarioId} = 0 OR a.usuario_id = {filtros.UsuarioId})
   AND ({accion} = '' OR a.tipo_accion = {accion})
   AND ({texto} = '' OR a.tabla ILIKE {texto} OR a.proceso ILIKE {texto} OR a.llave_primaria ILIKE {texto})

@@ -10,5 +10,8 @@ public partial class NomEmpSueldoViewModel : ObservableObject
     [ObservableProperty] private decimal empsActual;
     [ObservableProperty] private decimal empsNuevo;
     [ObservableProperty] private string? empsMotivo;
+    [ObservableProperty] private string? empsHora;
+    [ObservableProperty] private string? empsAutorizado;
+    [ObservableProperty] private string? empsUsuario;
     [ObservableProperty] private int id;
 }

@@ -1,11 +1,13 @@
 using CommunityToolkit.Mvvm.ComponentModel;
+using System.ComponentModel.DataAnnotations;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 
-public partial class NomSolicitudVacacioneViewModel : ObservableObject
+public partial class NomSolicitudVacacioneViewModel : ValidatableModel
 {
     [ObservableProperty] private string? ciaCodigo;
-    [ObservableProperty] private string? empCod;
+    [Required(ErrorMessage = "El empleado es obligatorio")] [ObservableProperty] private string? empCod;
+    [ObservableProperty] private string? empNom;
     [ObservableProperty] private decimal dias;
     [ObservableProperty] private DateOnly fechaInicial;
     [ObservableProperty] private DateOnly fechaFinal;

@@ -1,9 +1,10 @@
 using CommunityToolkit.Mvvm.ComponentModel;
+using System.ComponentModel.DataAnnotations;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 
-public partial class RazonLiquidacionViewModel : ObservableObject
+public partial class RazonLiquidacionViewModel : ValidatableModel
 {
     [ObservableProperty] private int id;
-    [ObservableProperty] private string descripcion;
+    [Required(ErrorMessage = "La descripción es obligatoria")] [ObservableProperty] private string descripcion = string.Empty;
 }

@@ -17,12 +17,42 @@ using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cnt;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.ATT;
 using JaltaNix.Data.Models;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT
 {
-    public partial class ScheduleAdjustmentFormPageViewModel : ObservableObject
+    public partial class ScheduleAdjustmentFormPageViewModel : FormPageViewModel<NomEmpleado, ScheduleAdjustmentRowViewModel>
     {
+        /// <summary>
+        /// The page (StandardFormPage) moves one employee of the company to the schedule picked from Horarios:
+        /// the form opens editable on a stored employee, and only its schedule is written.
+        /// </summary>
+        [ObservableProperty] private List<EmpHorarioViewModel> horarios = [];
+
+        public override async Task OpenAsync(bool viewMode)
+        {
+            await base.OpenAsync(true);
+            Item!.CiaCodigo = SharedData.CiaCodigo;
+            (IsNew, IsEnabled) = (false, viewMode);
+        }
+
+        public async Task LoadHorariosAsync()
+        {
+            using var context = new JaltanixContext();
+            Horarios = Mapper.Map<List<EmpHorarioViewModel>>(await context.EmpHorarios.OrderBy(x => x.NomHorario).ToListAsync());
+        }
+
+        protected override async Task<string?> CheckSaveAsync(NomEmpleado entity)
+        {
+            using var context = new JaltanixContext();
+            var stored = await context.NomEmpleados.AsNoTracking().FirstOrDefaultAsync(x => x.CiaCodigo == SharedData.CiaCodigo && x.EmpCod == entity.EmpCod);
+            if (stored == null) return "El empleado no existe";
+            stored.IdHorario = entity.IdHorario;
+            context.Entry(entity).CurrentValues.SetValues(stored);
+            return null;
+        }
+
         #region ObservableProperties
 
         [ObservableProperty]

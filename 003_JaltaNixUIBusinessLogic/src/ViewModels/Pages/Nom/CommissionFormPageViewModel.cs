@@ -29,6 +29,16 @@ public partial class CommissionFormPageViewModel : FormPageViewModel<Comisione, 
 
     public ComisioneViewModel? Comision { get => Item; set => Item = value; }
 
+    /// <summary>
+    /// A new commission opened for an employee (EmployeeActions, news report) keeps that employee.
+    /// </summary>
+    public override async Task OpenAsync(bool isNew)
+    {
+        string? preset = Item?.EmpCod;
+        await base.OpenAsync(isNew);
+        if (isNew) await SetEmployeeAsync(preset);
+    }
+
     partial void OnSelectedNominaChanged(EncabezadoViewModel? value)
     {
         if (value != null && Item != null) (Item.Id, Item.TipoSecuencia) = (value.Id, value.TipoSecuencia);

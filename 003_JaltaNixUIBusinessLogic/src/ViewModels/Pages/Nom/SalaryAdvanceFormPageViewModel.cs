@@ -12,6 +12,16 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
 /// </summary>
 public partial class SalaryAdvanceFormPageViewModel : FormPageViewModel<NomPrestamo, NomPrestamoViewModel>
 {
+    /// <summary>
+    /// A new advance opened for an employee (EmployeeActions, news report) keeps that employee.
+    /// </summary>
+    public override async Task OpenAsync(bool isNew)
+    {
+        string? preset = Item?.EmpCod;
+        await base.OpenAsync(isNew);
+        if (isNew) Item!.EmpCod = preset;
+    }
+
     protected override async Task<string?> CheckSaveAsync(NomPrestamo entity)
     {
         entity.CiaCodigo = SharedData.CiaCodigo;

@@ -13,11 +13,26 @@ using System.Data;
 using System.Diagnostics.CodeAnalysis;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
 using System.Linq.Expressions;
+using JaltaNix.UI.BusinessLogic.Filtering;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
-    public partial class AbsenceViewPageViewModel : ObservableObject
+    public partial class AbsenceViewPageViewModel : ListPageViewModel<NomEmpAusencia, NomEmpAusenciaViewModel>
     {
+        /// <summary>
+        /// The page (StandardListPage) lists the company's absences newest first, as GetData does.
+        /// </summary>
+        protected override IQueryable<NomEmpAusencia> Query(JaltanixContext context, FilterCriteria criteria) =>
+            context.NomEmpAusencias.Include(x => x.NomEmpleado).Include(x => x.IdTipoAusenciaNavigation)
+                .Where(x => x.CiaCodigo == SharedData.CiaCodigo).OrderByDescending(x => x.IdAusencia);
+
+        protected override Task<string?> CheckDeleteAsync(NomEmpAusencia entity)
+        {
+            (entity.NomEmpleado, entity.IdTipoAusenciaNavigation) = (null!, null!);
+            return Task.FromResult<string?>(null);
+        }
+
         #region  ========  Propiedades  ========
 
         [ObservableProperty]
@@ -363,7 +378,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
         /// for null before using the table.
         /// </summary>
         public Task<DataTable> ReportData() =>
-            SelectedEmpAusencia == null ? Task.FromResult<DataTable>(null!) : AbsenceDetailReportData.BuildAsync(SelectedEmpAusencia);
+            SelectedItem == null ? Task.FromResult<DataTable>(null!) : AbsenceDetailReportData.BuildAsync(SelectedItem);
 
         protected void OpenLog()
         {

@@ -11,11 +11,26 @@ using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Diagnostics.CodeAnalysis;
+using JaltaNix.UI.BusinessLogic.Filtering;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
-	public partial class AdmonitionViewPageViewModel : ObservableObject
+	public partial class AdmonitionViewPageViewModel : ListPageViewModel<NomEmpAmonestacione, NomEmpAmonestacioneViewModel>
     {
+        /// <summary>
+        /// The page (StandardListPage) lists the company's admonitions newest first, as GetData does.
+        /// </summary>
+        protected override IQueryable<NomEmpAmonestacione> Query(JaltanixContext context, FilterCriteria criteria) =>
+            context.NomEmpAmonestaciones.Include(x => x.NomEmpleado).Include(x => x.IdTipoAmonestacionNavigation)
+                .Where(x => x.CiaCodigo == SharedData.CiaCodigo).OrderByDescending(x => x.IdAmonestacion);
+
+        protected override Task<string?> CheckDeleteAsync(NomEmpAmonestacione entity)
+        {
+            (entity.NomEmpleado, entity.IdTipoAmonestacionNavigation) = (null!, null!);
+            return Task.FromResult<string?>(null);
+        }
+
         [ObservableProperty]
         [NotNull]
         private bool verBool = false;
@@ -101,9 +116,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
         public Task<DataTable?> ReportData()
         {
             // With no selection there is no report, and a completed task with null is returned.
-            if (SelectedNomEmpAmonestacione == null)
+            if (SelectedItem == null)
                 return Task.FromResult<DataTable?>(null);
-            return AdmonitionDetailReportData.BuildAsync(SelectedNomEmpAmonestacione);
+            return AdmonitionDetailReportData.BuildAsync(SelectedItem);
 		}
 
         /// <summary>

@@ -583,19 +583,14 @@ public partial class EmployeeFormPageViewModel : ObservableObject
         if (NomEmpleadoView != null && NomEmpleadoView.EmpCod == null)
         {
             using JaltanixContext dbContext = new();
-            // Codes are left-padded to six digits before sorting, so "99" sorts as "000099", below
-            // "000100". Codes longer than six characters are not padded and compare as plain
-            // strings.
-            var query = await dbContext.NomEmpleados
-                .Where(x => x.CiaCodigo == SharedData.CiaCodigo)
-                .OrderByDescending(x => x.EmpCod.Trim().PadLeft(6, '0'))
-                .ToListAsync();
+            // Codes are compared as numbers, so "99" sorts below "000100"; codes that are not numbers (e.g. "AUS1") take no part in the numbering.
+            var query = (await dbContext.NomEmpleados
+                .Where(x => x.CiaCodigo == SharedData.CiaCodigo).Select(x => x.EmpCod).ToListAsync())
+                .Where(x => int.TryParse(x, out _)).OrderByDescending(x => int.Parse(x)).ToList();
 
             if (query.Count > 0)
             {
-                var empleado = query.FirstOrDefault();
-                var nextEmpCod = empleado.EmpCod;
-                // int.Parse accepts surrounding spaces but throws on a code that is not numeric.
+                var nextEmpCod = query[0];
                 var nextIntCode = int.Parse(nextEmpCod) + 1;
                 // Example: a highest code of "000041" parses to 41, adds 1, and is formatted as
                 // "000042".

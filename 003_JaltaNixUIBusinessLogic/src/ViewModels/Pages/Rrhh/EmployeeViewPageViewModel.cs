@@ -16,11 +16,27 @@ using System.Threading.Tasks;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cnt;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cxc;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
+using JaltaNix.UI.BusinessLogic.Filtering;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 
-public partial class EmployeeViewPageViewModel : ObservableObject
+public partial class EmployeeViewPageViewModel : ListPageViewModel<NomEmpleado, NomEmpleadoViewModel>
 {
+    /// <summary>
+    /// The page (StandardListPage) loads through the base as GetData does: the session company's
+    /// employees, only the active ones while Activos is set, newest code first; a search text is
+    /// matched as BuscarEmployes does, ignoring case, in name, code, ID number and address.
+    /// </summary>
+    protected override IQueryable<NomEmpleado> Query(JaltanixContext context, FilterCriteria criteria)
+    {
+        string like = $"%{TextSearch.Trim()}%";
+        return context.NomEmpleados.Where(x => x.CiaCodigo == SharedData.CiaCodigo && (!Activos || x.EmpAct == 65)
+                && (like == "%%" || EF.Functions.ILike(x.EmpNom!, like) || EF.Functions.ILike(x.EmpCod, like) || EF.Functions.ILike(x.EmpNombres, like)
+                    || EF.Functions.ILike(x.EmpApellidos, like) || EF.Functions.ILike(x.EmpCed, like) || EF.Functions.ILike(x.EmpDir!, like)))
+            .OrderByDescending(x => x.EmpCod);
+    }
+
     [ObservableProperty] private List<AuditoriumViewModel> auditoriumList;
     /// <summary>
     /// The company code is captured once when the view model is created. The queries read
@@ -60,6 +76,7 @@ public partial class EmployeeViewPageViewModel : ObservableObject
         // Toggling Activos reloads on a background thread through an async void call, so any
         // exception from LoadData is not observed by a caller.
         CallLoadData();
+        _ = Load();
     }
 
     [RelayCommand]

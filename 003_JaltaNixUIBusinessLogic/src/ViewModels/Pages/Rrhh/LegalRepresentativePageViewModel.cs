@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.Utilities;
@@ -17,8 +18,18 @@ using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
-    public partial class LegalRepresentativePageViewModel : ObservableObject
+    public partial class LegalRepresentativePageViewModel : FormPageViewModel<NomConfLiquidacionInfo, NomConfLiquidacionInfoViewModel>
     {
+        /// <summary>
+        /// The page saves through the base: as Save does, only the ids of the nationality and the
+        /// city are stored, not the related rows.
+        /// </summary>
+        protected override Task<string?> CheckSaveAsync(NomConfLiquidacionInfo entity)
+        {
+            (entity.Nacionalidad, entity.Ciudad) = (null!, null!);
+            return Task.FromResult<string?>(null);
+        }
+
         #region Events
 
         /// <summary>
@@ -64,8 +75,6 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
         [ObservableProperty]
         public Result? result;
 
-        [ObservableProperty]
-        public bool isEnabled;
 
         #endregion
 

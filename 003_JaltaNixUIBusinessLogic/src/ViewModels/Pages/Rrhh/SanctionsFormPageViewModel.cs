@@ -14,6 +14,8 @@ using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Linq;
 using System.Threading.Tasks;
+using System.ComponentModel;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
 {
@@ -32,8 +34,62 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
     ///     El resultado esperado es crear el flujo interno para la funcionalidad del codigo, de manera que se garantice
     ///     la logica requerida para la funcionalidad del modulo.
     /// </remarks>
-    public partial class SanctionsFormPageViewModel : ObservableObject
+    public record SanctionLookup(int Id, string? Codigo, string? Nombre, string? TipoSancion, DateOnly Desde, DateOnly Hasta);
+
+    public partial class SanctionsFormPageViewModel : FormPageViewModel<NomEmpSancione, NomEmpSancioneViewModel>
     {
+        /// <summary>
+        /// The page (StandardFormPage) saves through the base with the rules of Save: the company's
+        /// code, today's date on a new sanction, an empty note rather than none, no employee attached.
+        /// </summary>
+        protected override Task<string?> CheckSaveAsync(NomEmpSancione entity)
+        {
+            entity.CiaCodigo = SharedData.CiaCodigo;
+            if (IsNew) entity.SanFecha = DateOnly.FromDateTime(DateTime.Now);
+            entity.SanNota ??= string.Empty;
+            (entity.NomEmpleado, entity.IdTipoSancionNavigation) = (null, null!);
+            return EmployeeRecords.CheckAsync(entity.EmpCod, entity.SanFechai, entity.SanFechaf);
+        }
+
+        public NomEmpSancioneViewModel? Sancion { get => Item; set => Item = value; }
+
+        protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.PropertyName == nameof(Item)) OnPropertyChanged(nameof(Sancion));
+        }
+
+        /// <summary>
+        /// The type choices are loaded before the record opens.
+        /// </summary>
+        public override async Task OpenAsync(bool isNew)
+        {
+            await LoadTipoSancionList();
+            await base.OpenAsync(isNew);
+        }
+
+        public async Task SetEmployeeAsync(string? code)
+        {
+            var employee = await EmployeeRecords.FindAsync(code);
+            if (employee == null || Item == null) return;
+            Item.EmpCod = employee.EmpCod;
+            Item.NomEmpleado = Mapper.Map<NomEmpleadoViewModel>(employee);
+        }
+
+        public void SetNotifier(string? name)
+        {
+            if (name != null && Item != null) Item.SanNotificada = name;
+        }
+
+        public async Task<List<SanctionLookup>> GetLookupAsync()
+        {
+            using JaltanixContext context = new();
+            return await context.NomEmpSanciones.Where(x => x.CiaCodigo == SharedData.CiaCodigo).OrderByDescending(x => x.IdSancion)
+                .Select(x => new SanctionLookup(x.IdSancion, x.EmpCod, x.NomEmpleado!.EmpNom, x.IdTipoSancionNavigation.TipoSanNombre, x.SanFechai, x.SanFechaf)).ToListAsync();
+        }
+
+        public Task LoadTipoSancionList() => LoadTypeSanctions();
+
         [ObservableProperty]
         private NomEmpSancioneViewModel sanctionsView;
 
@@ -111,8 +167,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
         {
             // Report data is built only for a stored sanction (id above 0). A null view or an
             // unsaved one yields a null table.
-            return SanctionsView?.IdSancion > 0
-                ? SanctionDetailReportData.BuildAsync(SanctionsView)
+            return Item?.IdSancion > 0
+                ? SanctionDetailReportData.BuildAsync(Item)
                 : Task.FromResult<DataTable?>(null);
         }
 

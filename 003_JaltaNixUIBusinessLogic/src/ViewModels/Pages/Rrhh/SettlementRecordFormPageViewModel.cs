@@ -10,9 +10,6 @@ using CommunityToolkit.Mvvm.Input;
 using JaltaNix.Utilities;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 using Microsoft.EntityFrameworkCore;
-using JaltaNix.Utilities.DateFunctions;
-using JaltaNix.UI.BusinessLogic.ViewModels.DataLists;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh.Editables;
 
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
@@ -101,7 +98,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
     /// </summary>
     private async Task generarPeriodoVacaciones(string codigo)
     {
-        var year = 2025;
+        var year = DateTime.Today.Year;
         var fechaActual = DateOnly.FromDateTime(DateTime.Today);
         using(var context = new JaltanixContext())
         {
@@ -120,7 +117,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
 
                 // Only calendar years are compared, so an entry date of 2020-12-31 counts as 5
                 // years in 2025.
-                var serviceYears = fechaActual.Year - DateTime.Parse(empleado.EmpFingreso).Year;
+                var serviceYears = fechaActual.Year - empleado.EmpFechai.Year;
                 var vacationDays = VacationCalculator.Calculate(serviceYears);
                 FechaSalida = fechaActual;
                 FechaRetorno =  fechaActual.AddDays(vacationDays);
@@ -131,6 +128,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
         }
     }
 
+#if SETTLEMENT_PREVIEW // names columns (LiqFliquidacion, VacFechaSalida) no table has; the page does not call it
      /// <summary>
      /// Loads today's settlement for the employee. Its saved vacation dates are used when it
      /// exists; otherwise the dates are computed from years of service.
@@ -173,6 +171,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
        
     }
 
+#endif
     public async Task GetEmployeeList()
     {
         using var jaltanixContext = new JaltanixContext();
@@ -196,12 +195,12 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
             {
                 CiaCodigo = item.empleado.CiaCodigo,
                 EmpCod = item.empleado.EmpCod,
-                EmpNom = item.empleado.EmpNom.Trim(),
-                EmpDir = item.empleado.EmpDir.Trim(),
-                EmpCed = item.empleado.EmpCed.Trim(),
-                DepNombre = item.departamento.DepNombre.Trim(),
+                EmpNom = item.empleado.EmpNom?.Trim(),
+                EmpDir = item.empleado.EmpDir?.Trim(),
+                EmpCed = item.empleado.EmpCed?.Trim(),
+                DepNombre = item.departamento.DepNombre?.Trim(),
                 EmpImagen = item.empleado.EmpImagen,
-                EmpCargo = item.empleado.EmpCargo.Trim(),
+                EmpCargo = item.empleado.EmpCargo?.Trim(),
                 EmpFechai = item.empleado.EmpFechai,
                 EmpSue = item.empleado.EmpSue
             };
@@ -225,9 +224,9 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
             {
                 SerialId = item.liquidacion.SerialId,
                 EmpCod = item.liquidacion.EmpCod,
-                NombreEmpleado = item.EmpNom.Trim(),
+                NombreEmpleado = item.EmpNom?.Trim(),
                 FecLiq = item.liquidacion.FecLiq,
-                Causa = item.liquidacion.Causa.Trim(),
+                Causa = item.liquidacion.Causa?.Trim(),
             };
 
             liquidacionList.Add(viewModel);
@@ -236,6 +235,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
         LiquidacionList = liquidacionList;
     }
 
+#if SETTLEMENT_PREVIEW // names tables and columns (EmployeeToEdit, MulDol, Lplamtano...) that exist nowhere; the page does not call it
     public async Task GetDataByOrigin(string codigo, bool forPreview, bool isModified)
     {
         using var jaltanixContext = new JaltanixContext();
@@ -626,6 +626,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
         EmployeeToEdit.SueldoMensualIV = (decimal)sueldoMensualIV;
         EmployeeToEdit.IndemnizacionDiaria = indemnizacionDiaria;
     }
+#endif
 }
 
 /// <summary>

@@ -16,11 +16,24 @@ using JaltaNix.Data.Models;
 using JaltaNix.Utilities;
 using JaltaNix.SharedKernel;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 
-public partial class TssConfigurationFormPageViewModel : ObservableObject
+public partial class TssConfigurationFormPageViewModel : FormPageViewModel<NomAfp, NomAfpViewModel>
 {
+    /// <summary>
+    /// The page saves through the base: a new period gets the company and the next code, and must
+    /// start after the last period ends, as Save does.
+    /// </summary>
+    protected override Task<string?> CheckSaveAsync(NomAfp entity)
+    {
+        if (!IsNew) return Task.FromResult<string?>(null);
+        entity.CiaCodigo ??= SharedData.CiaCodigo;
+        entity.AfpCodigo = GetNewCode();
+        return Task.FromResult(ValidateDate(entity).FirstOrDefault());
+    }
+
     [ObservableProperty]
     public List<NomAfpViewModel> listAfpView;
 
@@ -30,8 +43,6 @@ public partial class TssConfigurationFormPageViewModel : ObservableObject
     [ObservableProperty]
     private Result result;
 
-    [ObservableProperty]
-    public bool isEnabled;
 
     [ObservableProperty]
     public bool isDelete;
@@ -214,12 +225,12 @@ public partial class TssConfigurationFormPageViewModel : ObservableObject
         using var dbContext = new JaltanixContext();
         var observableCollection = new ObservableCollection<NomAfp>(dbContext.NomAfps);
 
-        // Codes are ordered as strings, not numbers, so this gives the numerically highest code
-        // only while all codes have the same width. All rows are loaded before filtering, and the
-        // company match here is exact, without Trim.
+        // The last period is the one that ends last (codes may be of any form, e.g. "TSS26"); its
+        // code gives the next one. All rows are loaded before filtering, and the company match here
+        // is exact, without Trim.
         var lastEntity = observableCollection
             .Where(x => x?.CiaCodigo == SharedData.CiaCodigo && !string.IsNullOrEmpty(x?.AfpCodigo))
-            .OrderBy(x => x?.AfpCodigo)
+            .OrderBy(x => x?.AfpHasta)
             .LastOrDefault();
 
         return lastEntity;
@@ -232,7 +243,7 @@ public partial class TssConfigurationFormPageViewModel : ObservableObject
 
         var lastEntity = observableCollection
             .Where(x => x?.CiaCodigo == SharedData.CiaCodigo && !string.IsNullOrEmpty(x?.AfpCodigo))
-            .OrderByDescending(x => x?.AfpCodigo)
+            .OrderByDescending(x => x?.AfpHasta)
             .Skip(1)
             .FirstOrDefault();
 

@@ -6,14 +6,19 @@ using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
+using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 using System.ComponentModel.DataAnnotations;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 
-public partial class TssConfigurationViewPageViewModel : ObservableObject
+public partial class TssConfigurationViewPageViewModel : ListPageViewModel<NomAfp, NomAfpViewModel>
 {
+	/// <summary>The company's TSS periods, as GetData lists them.</summary>
+	protected override IQueryable<NomAfp> Query(JaltanixContext context, Filtering.FilterCriteria criteria) =>
+		context.NomAfps.Where(x => x.CiaCodigo == SharedData.CiaCodigo).OrderBy(x => x.AfpCodigo);
+
 	#region Propiedades y comandos
 
 	#region Evento para mostrar un mensaje temporal

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using JaltaNix.Data.Models;
-using JaltaNix.SharedKernel.Extensions;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.ATT;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT;
 using JaltaNix.UI.WPF.Pages.ATT.Schedules;
@@ -59,5 +58,5 @@ public partial class ScheduleAdjustmentFormPage
     }
 
     private void ScheduleLink_Click(object sender, RoutedEventArgs e)
-        => RecordActions.OpenTab(this, "Nuevo horario", new ScheduleFormPage(new EmpHorarioViewModel(), true, "Pages/ATT/Schedules/ScheduleViewPage.xaml"), widthDialog: 700, heightDialog: 820);
+        => RecordActions.OpenTab(this, "Nuevo horario", new ScheduleFormPage(new EmpHorarioViewModel(), true, "Pages/ATT/Schedules/ScheduleViewPage.xaml"), 820, 700);
 }

@@ -462,7 +462,7 @@ public partial class EmployeeFormPage : Page
             {
 
                 var viewPageViewModel = (EmployeeViewPageViewModel)viewPage.DataContext;
-                await Task.Run(() => viewPageViewModel.LoadData());
+                await viewPageViewModel.Load();
             }
         }
 

@@ -5,7 +5,6 @@ using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 using JaltaNix.UI.WPF.Pages.Rrhh.Recognition;
 using JaltaNix.UI.WPF.Utilities;
-using JaltaNix.UI.WPF.Utilities.Navigation;
 using JaltaNix.UI.WPF.Windows.RRHH;
 using JaltaNix.Utilities.Enums;
 
@@ -133,12 +132,12 @@ public partial class RecognitionFormPage : Page
         var host = Window.GetWindow(this);
         if (host is MainWindow mainWindow)
         {
-            mainWindow.tabControl.DisengageTab(tab, restore: false);
+            mainWindow.tabControl.DisengageTab(tab, false);
             opened = true;
         }
         else if (host is SecondaryWindow secondaryWindow)
             opened = await secondaryWindow.tabSecondControl.DisengageTabAsync(
-                tab, restore: false);
+                tab, false);
 
         // Reloads the reason list so a reason added in the new tab can be picked here.
         if (opened) await ViewModel.LoadMotivoList();

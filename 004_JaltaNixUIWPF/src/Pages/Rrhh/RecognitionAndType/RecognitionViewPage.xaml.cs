@@ -5,7 +5,6 @@ using System.Windows.Input;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 using JaltaNix.UI.WPF.Utilities;
-using JaltaNix.UI.WPF.Utilities.Navigation;
 using JaltaNix.Utilities.Enums;
 
 namespace JaltaNix.UI.WPF.Pages.Rrhh.RecognitionAndType;
@@ -59,9 +58,9 @@ public partial class RecognitionViewPage : Page
         // A main window pulls the tab out as its own window; a secondary window adds it as a tab
         // instead.
         if (Window.GetWindow(this) is MainWindow mainWindow)
-            mainWindow.tabControl.DisengageTab(tab, restore: false);
+            mainWindow.tabControl.DisengageTab(tab, false);
         else if (Window.GetWindow(this) is SecondaryWindow secondaryWindow)
-            secondaryWindow.tabSecondControl.AddTab(tab, restore: false);
+            secondaryWindow.tabSecondControl.AddTab(tab, false);
     }
 
     private void EmployeeCode_Click(object sender, MouseButtonEventArgs e)

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
-using JaltaNix.UI.WPF.Rrhh.Reports;
 using JaltaNix.UI.WPF.Utilities;
 
 namespace JaltaNix.UI.WPF.Pages.Rrhh.Reports

@@ -9,7 +9,7 @@ using JaltaNix.UI.WPF.Utilities;
 using FilterDataGrid;
 using System.Data;
 using ClosedXML.Excel;
-using static JaltaNix.Utilities.Enums;
+using JaltaNix.Utilities.Enums;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 
 namespace JaltaNix.UI.WPF.Pages.Rrhh.Reports;

@@ -1,6 +1,4 @@
 using JaltaNix.Data;
-using JaltaNix.UI.BusinessLogic.Core;
-using JaltaNix.UI.BusinessLogic.Core.Interfaces;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
@@ -8,7 +6,6 @@ using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.UI.WPF.Utilities.FilterPanel;
 using JaltaNix.Utilities;
 using JaltaNix.Utilities.Enums;
-using Infrastructure.Extensions;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -1,4 +1,4 @@
-using JaltaNix.UI.WPF.CustomControls;
+using JaltaNix.Utilities;
 
 namespace JaltaNix.UI.WPF.Pages.Rrhh.Reports;
 
@@ -13,11 +13,7 @@ using DataGrid = System.Windows.Controls.DataGrid;
 using Button = System.Windows.Controls.Button;
 using UI.WPF.Utilities;
 using UI.WPF.Utilities.FilterPanel;
-using UI.WPF.Pages.Rrhh.Transaction;
-using UI.WPF.Pages.Rrhh.Maintenance;
 using ComboBox = System.Windows.Controls.ComboBox;
-using UI.WPF.Pages.Administration.Reports;
-using UI.WPF.Utilities.FastReport;
 
 /// <summary>
 /// Lógica de interacción para GenerateSalary13ReportPage.xaml

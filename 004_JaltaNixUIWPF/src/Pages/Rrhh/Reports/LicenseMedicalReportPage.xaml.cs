@@ -1,5 +1,5 @@
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
-using JaltaNix.Utilities.Models;
+using JaltaNix.Utilities;
 using System.Windows.Input;
 using System.Windows.Media;
 using Path = System.IO.Path;
@@ -24,10 +24,7 @@ using DataGrid = System.Windows.Controls.DataGrid;
 using Button = System.Windows.Controls.Button;
 using UI.WPF.Utilities;
 using UI.WPF.Utilities.FilterPanel;
-using UI.WPF.Pages.Rrhh.Transaction;
-using UI.WPF.Pages.Rrhh.Maintenance;
 using ComboBox = System.Windows.Controls.ComboBox;
-using UI.WPF.Pages.Administration.Reports;
 
 /// <summary>
 /// Lógica de interacción para LicenseMedicalReportPage.xaml

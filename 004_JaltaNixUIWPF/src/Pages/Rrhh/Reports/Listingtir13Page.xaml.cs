@@ -1,8 +1,4 @@
-using JaltaNix.Data.Migrations;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages;
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Accounting.Reports;
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Catalogs;
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Processes;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
 using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.Utilities;

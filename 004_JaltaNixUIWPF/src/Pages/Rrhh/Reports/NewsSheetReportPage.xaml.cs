@@ -1,4 +1,3 @@
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Accounting.Reports;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
 using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.Utilities;

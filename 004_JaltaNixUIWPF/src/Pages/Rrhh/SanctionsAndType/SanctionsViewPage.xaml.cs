@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
-using JaltaNix.UI.WPF.Rrhh.SanctionsAndType;
 using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.Utilities.Enums;
 using System.Data;

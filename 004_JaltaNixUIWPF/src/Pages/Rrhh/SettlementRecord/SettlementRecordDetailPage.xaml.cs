@@ -64,12 +64,12 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.SettlementRecord
             tabItem.Tag = new TabProperties() { Height = 800, Width = 1200 };
             var MainWindow = Window.GetWindow(this) as MainWindow;
             // When the host window is neither type, the tab is built but never shown.
-            if (MainWindow != null) MainWindow.tabControl.DisengageTab(tabItem, insertMode: false);
+            if (MainWindow != null) MainWindow.tabControl.DisengageTab(tabItem, false);
             else
             {
                 var SecondaryWindow = Window.GetWindow(this) as SecondaryWindow;
                 if (SecondaryWindow != null)
-                    SecondaryWindow.tabSecondControl.DisengageTab(tabItem, insertMode: false);
+                    SecondaryWindow.tabSecondControl.DisengageTab(tabItem, false);
             }
         }
     }

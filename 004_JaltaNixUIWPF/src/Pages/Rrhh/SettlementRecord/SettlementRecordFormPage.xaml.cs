@@ -17,7 +17,7 @@ using JaltaNix.UI.WPF.Pages.Rrhh.LiquidationRatio;
 using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.UI.WPF.Windows.RRHH;
 using JaltaNix.Utilities;
-using JaltaNix.Utilities.DateFunctions;
+using static JaltaNix.Utilities.DateFunctions;
 using JaltaNix.Utilities.ListModule;
 using AlertBarWpf;
 using AutoMapper;
@@ -667,11 +667,11 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.SettlementRecord
 
             if (Window.GetWindow(this) is MainWindow mainWindow)
             {
-                mainWindow.tabControl.DisengageTab(nuevoTab, isEditMode: false);
+                mainWindow.tabControl.DisengageTab(nuevoTab, false);
                 result = true;
             }
             else if (Window.GetWindow(this) is SecondaryWindow secondaryWindow)
-                result = await secondaryWindow.tabSecondControl.DisengageTabAsync(nuevoTab, isEditMode: false);
+                result = await secondaryWindow.tabSecondControl.DisengageTabAsync(nuevoTab, false);
 
 
             // The reason list reloads only when the new-reason tab was opened successfully. In a

@@ -107,7 +107,7 @@ public partial class EmployeeLicenseMedicalReportPageViewModel : ObservableObjec
          listEmpleados.Add(new dataCheckGrid()
          {
             codigo = empleado.EmpCod,
-            descripcion = empleado.EmpNom.Trim(),
+            descripcion = empleado.EmpNom?.Trim(),
             check = false,
             foto = empleado.EmpImagen
          });

@@ -60,6 +60,8 @@ public partial class InfotepSheetReportPageViewModel : ObservableObject
     private async Task GetData()
     {
         using var db = new JaltanixContext();
+        // A date range rather than Year/Month, which a header without a pay date (-infinity) cannot be cast to.
+        var desde = new DateOnly(MonthToList.Year, MonthToList.Month, 1);
         var rows = await db.NomEmpleados
             .Where(e => e.CiaCodigo == SharedData.CiaCodigo && (SelectedTiposNomina == 0 || e.TipoNominaId == SelectedTiposNomina))
             .OrderBy(e => e.EmpCod)
@@ -67,7 +69,7 @@ public partial class InfotepSheetReportPageViewModel : ObservableObject
             {
                 e.EmpCed, e.EmpNom,
                 Salario = db.Detalles.Where(d => d.CiaCodigo == e.CiaCodigo && d.EmpCod == e.EmpCod && d.Encabezado.TipoEstado == 'C'
-                                                 && d.Encabezado.FechaPago.Year == MonthToList.Year && d.Encabezado.FechaPago.Month == MonthToList.Month)
+                                                 && d.Encabezado.FechaPago >= desde && d.Encabezado.FechaPago < desde.AddMonths(1))
                     .Sum(d => (decimal?)(d.EmpSue + d.MontoVacaciones + d.Comision + d.OtrosIngresos)) ?? 0
             }).ToListAsync();
         if (ExcluirEmpleado) rows = rows.Where(r => r.Salario > 0).ToList();

@@ -80,7 +80,7 @@ public partial class ListingIR13ReportViewModel : ObservableObject
         var year = (criteria.Value<DateTime?>("Year") ?? DateTime.Now).Year;
         using var db = new JaltanixContext();
         var lines = await db.Detalles
-            .Where(d => d.CiaCodigo == SharedData.CiaCodigo && d.Encabezado.TipoEstado == 'C' && d.Encabezado.FechaPago.Year == year)
+            .Where(d => d.CiaCodigo == SharedData.CiaCodigo && d.Encabezado.TipoEstado == 'C' && d.Encabezado.FechaPago >= new DateOnly(year, 1, 1) && d.Encabezado.FechaPago < new DateOnly(year + 1, 1, 1))
             .GroupBy(d => d.EmpCod)
             .Select(g => new
             {
