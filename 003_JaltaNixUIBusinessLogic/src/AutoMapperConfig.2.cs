@@ -55,6 +55,9 @@ namespace JaltaNix.UI.BusinessLogic
             CreateMap<OtrosDescuento, OtrosDescuentoViewModel>();
             CreateMap<Comisione, ComisioneViewModel>().ReverseMap();
             CreateMap<NomPrestamo, NomPrestamoViewModel>().ReverseMap();
+            CreateMap<SaldoFavorIsr, SaldoFavorIsrViewModel>().ReverseMap();
+            CreateMap<Configuracione, ConfiguracioneViewModel>().ReverseMap();
+            CreateMap<PrestamosPago, ViewModels.Pages.Nom.AdvancePaymentRow>().ReverseMap();
             CreateMap<NomConfarchbanco, NomConfarchbancoViewModel>().ReverseMap();
             CreateMap<CxcFactura, CxcFacturaViewModel>();
 

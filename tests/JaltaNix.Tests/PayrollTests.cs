@@ -20,7 +20,7 @@ public class PayrollTests
 {
     public PayrollTests() => (SharedData.UsuaItem, SharedData.id, SharedData.CiaCodigo) = (1m, 1m, "0001");
 
-    private static async Task<(TiposNominaViewModel Type, string Emp1, string Emp2)> Scenario(string code)
+    internal static async Task<(TiposNominaViewModel Type, string Emp1, string Emp2)> Scenario(string code)
     {
         await using var context = new JaltanixContext();
         if (!await context.NomAfps.AnyAsync(a => a.AfpCodigo == "TSS26"))
@@ -54,7 +54,7 @@ public class PayrollTests
     }
 
     /// <summary>As PayrollViewPage does: the types, then the type's combo (its open period is selected), then LoadData.</summary>
-    private static async Task<PayrollViewPageViewModel> Generate(TiposNominaViewModel type)
+    internal static async Task<PayrollViewPageViewModel> Generate(TiposNominaViewModel type)
     {
         var list = new PayrollViewPageViewModel();
         await list.LoadNomina();

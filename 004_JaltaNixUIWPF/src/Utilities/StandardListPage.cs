@@ -49,6 +49,11 @@ namespace JaltaNix.UI.WPF.Utilities
             ribbon.BtnPrint.Command = viewModel.RibbonPrintCommand;
             ribbon.btnHistory.Command = viewModel.RibbonHistoryCommand;
 
+            // The grid shows the view model's rows and its selection is the view model's.
+            grid.SetBinding(ItemsControl.ItemsSourceProperty, new System.Windows.Data.Binding(nameof(viewModel.Items)) { Source = viewModel });
+            grid.SetBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty,
+                new System.Windows.Data.Binding(nameof(viewModel.SelectedItem)) { Source = viewModel, Mode = System.Windows.Data.BindingMode.TwoWay });
+
             // Preview (tunnelling) event, so the shortcut is seen before focused controls such as
             // the grid can consume F-keys.
             page.PreviewKeyDown += (s, e) =>

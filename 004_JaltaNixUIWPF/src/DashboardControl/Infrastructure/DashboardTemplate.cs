@@ -67,7 +67,7 @@ public static class DashboardTemplates
 
         // Payroll: cost KPIs, the open run and salary distribution, then cost trends by
         // department and center, then alerts, cost composition and loans.
-        new DashboardTemplate(DashboardRole.Payroll, "Nómina",
+        new DashboardTemplate(DashboardRole.Nomina, "Nómina",
         [
             Widget(WidgetType.CostoNomina,         0, 0,  WidgetSize.OneByTwo),
             Widget(WidgetType.EmpleadosTotal,      1, 0,  WidgetSize.OneByTwo),
@@ -86,7 +86,7 @@ public static class DashboardTemplates
         // HR: the staff snapshot — who is there, for how long, and who left and why —
         // then turnover, age pyramid and groups, with alerts, vacations and licenses
         // completing the bottom row.
-        new DashboardTemplate(DashboardRole.Hr, "Recursos Humanos",
+        new DashboardTemplate(DashboardRole.RecursosHumanos, "Recursos Humanos",
         [
             Widget(WidgetType.EmpleadosTotal,      0, 0,  WidgetSize.OneByTwo),
             Widget(WidgetType.Antiguedad,          1, 0,  WidgetSize.TwoByTwo),
@@ -102,7 +102,7 @@ public static class DashboardTemplates
         ]),
 
         // Attendance: punctuality and overtime first, then the daily exception reports.
-        new DashboardTemplate(DashboardRole.Attendance, "Asistencia",
+        new DashboardTemplate(DashboardRole.Asistencia, "Asistencia",
         [
             Widget(WidgetType.Puntualidad,         0, 0,  WidgetSize.OneByTwo),
             Widget(WidgetType.HorasExtra,          1, 0,  WidgetSize.OneByTwo),

@@ -232,7 +232,7 @@ namespace JaltaNix.UI.WPF.DashboardControl.Infrastructure
                 // load has been superseded.
                 var hasData = await LoadCoreAsync(filter, ct);
                 if (!ct.IsCancellationRequested)
-                    LoadState = hasData ? WidgetLoadState.HasData : WidgetLoadState.Empty;
+                    LoadState = hasData ? WidgetLoadState.Ready : WidgetLoadState.Empty;
             }
             catch (OperationCanceledException) when (ct.IsCancellationRequested)
             {

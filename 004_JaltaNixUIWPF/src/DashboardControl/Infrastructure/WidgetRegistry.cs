@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using JaltaNix.UI.BusinessLogic.Dashboard;
-using JaltaNix.UI.WPF.DashboardControl.WidgetsCards;
+using WidgetsViewModel = JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel;
 
 namespace JaltaNix.UI.WPF.DashboardControl.Infrastructure;
 
@@ -15,9 +15,9 @@ public static class WidgetRegistry
     /// its required modules registered, so a combined value such as People | Payroll would make an
     /// entry visible when either module is present.
     /// </summary>
-    private const DashboardModules People = DashboardModules.Personnel;
-    private const DashboardModules Payroll = DashboardModules.Payroll;
-    private const DashboardModules Attendance = DashboardModules.Attendance;
+    private const DashboardModules People = DashboardModules.RecursosHumanos;
+    private const DashboardModules Payroll = DashboardModules.Nomina;
+    private const DashboardModules Attendance = DashboardModules.Ponche;
 
     public static bool TryGet(WidgetType type, out WidgetDefinition definition)
     {

@@ -1,16 +1,13 @@
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic;
-using JaltaNix.UI.BusinessLogic.Base;
 using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cxc;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.Emi;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Inv;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Reusable;
 using JaltaNix.UI.WPF.Pages.Reusable;
 using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.Utilities;
-using JaltaNix.Utilities.CommonEnum;
 using JaltaNix.Utilities.ListModule;
 using AutoMapper;
 using System;
@@ -23,7 +20,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Documents;
 using System.Windows.Input;
-using static JaltaNix.UI.BusinessLogic.Base.RelayCommand;
 
 namespace JaltaNix.UI.WPF.Pages.Reusable
 {

@@ -108,8 +108,6 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom
             JaltanixContext dbContext = new();
             try
             {
-                var config = AutoMapperConfig.CreateMap();
-                var mapper = new AutoMapper.Mapper(config);
                 // The counter is read from the stored bank row rather than from the selected view,
                 // and each employee then takes the next number. For example, a stored "000041"
                 // gives 42 for the first employee and 43 for the second.
@@ -206,16 +204,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom
                 if (trackedEncabezado != null)
                     trackedEncabezado.NotasdebitoGeneradas = true;
 
-                var cntrebatEntity = mapper.Map<Cntrebat>(SelectedCntrebatView);
-                // The bank row read for the counter is already tracked. Copying values onto that
-                // instance avoids attaching a second entity with the same key, which EF Core
-                // rejects.
-                var existingCntrebat = dbContext.ChangeTracker.Entries<Cntrebat>()
-                    .FirstOrDefault(e => e.Entity.CiaCodigo == cntrebatEntity.CiaCodigo && e.Entity.Tipban == cntrebatEntity.Tipban)?.Entity;
-                if (existingCntrebat != null)
-                    dbContext.Entry(existingCntrebat).CurrentValues.SetValues(cntrebatEntity);
-                else
-                    dbContext.Entry(cntrebatEntity).State = EntityState.Modified;
+                // Only the counter moves: the view model does not carry every column of the bank row.
+                (await dbContext.Cntrebats.SingleAsync(x => x.CiaCodigo == SharedData.CiaCodigo && x.Tipban == SelectedCntrebatView.Tipban)).Debban = SelectedCntrebatView.Debban;
 
                 // The notes, the detail updates, the payroll flag and the new counter are all sent
                 // in this single save at the end.

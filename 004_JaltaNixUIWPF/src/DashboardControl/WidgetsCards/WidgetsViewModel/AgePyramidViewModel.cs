@@ -65,7 +65,7 @@ namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel
         }
 
         public override Task<DataTable> GetDetailAsync(DashboardFilter filter, CancellationToken ct)
-            => EmployeeDashboardQueries.GetEmployeeDetailAsync(filter, ct: ct);
+            => EmployeeDashboardQueries.GetEmployeeDetailAsync(filter, false, false, ct);
 
         // El formateador recibe el valor con signo; a la izquierda aparecería "-15".
         internal static string Humanize(double value) => Math.Abs(value).ToString("0", CultureInfo.InvariantCulture);

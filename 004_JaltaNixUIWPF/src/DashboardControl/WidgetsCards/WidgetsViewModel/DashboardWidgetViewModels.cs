@@ -4,7 +4,6 @@ using System.Globalization;
 using JaltaNix.UI.BusinessLogic.Dashboard;
 using JaltaNix.UI.BusinessLogic.Dashboard.Queries;
 using JaltaNix.UI.WPF.DashboardControl.Infrastructure;
-using JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsView;
 
 using LoanInfo     = JaltaNix.UI.BusinessLogic.Dashboard.Queries.LoanInfo;
 using YearEndBonus = JaltaNix.UI.BusinessLogic.Dashboard.Queries.YearEndPayment;
@@ -22,7 +21,7 @@ public sealed class LoansViewModel : ListWidgetViewModel
    public LoansViewModel() : base(
       WidgetType.Prestamos,
       title: "PRÉSTAMOS PENDIENTES",
-      accent: "#8B5CF6") { }
+      accentColor: "#8B5CF6") { }
 
    public override ModuleLink Module => ModuleLink.SalaryAdvances;
 
@@ -60,7 +59,7 @@ public sealed class SalaryDistributionViewModel : CartesianWidgetViewModel
    public SalaryDistributionViewModel() : base(
       WidgetType.DistribucionSalarial,
       title: "DISTRIBUCIÓN SALARIAL",
-      accent: "#3B82F6") { }
+      accentColor: "#3B82F6") { }
 
    public override ModuleLink Module => ModuleLink.Employees;
 
@@ -93,7 +92,7 @@ public sealed class YearEndPaymentsViewModel : ListWidgetViewModel
    public YearEndPaymentsViewModel() : base(
       WidgetType.RegaliaBonificacion,
       title: "REGALÍA Y BONIFICACIÓN",
-      accent: "#10B981") { }
+      accentColor: "#10B981") { }
 
    /// <summary>
    /// No detail table exists for these payments, so the card offers none.

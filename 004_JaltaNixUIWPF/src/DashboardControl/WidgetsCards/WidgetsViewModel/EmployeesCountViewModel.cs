@@ -41,5 +41,5 @@ public partial class EmployeesCountViewModel : WidgetBase
     }
 
     public override Task<DataTable> GetDetailAsync(DashboardFilter filter, CancellationToken ct)
-        => EmployeeDashboardQueries.GetEmployeeDetailAsync(filter, ct: ct);
+        => EmployeeDashboardQueries.GetEmployeeDetailAsync(filter, false, false, ct);
 }

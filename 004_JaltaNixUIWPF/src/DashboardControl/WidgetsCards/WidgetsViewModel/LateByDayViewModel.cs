@@ -46,5 +46,5 @@ public sealed class LateByDayViewModel : CartesianWidgetViewModel
 
     /// <summary>"De estas tardanzas": las marcas de entrada fuera del rango.</summary>
     public override Task<System.Data.DataTable?> GetDetailAsync(DashboardFilter filter, CancellationToken ct) =>
-        AttendanceDashboardQueries.GetAttendanceDetailAsync(filter, lateOnly: true, ct);
+        AttendanceDashboardQueries.GetAttendanceDetailAsync(filter, onlyLate: true, ct);
 }

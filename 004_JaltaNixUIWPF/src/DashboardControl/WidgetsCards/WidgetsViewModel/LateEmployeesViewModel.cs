@@ -44,5 +44,5 @@ public sealed class LateEmployeesViewModel : ListWidgetViewModel
 
     /// <summary>"De estos empleados": las tardanzas del período, con su hora de entrada.</summary>
     public override Task<System.Data.DataTable?> GetDetailAsync(DashboardFilter filter, CancellationToken ct) =>
-        AttendanceDashboardQueries.GetAttendanceDetailAsync(filter, lateOnly: true, ct);
+        AttendanceDashboardQueries.GetAttendanceDetailAsync(filter, onlyLate: true, ct);
 }

@@ -32,7 +32,7 @@ public partial class NewHiresViewModel : WidgetBase
     /// card counts rather than resigned employees.
     /// </summary>
     public override Task<DataTable> GetDetailAsync(BusinessLogic.Dashboard.DashboardFilter filter, CancellationToken ct)
-        => EmployeeDashboardQueries.GetEmployeeDetailAsync(filter, newHire: true, resigned: false, ct);
+        => EmployeeDashboardQueries.GetEmployeeDetailAsync(filter, true, false, ct);
 
     protected override async Task<bool> LoadCoreAsync(BusinessLogic.Dashboard.DashboardFilter filter, CancellationToken ct)
     {

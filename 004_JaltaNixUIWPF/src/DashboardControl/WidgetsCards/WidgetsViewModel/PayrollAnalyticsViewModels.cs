@@ -58,7 +58,7 @@ public sealed class PayrollTrendViewModel : CartesianWidgetViewModel
         ];
 
         // Labels are rotated so twelve month names fit under narrow bars without overlapping.
-        XAxes = [ChartTheme.CategoryAxis(months.Select(m => m.Label), labelRotation: -45)];
+        XAxes = [ChartTheme.CategoryAxis(months.Select(m => m.Label), rotation: -45)];
         YAxes = [ChartTheme.ValueAxis(false)];
 
         var total = months.Sum(m => m.Income + m.Employer);

@@ -58,4 +58,4 @@ public abstract partial class PieWidgetViewModel : TitledWidget
 /// <param name="Value">The flagged value shown on the right.</param>
 /// <param name="ValueCaption">The caption under the value.</param>
 /// <param name="IsWarning">True to paint the value as a warning.</param>
-public sealed record ListRow(string Primary, string Secondary, string Value, string ValueCaption, bool IsWarning = false);
+public sealed record ListRow(string Primary, string Secondary, string? Value = null, string? ValueCaption = null, bool IsWarning = false, string? CountText = null, string? Tag = null, bool Urgent = false, bool Accent = false);

@@ -51,5 +51,5 @@ public sealed class PunctualityViewModel : KpiWidgetViewModel
 
     /// <summary>El detalle de asistencia del período, una fila por marca.</summary>
     public override Task<System.Data.DataTable?> GetDetailAsync(DashboardFilter filter, CancellationToken ct) =>
-        AttendanceDashboardQueries.GetAttendanceDetailAsync(filter, lateOnly: false, ct);
+        AttendanceDashboardQueries.GetAttendanceDetailAsync(filter, onlyLate: false, ct);
 }

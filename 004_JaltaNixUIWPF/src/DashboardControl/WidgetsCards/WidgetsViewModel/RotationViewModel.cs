@@ -53,7 +53,7 @@ public sealed class RotationViewModel : CartesianWidgetViewModel
         // Labels are tilted so twelve month names fit under narrow columns.
         XAxes = [ChartTheme.CategoryAxis(rotation.Months.Select(m => m.Label), rotation: -45)];
         // Counts cannot be negative, so the axis is pinned at zero.
-        YAxes = [ChartTheme.ValueAxis(minZero: true)];
+        YAxes = [ChartTheme.ValueAxis()];
 
         // Invariant culture keeps the rate's decimal point independent of the machine locale.
         Subtitle = $"Rotación del período: {rotation.Rate.ToString("0.#", CultureInfo.InvariantCulture)} % · {rotation.PeriodHires} altas · {rotation.PeriodExits} bajas";

@@ -28,6 +28,6 @@ namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel
         }
 
         public override Task<DataTable> GetDetailAsync(DashboardFilter filter, CancellationToken ct)
-            => EmployeeDashboardQueries.GetEmployeeDetailAsync(filter, ct: ct);
+            => EmployeeDashboardQueries.GetEmployeeDetailAsync(filter, false, false, ct);
     }
 }

@@ -8,7 +8,6 @@ using FilterDataGrid;
 using CustomControls;
 using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics;
-using JaltaNix.UI.WPF.Pages.Logistics.Products;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Logistic;
 using JaltaNix.Utilities.Enums;
 
