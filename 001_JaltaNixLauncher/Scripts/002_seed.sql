@@ -96,6 +96,8 @@ INSERT INTO pantalla (id_modulo, nombre, ruta) VALUES
     (2, 'Record de Empleado', '/Pages/Nom/Reportes/EmployeeRecordReportView.xaml'),
     (2, 'Reporte General de Nómina', '/Pages/Nom/Reportes/GeneralPayrollReportsPage.xaml'),
     (2, 'Reporte Concepto de Empleado', '/Pages/Nom/Reportes/EmployeeConcept.xaml'),
+    (2, 'Imprimir Volante de Pago', '/Pages/Nom/Reportes/PrintPaymentSlipPage.xaml'),
+    (2, 'Estado de Cuenta de Avances a Empleados', '/Pages/Nom/EmployeeAccountStatus/EmployeeAccountStatusPage.xaml'),
     (2, 'Configuraciones', '/Pages/Nom/Configurations/ConfigurationsPage.xaml'),
     (2, 'Generación Nómina Electrónica', '/Pages/Nom/ElectronicPayroll/ElectronicPayrollViewPage.xaml'),
     (2, 'Configuración Archivo De Banco', '/Pages/Nom/Configurations/BankFileConfigurationPage.xaml'),

@@ -1,9 +1,11 @@
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
+using JaltaNix.UI.BusinessLogic.DataServices.Services.UserPermission;
 using JaltaNix.UI.BusinessLogic.Filtering.Fields;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.Reports;
+using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 
@@ -246,6 +248,20 @@ public class PayrollReportTests
         await discounts.LoadData();
         var printed = discounts.GetFilter().Rows[0];
         Assert.Equal(("Cafetería RO", 350m, "OTROS DESCUENTOS POR EMPLEADO"), (printed["TipoDescuento"], printed["Monto"], printed["Titulo"]));
+    }
+
+    [Fact]
+    public async Task The_payroll_report_menu_routes_reach_compiled_pages()
+    {
+        var modules = await new UsuarioModulosService().GetModulosWithInclude(SharedData.UsuaItem, "0001");
+        var routes = modules.SelectMany(m => m.Pantallas).Select(p => p.Ruta).ToList();
+        using var reader = new System.Resources.ResourceReader(typeof(ScreenPermissions).Assembly.GetManifestResourceStream("JaltaNix.UI.WPF.g.resources")!);
+        var pages = reader.Cast<System.Collections.DictionaryEntry>().Select(e => (string)e.Key).ToList();
+        foreach (var route in JaltaNix.Utilities.ListModule.ListModuleMenu.Nómina_Reportes.Select(m => m.URI))
+        {
+            Assert.Contains(route, routes);
+            Assert.Contains(route.TrimStart('/').Replace(".xaml", ".baml").ToLowerInvariant(), pages);
+        }
     }
 
     private static decimal D(object value) => decimal.Parse((string)value, System.Globalization.CultureInfo.InvariantCulture);

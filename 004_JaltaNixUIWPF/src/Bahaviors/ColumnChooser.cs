@@ -150,7 +150,7 @@ public static class ColumnChooser
         if (string.IsNullOrWhiteSpace(key)) return null;
         var dir = System.IO.Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData),
-            "JaltaNix", "Columnas", Utilities.SharedData.UsuaItem.ToString("0"));
+            "JaltaNix", "Columnas", JaltaNix.Utilities.SharedData.UsuaItem.ToString("0"));
         return System.IO.Path.Combine(dir, key + ".json");
     }
 

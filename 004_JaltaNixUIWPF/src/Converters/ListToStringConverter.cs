@@ -2,6 +2,7 @@ using System.Globalization;
 using System.Windows.Data;
 using JaltaNix.Data.Data;
 using JaltaNix.Utilities;
+using ListModule = JaltaNix.Utilities.ListModule;
 
 namespace JaltaNix.UI.WPF.Converters;
 

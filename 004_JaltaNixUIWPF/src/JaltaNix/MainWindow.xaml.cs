@@ -54,8 +54,14 @@ public partial class MainWindow : Window
         return kept;
     }
 
+    /// <summary>
+    /// Opens the home dashboard as the first, fixed tab (TabProperties.IsHomePage) and fills the menu.
+    /// </summary>
     private async void Window_Loaded(object sender, RoutedEventArgs e)
-        => menuBar.DataContext = Filter(Modules(), await ScreenPermissions.VisibleRoutesAsync());
+    {
+        PageNavigation.NavigateToPage("/Pages/DashBoard/DashBoardPage.xaml", "Inicio", IsHomePage: true);
+        menuBar.DataContext = Filter(Modules(), await ScreenPermissions.VisibleRoutesAsync());
+    }
 
     private void MenuItem_Click(object sender, RoutedEventArgs e)
     {

@@ -240,6 +240,8 @@ public partial class GeneralPayrollReportsPage : Page
 
         // Picking a sequence overwrites both dates with that sequence's start and end. Manual date
         // edits last only until the next pick.
+        // Changing the payroll type clears the sequence, which leaves the dates as they were.
+        if (viewModel.SelectedEncabezado is null) return;
         viewModel.DesdeFilter = viewModel.SelectedEncabezado.FechaInicio;
         viewModel.HastaFilter = viewModel.SelectedEncabezado.FechaFinal;
     }

@@ -29,8 +29,15 @@ public abstract partial class PayrollReportViewModel : ObservableObject
     [ObservableProperty] private TiposNominaViewModel? selectedNomina;
     public List<NomEmpleadoViewModel> Employees { get; protected set; } = [];
 
-    partial void OnSelectedNominaChanged(TiposNominaViewModel? value) => NominaChanged();
-    protected virtual void NominaChanged() { }
+    [ObservableProperty] private List<EncabezadoViewModel> listEncabezado = [];
+    [ObservableProperty] private EncabezadoViewModel? selectedEncabezado;
+    private List<EncabezadoViewModel> closedPeriods = [];
+
+    /// <summary>The company's closed periods, offered a payroll type at a time.</summary>
+    protected async Task LoadClosedPeriods(JaltanixContext db) => closedPeriods = Mapper.Map<List<EncabezadoViewModel>>(
+        await db.Encabezados.Where(h => h.CiaCodigo == SharedData.CiaCodigo && h.TipoEstado == 'C').OrderByDescending(h => h.TipoSecuencia).ToListAsync());
+
+    partial void OnSelectedNominaChanged(TiposNominaViewModel? value) => (ListEncabezado, SelectedEncabezado) = ([.. closedPeriods.Where(h => h.Id == value?.Id)], null);
 
     public async Task LoadEmployee()
     {
@@ -139,8 +146,8 @@ public partial class EmployeeRecordReportViewModel : PayrollReportViewModel
         ListRecord.Select(d => new object?[] { $"{d.Encabezado.FechaPago:dd/MM/yyyy}", d.Encabezado.IdNavigation.TipoDescripcion.Trim(), d.TipoNominaSecuencia, d.EmpSue,
             d.OtrosIngresos, d.Comision, d.DescAfp, d.DescSfs, d.DescIsr, d.DescPrestamos, d.OtrosDescuentos, Net(d) }));
 
-    public DataTable? GetDataResumida() => ListRecord.Count == 0 ? null : Table(["Concepto", "Monto", "Operador"],
-        Summary(ListRecord).Select(s => new object?[] { s.Description, s.Amount, s.Operator }));
+    public DataTable GetDataResumida() => Table(["Concepto", "Monto", "Operador"],
+        Summary(ListRecord).Select(s => new object?[] { s.Description, s.Amount, s.Operator }))!;
 
     public DataTable GetFilter() => AddEmployee(Filter("RECORD DE EMPLEADO"));
     public DataTable GetFilterResumida() => AddEmployee(Filter("RECORD DE EMPLEADO RESUMIDO"));
@@ -186,7 +193,7 @@ public partial class EmployeeConceptPageViewModel : PayrollReportViewModel
             ? db.OtrosIngresos.Where(o => type == 0 || o.TipoId == type).Select(o => new { o.CiaCodigo, o.EmpCod, o.Id, o.TipoSecuencia, o.Tipo.TipoNombre, o.Tipo.TipoMonto })
             : db.OtrosDescuentos.Where(o => type == 0 || o.TipoId == type).Select(o => new { o.CiaCodigo, o.EmpCod, o.Id, o.TipoSecuencia, o.Tipo.TipoNombre, o.Tipo.TipoMonto });
         ListRecord = [.. (await (from o in rows
-                                 join d in Closed(db) on new { o.CiaCodigo, o.EmpCod, o.Id, o.TipoSecuencia } equals new { d.CiaCodigo, EmpCod = (string?)d.EmpCod, Id = d.TipoNominaId, TipoSecuencia = d.TipoNominaSecuencia }
+                                 join d in Closed(db) on new { o.CiaCodigo, o.EmpCod, o.Id, o.TipoSecuencia } equals new { d.CiaCodigo, d.EmpCod, Id = d.TipoNominaId, TipoSecuencia = d.TipoNominaSecuencia }
                                  select new { d.EmpCod, d.EmpNom, o.TipoNombre, d.Encabezado.IdNavigation.TipoDescripcion, d.Encabezado.FechaPago, o.TipoMonto }).ToListAsync())
             .Select(r => new object?[] { r.EmpCod, r.EmpNom.Trim(), r.TipoNombre.Trim(), r.TipoDescripcion.Trim(), $"{r.FechaPago:dd/MM/yyyy}", r.TipoMonto })];
         Notify(ListRecord.Count == 0 ? "No hay registros para mostrar" : "");
@@ -213,10 +220,7 @@ public partial class GeneralPayrollReportsPageViewModel : PayrollReportViewModel
     [ObservableProperty] private string costoBlock = "";
     [ObservableProperty] private string departamentoBox = "";
     [ObservableProperty] private string departamentoBlock = "";
-    [ObservableProperty] private List<EncabezadoViewModel> listEncabezado = [];
-    [ObservableProperty] private EncabezadoViewModel? selectedEncabezado;
     [ObservableProperty] private NomEmpleadoViewModel? empleadoView;
-    private List<EncabezadoViewModel> encabezados = [];
     public List<NomEmpleadoViewModel> ListEmployee => Employees;
     public List<dataCheckGrid> ListCentroCosto { get; private set; } = [];
     public List<dataCheckGrid> ListDepartamento { get; private set; } = [];
@@ -230,13 +234,14 @@ public partial class GeneralPayrollReportsPageViewModel : PayrollReportViewModel
         using var db = new JaltanixContext();
         ListCentroCosto = await db.Cntrecens.Where(c => c.CiaCodigo == SharedData.CiaCodigo).Select(c => new dataCheckGrid { codigo = c.Numecen, descripcion = c.Desccen.Trim() }).ToListAsync();
         ListDepartamento = await db.NomDepartamentos.Where(d => d.CiaCodigo == SharedData.CiaCodigo).Select(d => new dataCheckGrid { codigo = d.DepCodigo, descripcion = d.DepNombre.Trim() }).ToListAsync();
-        encabezados = Mapper.Map<List<EncabezadoViewModel>>(await db.Encabezados.Where(h => h.CiaCodigo == SharedData.CiaCodigo && h.TipoEstado == 'C').OrderByDescending(h => h.TipoSecuencia).ToListAsync());
+        await LoadClosedPeriods(db);
     }
 
     /// <summary>After loading: the detailed report of the first payroll type.</summary>
     public void Refresh() => (SelectOption, SelectedNomina) = (1, ListNomina.FirstOrDefault());
 
-    protected override void NominaChanged() => ListEncabezado = [.. encabezados.Where(h => h.Id == SelectedNomina?.Id)];
+    // The employee the search window picked goes to the box the rows are filtered by.
+    partial void OnEmpleadoViewChanged(NomEmpleadoViewModel? value) => (EmpleadoBox, EmpleadoBlock) = (value?.EmpCod ?? "", value?.EmpNom?.Trim() ?? "");
 
     public void SelectedCheck() => (ListadoIndex, ListDetalle) = (0, []);
 
@@ -351,9 +356,6 @@ public partial class EmployeeNewsReportPageViewModel : PayrollReportViewModel
 /// <summary>Pay slips (#114): one slip a employee of a closed payroll period (or of the employee chosen).</summary>
 public partial class PrintPaymentSlipPageViewModel : PayrollReportViewModel
 {
-    [ObservableProperty] private List<EncabezadoViewModel> listEncabezado = [];
-    [ObservableProperty] private EncabezadoViewModel? selectedEncabezado;
-    private List<EncabezadoViewModel> encabezados = [];
     public List<Detalle> ListDetalle { get; private set; } = [];
 
     public async Task LoadData()
@@ -361,10 +363,8 @@ public partial class PrintPaymentSlipPageViewModel : PayrollReportViewModel
         await LoadEmployee();
         await LoadNominaList();
         using var db = new JaltanixContext();
-        encabezados = Mapper.Map<List<EncabezadoViewModel>>(await db.Encabezados.Where(h => h.CiaCodigo == SharedData.CiaCodigo && h.TipoEstado == 'C').OrderByDescending(h => h.TipoSecuencia).ToListAsync());
+        await LoadClosedPeriods(db);
     }
-
-    protected override void NominaChanged() => (ListEncabezado, SelectedEncabezado) = ([.. encabezados.Where(h => h.Id == SelectedNomina?.Id)], null);
 
     public async Task LoadRecord()
     {
