@@ -802,7 +802,7 @@ public partial class JaltanixContext : DbContext
             entity.HasOne(d => d.NomEmpleado).WithMany(p => p.FacturasNominas)
                 .HasForeignKey(d => new { d.CiaCodigo, d.EmpCod });
             entity.HasOne(d => d.TipoNomina).WithMany(p => p.FacturasNominas)
-                .HasForeignKey(d => d.Id);
+                .HasForeignKey(d => d.TipoNominaId);
         });
 
         modelBuilder.Entity<HSecuenciancf>(entity =>
