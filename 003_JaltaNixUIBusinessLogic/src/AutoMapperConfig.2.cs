@@ -60,6 +60,7 @@ namespace JaltaNix.UI.BusinessLogic
             CreateMap<PrestamosPago, ViewModels.Pages.Nom.AdvancePaymentRow>().ReverseMap();
             CreateMap<NomConfarchbanco, NomConfarchbancoViewModel>().ReverseMap();
             CreateMap<CxcFactura, CxcFacturaViewModel>();
+            CreateMap<FacturasNomina, CxcFacturaViewModel>().ReverseMap().ForMember(d => d.TipoNomina, o => o.Ignore());
 
             // Cnt: accounting families, batches and cost centres.
             CreateMap<Cntrefam, CntrefamViewModel>();
