@@ -296,4 +296,33 @@ public class AttendanceWorkTests
         await list.RibbonDeleteCommand.ExecuteAsync(null);
         Assert.DoesNotContain(list.Items, h => h.EmpCod == "H1");
     }
+
+    [Fact]
+    public async Task Double_hours_adjustments_are_saved_listed_and_deleted_with_an_audit_row()
+    {
+        await AddEmployee("H2");
+        await using (var context = new JaltanixContext())
+        {
+            context.TiposNominas.Add(new TiposNomina { CiaCodigo = "0001", TipoCodigo = "HD", TipoDescripcion = "Quincenal HD", TipoEstado = 'A' });
+            await context.SaveChangesAsync();
+        }
+        var form = new CompensationAdjustmentFormPageViewModel { Hora = new CompensationHourViewModel { EmpCod = "H2", Tipo = 3 } };
+        await form.OpenAsync(true);
+        (form.Hora.Fecha, form.Hora.Horas, form.Hora.TipoNomina) = (new DateOnly(2025, 8, 5), 4, "HD");
+        await form.RibbonSaveCommand.ExecuteAsync(null);
+        Assert.True(form.IsSaved);
+        Assert.Equal("Dobles", Assert.Single(await form.GetLookupAsync(), l => l.EmpCod == "H2").TipoHora);
+
+        var list = new CompensationAdjustmentViewPageViewModel();
+        await list.LoadCommand.ExecuteAsync(null);
+        list.SelectedItem = Assert.Single(list.Items, h => h.EmpCod == "H2");
+        Assert.Equal((3, "Dobles", 4m), (list.SelectedItem.Tipo, list.SelectedItem.TipoHora, list.SelectedItem.Horas));
+        await list.RibbonDeleteCommand.ExecuteAsync(null);
+        Assert.DoesNotContain(list.Items, h => h.EmpCod == "H2");
+        await using (var context = new JaltanixContext())
+        {
+            Assert.False(await context.NomHorasDobles.AnyAsync());
+            Assert.True(await context.Auditoria.AnyAsync(a => a.Tabla == "NomHorasDoble" && a.TipoAccion == "Deleted"));
+        }
+    }
 }

@@ -2,6 +2,7 @@ using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.DataServices.Services.UserPermission;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages;
+using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Dps;
 using JaltaNix.UI.WPF.Utilities;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
@@ -12,18 +13,34 @@ namespace JaltaNix.Tests;
 [Collection("database"), FreshDatabase]
 public class ShellTests
 {
-    /// <summary>
-    /// AuthenticationService.Login shows a MessageBox on a database error, so on Linux (no WPF) the
-    /// method cannot run; the session starts where a successful LoginViewModel.Login leaves it.
-    /// </summary>
+    private static async Task<LoginViewModel> LogIn(string user, string password)
+    {
+        var login = new LoginViewModel { UserName = user, Password = password, HasConnections = true };
+        await login.LoginCommand.ExecuteAsync(null);
+        return login;
+    }
+
     private static void LoggedIn() => (SharedData.UsuaItem, SharedData.id) = (1m, 1m);
 
     [Fact]
-    public async Task The_seeded_user_can_log_in_as_AuthenticationService_checks_it()
+    public async Task Login_accepts_the_right_password_and_refuses_a_wrong_one_or_a_disabled_account()
     {
-        await using var context = new JaltanixContext();
-        var user = await context.SisUsuarios.SingleAsync(u => u.UsuaLogin!.ToUpper() == "ADMIN" && u.UsuaCuentaDeshabilitada == 0);
-        Assert.Equal("ADMIN", new CryptoEngineUtil().Domit_Encrypt_Decrypt(user.UsuaClave!));
+        await using (var context = new JaltanixContext())
+        {
+            context.SisUsuarios.Add(new SisUsuario
+            {
+                UsuaItem = 7, UsuaLogin = "BAJA", UsuaNombre = "Usuario de baja", UsuaCuentaDeshabilitada = 1,
+                UsuaClave = new CryptoEngineUtil().Domit_Encrypt_Decrypt("CLAVE"),
+            });
+            await context.SaveChangesAsync();
+        }
+
+        Assert.True((await LogIn("BAJA", "clave")).IsAccessDenied);
+        Assert.True((await LogIn("admin", "otra")).IsAccessDenied);
+
+        var ok = await LogIn("admin", "admin");
+        Assert.False(ok.IsAccessDenied);
+        Assert.Equal((1m, 1m, "ADMINISTRADOR"), (SharedData.UsuaItem, SharedData.id, SharedData.Nombre));
     }
 
     [Fact]

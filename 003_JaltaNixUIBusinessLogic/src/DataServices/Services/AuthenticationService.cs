@@ -42,11 +42,15 @@ namespace JaltaNix.UI.BusinessLogic.DataServices.Services
       }
       catch (System.Exception ex)
       {
-        System.Windows.MessageBox.Show($"Error al intentar conectarse con la base de datos: \n {ex.Message}", "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
+        ShowError(ex);
       }
 
       return null;
     }
+
+    // Kept apart from Login so Login runs where WPF is absent (the tests) until an error occurs.
+    private static void ShowError(System.Exception ex) =>
+        System.Windows.MessageBox.Show($"Error al intentar conectarse con la base de datos: \n {ex.Message}", "Error", System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
 
     public async Task<SisCompania?> DataCompany(string ciaCodigo)
     {

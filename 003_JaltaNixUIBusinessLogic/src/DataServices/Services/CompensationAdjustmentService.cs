@@ -193,9 +193,14 @@ namespace JaltaNix.UI.BusinessLogic.DataServices.Services
                 transaction.Rollback();
                 // The details text comes only from the inner exception. When there is none, the
                 // message ends with an empty details part.
-                MessageBox.Show("Ocurrió un error al intentar guardar, eliminar o modificar el registro. Por favor, revise los detalles y vuelva a intentarlo.\n\nDetalles del error: " + ex.InnerException?.Message, "Error al procesar los datos", MessageBoxButton.OK, MessageBoxImage.Error);
+                ShowError(ex);
                 return false;
             }
         }
+
+        /// <summary>
+        /// ShowError: kept apart so that SaveChanges runs without WPF where none is loaded.
+        /// </summary>
+        private static void ShowError(Exception ex) => MessageBox.Show("Ocurrió un error al intentar guardar, eliminar o modificar el registro. Por favor, revise los detalles y vuelva a intentarlo.\n\nDetalles del error: " + ex.InnerException?.Message, "Error al procesar los datos", MessageBoxButton.OK, MessageBoxImage.Error);
     }
 }

@@ -62,6 +62,12 @@ public abstract partial class FormPageViewModel<TEntity, TModel> : ObservableObj
     /// </summary>
     protected virtual Task<string?> CheckDeleteAsync(TEntity entity) => Task.FromResult<string?>(null);
 
+    protected virtual async Task<bool> SaveAsync(TEntity entity, bool added) => added ? await new GenericService<TEntity>().AddAsync(entity) : await new GenericService<TEntity>().UpdateAsync(entity, (await FindAsync(KeyOf(entity)))!);
+
+    protected virtual Task<bool> DeleteAsync(TEntity entity) => new GenericService<TEntity>().DeleteAsync(entity);
+
+    protected virtual TModel ToModel(TEntity entity) => Mapper.Map<TModel>(entity);
+
     /// <summary>
     /// A new record starts blank and editable; an existing one (the Item the list handed over) is
     /// read again from the database.
@@ -121,15 +127,14 @@ public abstract partial class FormPageViewModel<TEntity, TModel> : ObservableObj
             Notify(false, refusal);
             return;
         }
-        var service = new GenericService<TEntity>();
         bool added = IsNew;
-        if (!(added ? await service.AddAsync(entity) : await service.UpdateAsync(entity, (await FindAsync(KeyOf(entity)))!)))
+        if (!await SaveAsync(entity, added))
         {
             Notify(false, added ? "Error inesperado al insertar el registro" : "Error inesperado al actualizar el registro");
             return;
         }
         // The stored entity carries the generated key, so the next save updates this record.
-        Show(Mapper.Map<TModel>(entity), false);
+        Show(ToModel(entity), false);
         Notify(true, added ? "Registro añadido con éxito" : "Registro actualizado con éxito");
     }
 
@@ -138,7 +143,7 @@ public abstract partial class FormPageViewModel<TEntity, TModel> : ObservableObj
     {
         var entity = Mapper.Map<TEntity>(Item!);
         string? refusal = await CheckDeleteAsync(entity);
-        if (refusal != null || !await new GenericService<TEntity>().DeleteAsync(entity))
+        if (refusal != null || !await DeleteAsync(entity))
         {
             Notify(false, refusal ?? "Error inesperado al eliminar el registro");
             return;

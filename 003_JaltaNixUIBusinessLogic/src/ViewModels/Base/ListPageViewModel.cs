@@ -66,6 +66,8 @@ public abstract partial class ListPageViewModel<TEntity, TModel> : ObservableObj
     /// </summary>
     protected virtual Task<string?> CheckDeleteAsync(TEntity entity) => Task.FromResult<string?>(null);
 
+    protected virtual Task<bool> DeleteAsync(TEntity entity) => new GenericService<TEntity>().DeleteAsync(entity);
+
     public virtual string AuditTitle(TModel item) => "Historial de cambios";
 
     /// <summary>
@@ -74,7 +76,7 @@ public abstract partial class ListPageViewModel<TEntity, TModel> : ObservableObj
     public virtual List<Dictionary<string, object>>? ToExportRows(List<TModel> items) => null;
 
     [RelayCommand]
-    public async Task Load()
+    public virtual async Task Load()
     {
         using var context = new JaltanixContext();
         Items = Mapper.Map<List<TModel>>(await Query(context, Filters.BuildCriteria()).AsNoTracking().ToListAsync());
@@ -93,7 +95,7 @@ public abstract partial class ListPageViewModel<TEntity, TModel> : ObservableObj
     {
         var entity = Mapper.Map<TEntity>(SelectedItem!);
         string? refusal = await CheckDeleteAsync(entity);
-        bool deleted = refusal == null && await new GenericService<TEntity>().DeleteAsync(entity);
+        bool deleted = refusal == null && await DeleteAsync(entity);
         Result = new Result
         {
             Success = deleted,
