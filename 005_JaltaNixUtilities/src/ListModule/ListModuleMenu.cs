@@ -1403,7 +1403,7 @@ public class ListModuleMenu
                Name = "Otros Ingresos",
                ID =76,
                 IsForm=true,
-               URI = "/Pages/Nom/OtherIncome/OtherIncomeFormPage.xaml",
+               URI = "/Pages/Nom/OtherIncome/NewOtherIncomeFormPage.xaml",
                ItemProperties=new ItemProperties{Height=790, Width=670}
             },
             new()
@@ -1411,7 +1411,7 @@ public class ListModuleMenu
                Name = "Otros Descuentos",
                ID =79,
                IsForm=true,
-               URI = "/Pages/Nom/OtherDiscount/OtherDiscountFormPage.xaml",
+               URI = "/Pages/Nom/OtherDiscount/NewOtherDiscountFormPage.xaml",
                ItemProperties=new ItemProperties{Height=790, Width=670}
             },
             new()
