@@ -116,6 +116,15 @@ INSERT INTO pantalla (id_modulo, nombre, ruta) VALUES
     (4, 'Plantillas de Reportes', '/Pages/Sis/ReportTemplate/ReportTemplateManagerPage.xaml'),
     (4, 'Generar Documento', '/Pages/Sis/ReportTemplate/ReportGeneratorPage.xaml');
 
+INSERT INTO pantalla (id_modulo, nombre, ruta) VALUES
+    (1, 'Capacitaciones', '/Pages/Rrhh/Training/TrainingViewPage.xaml'),
+    (1, 'Tipos de Reconocimientos', '/Pages/Rrhh/RecognitionAndType/MotiveViewPage.xaml'),
+    (1, 'Contratos', '/Pages/Rrhh/WorkContract/WorkContractFormPage.xaml'),
+    (1, 'Vacaciones', '/Pages/Rrhh/Vacations/AuthorizeVacationRequestViewPage.xaml'),
+    (1, 'Liquidación', '/Pages/Rrhh/LiquidationRatio/LiquidationRatioViewPage.xaml'),
+    (3, 'Ponches', '/Pages/ATT/AttendanceControl/AttendanceControlXViewPage.xaml'),
+    (3, 'Reporte de Control de Asistencia', '/Pages/ATT/Reports/AttendaceControlReportGeneralPage.xaml');
+
 INSERT INTO tipo_identificacion (id, tipo_ident) VALUES (1, 'Cédula'), (2, 'Pasaporte');
 SELECT setval(pg_get_serial_sequence('tipo_identificacion', 'id'), 2);
 
