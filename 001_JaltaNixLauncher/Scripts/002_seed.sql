@@ -101,7 +101,7 @@ INSERT INTO pantalla (id_modulo, nombre, ruta) VALUES
     (2, 'Configuraciones', '/Pages/Nom/Configurations/ConfigurationsPage.xaml'),
     (2, 'Generación Nómina Electrónica', '/Pages/Nom/ElectronicPayroll/ElectronicPayrollViewPage.xaml'),
     (2, 'Configuración Archivo De Banco', '/Pages/Nom/Configurations/BankFileConfigurationPage.xaml'),
-    (2, 'Saldo a Favor ISR', '/Pages/Nom/IncomeTax/CatalogoDeduccionExentaImpuestoSobreRentaViewPage.xaml'),
+    (2, 'Saldo ISR', '/Pages/Nom/IncomeTax/IncomeTaxViewPage.xaml'),
     (4, 'Usuarios', '/Pages/Sis/User/UserListPage.xaml'),
     (4, 'Modulos', '/Pages/Sis/Modules/ModulesViewPage.xaml'),
     (4, 'Pantallas', '/Pages/Sis/Screens/ScreensViewPage.xaml'),
