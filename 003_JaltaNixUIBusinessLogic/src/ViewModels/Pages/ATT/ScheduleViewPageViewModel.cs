@@ -25,11 +25,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT
         /// </summary>
         protected override Task<string?> CheckDeleteAsync(EmpHorario entity) => RefuseInUseAsync(entity.Id);
 
-        internal static async Task<string?> RefuseInUseAsync(int id)
-        {
-            using var dbContext = new JaltanixContext();
-            return await dbContext.NomEmpleados.AnyAsync(x => x.IdHorario == id) ? "Este registro no se puede eliminar pues tiene datos dependientes" : null;
-        }
+        internal static Task<string?> RefuseInUseAsync(int id) =>
+            Refusals.IfAnyAsync<NomEmpleado>(x => x.IdHorario == id, Refusals.InUse);
 
         #region Events
 

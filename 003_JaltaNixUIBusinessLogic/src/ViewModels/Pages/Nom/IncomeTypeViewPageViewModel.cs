@@ -18,10 +18,6 @@ public partial class IncomeTypeViewPageViewModel : ListPageViewModel<TiposIngres
 
     protected override Task<string?> CheckDeleteAsync(TiposIngreso entity) => RefuseInUseAsync(entity.IdTipo);
 
-    internal static async Task<string?> RefuseInUseAsync(int id)
-    {
-        using var context = new JaltanixContext();
-        return await context.OtrosIngresos.AnyAsync(x => x.TipoId == id) || await context.IngresosRecurrentes.AnyAsync(x => x.TipoIngresoId == id)
-            ? "Este registro no se puede eliminar pues tiene datos dependientes" : null;
-    }
+    internal static Task<string?> RefuseInUseAsync(int id) => Refusals.RefuseIf(async context =>
+        await context.OtrosIngresos.AnyAsync(x => x.TipoId == id) || await context.IngresosRecurrentes.AnyAsync(x => x.TipoIngresoId == id));
 }

@@ -18,10 +18,6 @@ public partial class LoanTypeViewPageViewModel : ListPageViewModel<TiposPrestamo
 
     protected override Task<string?> CheckDeleteAsync(TiposPrestamo entity) => RefuseInUseAsync(entity.TipoPrestamoId);
 
-    internal static async Task<string?> RefuseInUseAsync(int id)
-    {
-        using var context = new JaltanixContext();
-        return await context.NomPrestamos.AnyAsync(x => x.TipoPrestamoId == id)
-            ? "Este registro no se puede eliminar pues tiene datos dependientes" : null;
-    }
+    internal static Task<string?> RefuseInUseAsync(int id) =>
+        Refusals.IfAnyAsync<NomPrestamo>(x => x.TipoPrestamoId == id, Refusals.InUse);
 }

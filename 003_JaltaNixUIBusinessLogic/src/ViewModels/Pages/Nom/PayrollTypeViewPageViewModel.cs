@@ -18,10 +18,6 @@ public partial class PayrollTypeViewPageViewModel : ListPageViewModel<TiposNomin
 
     protected override Task<string?> CheckDeleteAsync(TiposNomina entity) => RefuseInUseAsync(entity.Id);
 
-    internal static async Task<string?> RefuseInUseAsync(int id)
-    {
-        using var context = new JaltanixContext();
-        return await context.NomEmpleados.AnyAsync(x => x.TipoNominaId == id) || await context.Encabezados.AnyAsync(x => x.Id == id)
-            ? "Este registro no se puede eliminar pues tiene datos dependientes" : null;
-    }
+    internal static Task<string?> RefuseInUseAsync(int id) => Refusals.RefuseIf(async context =>
+        await context.NomEmpleados.AnyAsync(x => x.TipoNominaId == id) || await context.Encabezados.AnyAsync(x => x.Id == id));
 }

@@ -22,12 +22,8 @@ public partial class AbsenceTypeViewPageViewModel : ListPageViewModel<NomTipoAus
     /// </summary>
     protected override Task<string?> CheckDeleteAsync(NomTipoAusencia entity) => RefuseInUseAsync(entity.IdTipoAusencia);
 
-    internal static async Task<string?> RefuseInUseAsync(int idTipoAusencia)
-    {
-        using var dbContext = new JaltanixContext();
-        return await dbContext.NomEmpAusencias.AnyAsync(x => x.IdTipoAusencia == idTipoAusencia)
-            ? "Este registro no se puede eliminar pues tiene datos dependientes" : null;
-    }
+    internal static Task<string?> RefuseInUseAsync(int idTipoAusencia) =>
+        Refusals.IfAnyAsync<NomEmpAusencia>(x => x.IdTipoAusencia == idTipoAusencia, Refusals.InUse);
 
     [ObservableProperty] private double progressPercentage;
     [ObservableProperty] private List<NomTipoAusenciaViewModel> typeAusenceView;

@@ -19,12 +19,12 @@ public class ModulesFormPageViewModel : FormPageViewModel<Modulo, ModuloViewMode
 {
     public void SetImage(byte[]? image) => Item!.Imagen = image ?? [];
 
-    internal static Task<string?> InUse(Modulo e) => SisRules.RefuseIf(c => c.Pantallas.AnyAsync(x => x.IdModulo == e.Id));
+    internal static Task<string?> InUse(Modulo e) => Refusals.RefuseIf(c => c.Pantallas.AnyAsync(x => x.IdModulo == e.Id));
 
     protected override Task<string?> CheckSaveAsync(Modulo e)
     {
         (e.Imagen, e.NombreRecurso) = (e.Imagen ?? [], e.NombreRecurso ?? string.Empty);
-        return SisRules.RefuseIf(c => c.Modulos.AnyAsync(x => x.Codigo == e.Codigo && x.Id != e.Id), "Ya existe un módulo con este código");
+        return Refusals.RefuseIf(c => c.Modulos.AnyAsync(x => x.Codigo == e.Codigo && x.Id != e.Id), "Ya existe un módulo con este código");
     }
 
     protected override Task<string?> CheckDeleteAsync(Modulo entity) => InUse(entity);
@@ -37,10 +37,10 @@ public class SubModulesViewPageViewModel : ListPageViewModel<SubModulo, SubModul
 
 public class SubModulesFormPageViewModel : FormPageViewModel<SubModulo, SubModuloViewModel>
 {
-    internal static Task<string?> InUse(SubModulo e) => SisRules.RefuseIf(c => c.Pantallas.AnyAsync(x => x.IdSubModulo == e.Id));
+    internal static Task<string?> InUse(SubModulo e) => Refusals.RefuseIf(c => c.Pantallas.AnyAsync(x => x.IdSubModulo == e.Id));
 
     protected override Task<string?> CheckSaveAsync(SubModulo e) =>
-        SisRules.RefuseIf(c => c.SubModulos.AnyAsync(x => x.Nombre == e.Nombre && x.Id != e.Id), "Ya existe un sub módulo con este nombre");
+        Refusals.RefuseIf(c => c.SubModulos.AnyAsync(x => x.Nombre == e.Nombre && x.Id != e.Id), "Ya existe un sub módulo con este nombre");
 
     protected override Task<string?> CheckDeleteAsync(SubModulo entity) => InUse(entity);
 }
@@ -68,5 +68,5 @@ public partial class ScreensFormPageViewModel : FormPageViewModel<Pantalla, Pant
     /// As ScreensFormViewModel.Save: a name is unique within its module.
     /// </summary>
     protected override Task<string?> CheckSaveAsync(Pantalla e) =>
-        SisRules.RefuseIf(c => c.Pantallas.AnyAsync(x => x.Nombre == e.Nombre && x.IdModulo == e.IdModulo && x.Id != e.Id), "Ya existe un Pantalla con este Nombre, en este modulo");
+        Refusals.RefuseIf(c => c.Pantallas.AnyAsync(x => x.Nombre == e.Nombre && x.IdModulo == e.IdModulo && x.Id != e.Id), "Ya existe un Pantalla con este Nombre, en este modulo");
 }

@@ -17,10 +17,10 @@ public class CountryViewPageViewModel : ListPageViewModel<SisPaise, sisPaiseView
 
 public class CountryFormPageViewModel : FormPageViewModel<SisPaise, sisPaiseViewModel>
 {
-    internal static Task<string?> InUse(SisPaise e) => SisRules.RefuseIf(c => c.SisPaises.AnyAsync(x => x.IdPais == e.IdPais && (x.SisProvincia.Any() || x.NomEmpleados.Any())));
+    internal static Task<string?> InUse(SisPaise e) => Refusals.RefuseIf(c => c.SisPaises.AnyAsync(x => x.IdPais == e.IdPais && (x.SisProvincia.Any() || x.NomEmpleados.Any())));
 
     protected override Task<string?> CheckSaveAsync(SisPaise e) =>
-        SisRules.RefuseIf(c => c.SisPaises.AnyAsync(x => x.PaisNombre == e.PaisNombre && x.IdPais != e.IdPais), "Ya existe un país con este nombre");
+        Refusals.RefuseIf(c => c.SisPaises.AnyAsync(x => x.PaisNombre == e.PaisNombre && x.IdPais != e.IdPais), "Ya existe un país con este nombre");
 
     protected override Task<string?> CheckDeleteAsync(SisPaise entity) => InUse(entity);
 }
@@ -40,11 +40,11 @@ public partial class ProvinceFormPageViewModel : FormPageViewModel<SisProvincium
         Paises = Mapper.Map<List<sisPaiseViewModel>>(await context.SisPaises.AsNoTracking().OrderBy(x => x.PaisNombre).ToListAsync());
     }
 
-    internal static Task<string?> InUse(SisProvincium e) => SisRules.RefuseIf(c => c.SisProvincia.AnyAsync(x => x.IdProvincia == e.IdProvincia && (x.SisCiudades.Any() || x.NomEmpleados.Any())));
+    internal static Task<string?> InUse(SisProvincium e) => Refusals.RefuseIf(c => c.SisProvincia.AnyAsync(x => x.IdProvincia == e.IdProvincia && (x.SisCiudades.Any() || x.NomEmpleados.Any())));
 
     protected override Task<string?> CheckSaveAsync(SisProvincium e) =>
         e.IdPais == 0 ? Task.FromResult<string?>("Debe seleccionar el país")
-        : SisRules.RefuseIf(c => c.SisProvincia.AnyAsync(x => x.ProvNombre == e.ProvNombre && x.IdPais == e.IdPais && x.IdProvincia != e.IdProvincia), "Ya existe una provincia con este nombre en este país");
+        : Refusals.RefuseIf(c => c.SisProvincia.AnyAsync(x => x.ProvNombre == e.ProvNombre && x.IdPais == e.IdPais && x.IdProvincia != e.IdProvincia), "Ya existe una provincia con este nombre en este país");
 
     protected override Task<string?> CheckDeleteAsync(SisProvincium entity) => InUse(entity);
 }
@@ -64,7 +64,7 @@ public partial class CityFormPageViewModel : FormPageViewModel<SisCiudade, SisCi
         Provincias = Mapper.Map<List<SisProvinciumViewModel>>(await context.SisProvincia.AsNoTracking().OrderBy(x => x.ProvNombre).ToListAsync());
     }
 
-    internal static Task<string?> InUse(SisCiudade e) => SisRules.RefuseIf(c => c.SisCiudades.AnyAsync(x => x.IdCiudad == e.IdCiudad && (x.SisSectors.Any() || x.NomEmpleados.Any())));
+    internal static Task<string?> InUse(SisCiudade e) => Refusals.RefuseIf(c => c.SisCiudades.AnyAsync(x => x.IdCiudad == e.IdCiudad && (x.SisSectors.Any() || x.NomEmpleados.Any())));
 
     protected override async Task<string?> CheckSaveAsync(SisCiudade e)
     {
@@ -94,11 +94,11 @@ public partial class DistrictFormPageViewModel : FormPageViewModel<SisSector, Si
         Ciudades = Mapper.Map<List<SisCiudadeViewModel>>(await context.SisCiudades.AsNoTracking().OrderBy(x => x.CiuNombre).ToListAsync());
     }
 
-    internal static Task<string?> InUse(SisSector e) => SisRules.RefuseIf(c => c.NomEmpleados.AnyAsync(x => x.IdSector == e.IdSector));
+    internal static Task<string?> InUse(SisSector e) => Refusals.RefuseIf(c => c.NomEmpleados.AnyAsync(x => x.IdSector == e.IdSector));
 
     protected override Task<string?> CheckSaveAsync(SisSector e) =>
         e.IdCiudad == 0 ? Task.FromResult<string?>("Debe seleccionar la ciudad")
-        : SisRules.RefuseIf(c => c.SisSectors.AnyAsync(x => x.SecNombre == e.SecNombre && x.IdCiudad == e.IdCiudad && x.IdSector != e.IdSector), "Ya existe un sector con este nombre en esta ciudad");
+        : Refusals.RefuseIf(c => c.SisSectors.AnyAsync(x => x.SecNombre == e.SecNombre && x.IdCiudad == e.IdCiudad && x.IdSector != e.IdSector), "Ya existe un sector con este nombre en esta ciudad");
 
     protected override Task<string?> CheckDeleteAsync(SisSector entity) => InUse(entity);
 }
