@@ -79,5 +79,42 @@ namespace JaltaNix.Utilities
         /// </summary>
         public DateOnly FECHA_INICIO_NOVEDAD { get; set; }
         public DateOnly FECHA_FIN_NOVEDAD { get; set; }
+
+        /// <summary>
+        /// The IR-4 listing's amount columns and the resident's document.
+        /// </summary>
+        public decimal A02 { get; set; }
+        public decimal A03 { get; set; }
+        public decimal A04 { get; set; }
+        public decimal A05 { get; set; }
+        public decimal A06 { get; set; }
+        public decimal A07 { get; set; }
+        public decimal A08 { get; set; }
+        public decimal A09 { get; set; }
+        public decimal A10 { get; set; }
+        public decimal B { get; set; }
+        public decimal C { get; set; }
+        public decimal DMA { get; set; }
+        public decimal D { get; set; }
+        public decimal E { get; set; }
+        public decimal F { get; set; }
+        public decimal G { get; set; }
+        public decimal H { get; set; }
+        public decimal I { get; set; }
+        public decimal J { get; set; }
+        public decimal K { get; set; }
+        public decimal L { get; set; }
+        public decimal M { get; set; }
+        public decimal N { get; set; }
+        public decimal O { get; set; }
+        public decimal P { get; set; }
+        public decimal Q { get; set; }
+        public decimal R { get; set; }
+        public decimal S { get; set; }
+        public decimal T { get; set; }
+        public decimal U { get; set; }
+        public decimal V { get; set; }
+        public decimal X { get; set; }
+        public string DocIdentificacionResidente { get; set; }
     }
 }

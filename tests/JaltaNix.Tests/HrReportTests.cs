@@ -304,6 +304,37 @@ public class HrReportTests
     }
 
     [Fact]
+    public async Task IR4_listing_sums_each_employees_month_amounts_by_column_and_writes_its_spreadsheet()
+    {
+        await Employee("REP4");
+        await using (var context = new JaltanixContext())
+        {
+            // Codes K1 and K2 belong to REP4, K3 to no employee; amounts of company 5 in May 2026, one in April, one of company 4.
+            foreach (var (code, emp, share) in new[] { ("K1", "REP4", 0.25m), ("K2", "REP4", 0.5m), ("K3", "NADIE", 1m) })
+                await context.Database.ExecuteSqlAsync($"INSERT INTO nom.ir4_configuracion (sucursal, codigo, anio, mes, emp_cod, porcentaje_ingreso) VALUES ('00', {code}, 2026, 5, {emp}, {share})");
+            foreach (var (company, code, month, type, column, amount) in new[] { (5, "K1", 5, "C", "A02", 10000m), (5, "K1", 5, "D", "B", 600m), (5, "K2", 5, "I", "A02", 1000m), (5, "K3", 5, "C", "A03", 999m), (5, "K1", 4, "C", "A02", 99m), (4, "K1", 5, "C", "A02", 99m) })
+                await context.Database.ExecuteSqlAsync($"INSERT INTO nom.ir4_monto (empresa, codigo, anio, mes, tipo, columna, monto) VALUES ({company}, {code}, 2026, {month}, {type}, {column}, {amount})");
+        }
+
+        // As the page's Process: the month in the panel, then LoadIR4.
+        var ir4 = new ListingIR4ReportViewModel();
+        ((MonthYearFilterField)ir4.Filters.AllFields.Single(f => f.Key == "Mes")).Value = new DateTime(2026, 5, 1);
+        await ir4.LoadIR4();
+        // Type C takes K1's 25% share; the D amount in column B and K2's I amount in A02 pass whole; K3 names no employee.
+        var row = Assert.Single(ir4.DataIRList);
+        Assert.Equal(("Rosa REP4", "001-REP4", 3500m, 600m, 0m), (row.Nombre, row.Cedula, row.A02, row.B, row.A03));
+        Assert.True(ir4.Result.Success, ir4.Result.Message);
+        Assert.True(File.Exists((string)ir4.Result.Data));
+
+        // As its Print: the grid's rows as CSV, then the host with the page's arguments.
+        var folder = JaltaNix.Utilities.Routes.Report.FileView();
+        await File.WriteAllLinesAsync(folder + "ListingIR4.csv", ["Nombre,Cedula", $"{row.Nombre},{row.Cedula}"]);
+        var host = Assembly.Load("JaltaNix.Report.Crystall").EntryPoint!;
+        Assert.Equal(0, host.Invoke(null, [new[] { @"Rrhh\ListingIR4Report", "Empresa", "C/ 1", "101000001", "809", "admin", "ListingIR4", "ListingIR4" }]));
+        Assert.Contains("Rosa REP4", await File.ReadAllTextAsync(folder + "ListingIR4.html"));
+    }
+
+    [Fact]
     public async Task The_report_host_stand_in_turns_the_CSV_a_page_writes_into_its_report()
     {
         await Employee("REP7");

@@ -42,6 +42,9 @@ namespace JaltaNix.UI.BusinessLogic.Filtering
         /// <summary>How many criteria are active.</summary>
         public int Count => All.Count;
 
+        /// <summary>The keyed criterion, or null when absent.</summary>
+        public FilterCriterion Find(string key) => byKey.GetValueOrDefault(key);
+
         /// <summary>Whether a criterion with that key is part of this view.</summary>
         /// <param name="key">Criterion key.</param>
         public bool Has(string key) => byKey.ContainsKey(key);

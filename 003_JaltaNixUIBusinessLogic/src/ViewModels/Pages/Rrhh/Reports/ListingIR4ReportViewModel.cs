@@ -190,7 +190,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports
                     // Employees are merged by their original identification, not by the settings
                     // key. Two source rows for the same person therefore sum into a single report
                     // row, in the order they arrive.
-                    DataIR? itemCliente = dataIRs.FirstOrDefault(x => x.Identificacion == Ced);
+                    DataIR? itemCliente = dataIRs.FirstOrDefault(x => x.Cedula == Ced);
                     if (itemCliente != null)
                     {
                         // A column name with no matching case adds nothing, and the existing row
@@ -337,8 +337,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports
                             V = 0,
                             X = 0,
 
-                            Nombres = NombreC,
-                            Identificacion = Ced,
+                            Nombre = NombreC,
+                            Cedula = Ced,
                             DocIdentificacionResidente = "",
                         };
                         // If the column has no matching case, the new row is still added with all
