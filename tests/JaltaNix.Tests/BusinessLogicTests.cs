@@ -6,6 +6,7 @@ using JaltaNix.UI.BusinessLogic;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
 using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
@@ -92,5 +93,9 @@ public class BusinessLogicTests
         await list.RibbonDeleteCommand.ExecuteAsync(null);
         Assert.Equal("Este registro no se puede eliminar pues tiene datos dependientes", listBase.Result!.Message);
         Assert.Contains(list.Items, t => t.TipoAusNombre == "Cita");
+
+        // The ribbon's history: the type's audit rows, newest first, each with its user's login for the panel.
+        await list.RibbonHistoryCommand.ExecuteAsync(null);
+        Assert.Equal([("Modified", "ADMIN"), ("Added", "ADMIN")], listBase.AuditoriumList!.Cast<AuditoriumViewModel>().Select(a => (a.TipoAccion, a.Usuario?.Login)));
     }
 }

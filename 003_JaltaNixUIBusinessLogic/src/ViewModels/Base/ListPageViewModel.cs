@@ -4,6 +4,7 @@ using CommunityToolkit.Mvvm.Input;
 using JaltaNix.Data.Data;
 using JaltaNix.UI.BusinessLogic.DataServices.Services;
 using JaltaNix.UI.BusinessLogic.Filtering;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 
@@ -124,9 +125,8 @@ public abstract partial class ListPageViewModel<TEntity, TModel> : ObservableObj
         using var context = new JaltanixContext();
         string key = new History(context).GetPrimaryKey(context.Entry(Mapper.Map<TEntity>(SelectedItem!)));
         string table = typeof(TEntity).Name;
-        AuditoriumList = await context.Auditoria.Include(a => a.Usuario)
-            .Where(a => a.Tabla == table && a.LlavePrimaria == key && a.Compania.Trim() == SharedData.CiaCodigo.Trim())
-            .OrderByDescending(a => a.FechaHora).ToListAsync();
+        AuditoriumList = AuditFormatting.BuildAuditoriumViewModels(await context.Auditoria.Include(a => a.Usuario)
+            .Where(a => a.Tabla == table && a.LlavePrimaria == key && a.Compania.Trim() == SharedData.CiaCodigo.Trim()).ToListAsync());
         AuditRequested?.Invoke(this, EventArgs.Empty);
     }
 }

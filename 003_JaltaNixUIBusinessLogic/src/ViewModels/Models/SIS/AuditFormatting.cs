@@ -16,7 +16,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS
                 Id = a.Id, UsuarioId = a.UsuarioId, FechaHora = a.FechaHora, TipoAccion = a.TipoAccion, Tabla = a.Tabla,
                 ViejoValores = a.ViejoValores, NuevoValores = a.NuevoValores, LlavePrimaria = a.LlavePrimaria,
                 IdTransaccion = a.IdTransaccion, Machine = a.Machine, Compania = a.Compania, Proceso = a.Proceso,
-                Usuario = a.Usuario is { } u ? new UsuarioViewModel { Id = (int)u.UsuaItem, Login = u.UsuaNombre?.Trim() ?? "" } : null,
+                Usuario = a.Usuario is { } u ? new UsuarioViewModel { Id = (int)u.UsuaItem, Login = u.UsuaLogin?.Trim() ?? "" } : null,
             }).ToList();
 
         /// <summary>"Campo=valor, Campo2=valor2" as field/value pairs, in order; a value may itself hold ", ".</summary>
