@@ -129,6 +129,14 @@ public class AttendanceWorkTests
         await using (var context = new JaltanixContext())
         {
             context.DiasFestivos.Add(new DiasFestivo { Fecha = new DateOnly(2025, 3, 4), Descripcion = "Prueba", Ano = 2025 });
+            // The hour policy's night window, 18:00 to 06:00.
+            var income = new TiposIngreso { CiaCodigo = "0001", TipoNombre = "Horas", CuentaIncentivo = "", TipoStatus = 'A' };
+            var discount = new TiposDescuento { CiaCodigo = "0001", TipoNombre = "Licencia", CuentaDescuento = "", TipoStatus = 'A' };
+            var payroll = new TiposNomina { CiaCodigo = "0001", TipoCodigo = "Q", TipoDescripcion = "Quincenal", TipoEstado = 'A' };
+            context.AddRange(income, discount, payroll);
+            await context.SaveChangesAsync();
+            context.Configuraciones.Add(new Configuracione { CiaCodigo = "0001", TipoNomina = payroll.Id, TipoIngresoDiasFeriados = income.IdTipo, TipoIngresoHorasDoble = income.IdTipo,
+                TipoDescuentoLicenciaHosp = discount.IdTipo, InicioHorasNocturnas = "18:00", FinHorasNocturnas = "06:00" });
             await context.SaveChangesAsync();
         }
 
@@ -138,10 +146,10 @@ public class AttendanceWorkTests
         Assert.Contains(report.ListNomEmpleado, e => e.EmpCod == "W1");
         (report.StartDate, report.EndDate, report.EmpCod) = (new DateTime(2025, 3, 1), new DateTime(2025, 3, 31), "W1");
         await report.LoadData();
-        Assert.Equal([("9.50", "8.00", "1.50", "0.00", "0.50"), ("4.00", "0.00", "0.00", "4.00", "0.00")],
-            report.ListNomPonch.Select(r => (r.Registradas, r.HorasNormales, r.HorasExtras, r.HorasFestivas, r.HorasTardanzas)));
+        Assert.Equal([("9.50", "8.00", "1.50", "0.00", "0.50", "1.00"), ("4.00", "0.00", "0.00", "4.00", "0.00", "0.00")],
+            report.ListNomPonch.Select(r => (r.Registradas, r.HorasNormales, r.HorasExtras, r.HorasFestivas, r.HorasTardanzas, r.HorasNocturnas)));
         await report.LoadGroupData();
-        Assert.Equal(("8.00", "1.50", "4.00", "13.50"), (report.TotalHorasNormales, report.TotalHorasExtras, report.TotalHorasFestivas, report.TotalHoras));
+        Assert.Equal(("8.00", "1.50", "4.00", "1.00", "13.50"), (report.TotalHorasNormales, report.TotalHorasExtras, report.TotalHorasFestivas, report.TotalHorasNocturnas, report.TotalHoras));
 
         await report.LoadData();
         Assert.True(await report.Save());
@@ -151,6 +159,7 @@ public class AttendanceWorkTests
             Assert.Equal(8m, (await context.NomHorasNormales.SingleAsync(x => x.EmpCod == "W1" && x.NominaId == 0)).CantHoras);
             Assert.Equal(1.5m, (await context.NomHorasExtras.SingleAsync(x => x.EmpCod == "W1" && x.NominaId == 0)).CantHoras);
             Assert.Equal(4m, (await context.NomHorasFeriadas.SingleAsync(x => x.EmpCod == "W1" && x.NominaId == 0)).CantHoras);
+            Assert.Equal(1m, (await context.NomHorasNocturnas.SingleAsync(x => x.EmpCod == "W1" && x.NominaId == 0)).CantHoras);
         }
 
         // "Sin ponche": the employees with no punch in the range.

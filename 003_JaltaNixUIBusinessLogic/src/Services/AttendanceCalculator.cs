@@ -35,6 +35,9 @@ public static class AttendanceCalculator
             .ToListAsync(ct);
         var schedules = await db.EmpHorarios.AsNoTracking().Include(h => h.EmpHorariosDetalles).ToDictionaryAsync(h => h.Id, ct);
         var holidays = (await db.DiasFestivos.Where(f => f.Fecha >= from && f.Fecha <= to).Select(f => f.Fecha).ToListAsync(ct)).ToHashSet();
+        var night = await db.Configuraciones.AsNoTracking().Where(c => c.CiaCodigo == cia)
+            .Select(c => new { c.InicioHorasNocturnas, c.FinHorasNocturnas }).FirstOrDefaultAsync(ct);
+        var hasNight = !string.IsNullOrWhiteSpace(night?.InicioHorasNocturnas) && !string.IsNullOrWhiteSpace(night.FinHorasNocturnas);
 
         return punches.GroupBy(p => (p.EmpCod, p.Fecha)).OrderBy(g => g.Key.EmpCod).ThenBy(g => g.Key.Fecha).Select(g =>
         {
@@ -69,8 +72,25 @@ public static class AttendanceCalculator
             else if (worked > expected) incidents.Add(SobraTiempo);
 
             return new AttendanceDay(g.Key.EmpCod!, first.EmpNom, g.Key.Fecha, dayName, schedule?.NomHorario,
-                ranges, isComplete, isHoliday, expected, worked, late, incidents);
+                ranges, isComplete, isHoliday, expected, worked, late, incidents)
+            {
+                Night = hasNight ? times.Chunk(2).Where(r => r.Length == 2).Aggregate(TimeSpan.Zero, (t, r) =>
+                    t + Overlap(r[0], r[1], ConvertirHora(night!.InicioHorasNocturnas), ConvertirHora(night.FinHorasNocturnas))) : TimeSpan.Zero,
+            };
         }).ToList();
+    }
+
+    /// <summary>How much of start–end lies inside the window from–to (either may pass midnight).</summary>
+    private static TimeSpan Overlap(TimeSpan start, TimeSpan end, TimeSpan from, TimeSpan to)
+    {
+        var total = TimeSpan.Zero;
+        foreach (var shift in new[] { -OneDay, TimeSpan.Zero, OneDay })
+        {
+            var s = start > from + shift ? start : from + shift;
+            var e = start + Span(start, end) < from + shift + Span(from, to) ? start + Span(start, end) : from + shift + Span(from, to);
+            if (e > s) total += e - s;
+        }
+        return total;
     }
 
     /// <summary>From start to end, past midnight when end is earlier.</summary>

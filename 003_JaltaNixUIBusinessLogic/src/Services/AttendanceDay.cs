@@ -21,6 +21,10 @@ public sealed record AttendanceDay(
     /// </summary>
     public TimeSpan Balance => Worked - Expected;
     /// <summary>
+    /// The part of Worked inside the company's night window (InicioHorasNocturnas–FinHorasNocturnas).
+    /// </summary>
+    public TimeSpan Night { get; init; }
+    /// <summary>
     /// Only the exact incident text counts; LateMinutes is not consulted.
     /// </summary>
     public bool IsLate => Incidents.Contains("Llego tarde");

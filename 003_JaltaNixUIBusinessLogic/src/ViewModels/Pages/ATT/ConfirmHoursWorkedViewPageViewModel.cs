@@ -41,7 +41,7 @@ public partial class ConfirmHoursWorkedViewPageViewModel : ObservableObject
     private async Task LoadData()
     {
         using var context = new JaltanixContext();
-        Hours = [.. await Pending<NomHorasNormale>(context, 1), .. await Pending<NomHorasExtra>(context, 2), .. await Pending<NomHorasFeriada>(context, 5)];
+        Hours = [.. await Pending<NomHorasNormale>(context, 1), .. await Pending<NomHorasExtra>(context, 2), .. await Pending<NomHorasNocturna>(context, 4), .. await Pending<NomHorasFeriada>(context, 5)];
     }
 
     [RelayCommand]
@@ -50,7 +50,7 @@ public partial class ConfirmHoursWorkedViewPageViewModel : ObservableObject
         await LoadData();
         if (SelectedPayroll == null) Notify(false, "Seleccione una nómina");
         else if (Hours.Count == 0) Notify(false, "No hay horas por confirmar");
-        else if (await Confirm<NomHorasNormale>() && await Confirm<NomHorasExtra>() && await Confirm<NomHorasFeriada>())
+        else if (await Confirm<NomHorasNormale>() && await Confirm<NomHorasExtra>() && await Confirm<NomHorasNocturna>() && await Confirm<NomHorasFeriada>())
         {
             Notify(true, "Horas confirmadas con éxito");
             await LoadData();

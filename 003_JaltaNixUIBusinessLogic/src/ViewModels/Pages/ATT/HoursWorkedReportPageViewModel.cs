@@ -12,7 +12,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT;
 
 /// <summary>
 /// Hours worked (HoursWorkedReportPage): the days AttendanceCalculator makes of the punches, split into
-/// normal hours (up to the schedule), overtime (past it), holiday hours and late arrivals; Save
+/// normal hours (up to the schedule), overtime (past it), holiday hours, night hours (those inside the
+/// company's night window) and late arrivals; Save
 /// stores them as hours awaiting their payroll (NominaId 0) for ConfirmHoursWorkedViewPage.
 /// </summary>
 public partial class HoursWorkedReportPageViewModel : ObservableObject
@@ -41,7 +42,7 @@ public partial class HoursWorkedReportPageViewModel : ObservableObject
     [ObservableProperty] private string? totalHorasTardanzas;
     [ObservableProperty] private string? totalHoras;
 
-    private record Hours(string EmpCod, string? EmpNom, DateOnly Fecha, decimal Normales, decimal Extras, decimal Festivas, decimal Tardanzas, string Esperadas, string Registradas);
+    private record Hours(string EmpCod, string? EmpNom, DateOnly Fecha, decimal Normales, decimal Extras, decimal Festivas, decimal Tardanzas, decimal Nocturnas, string Esperadas, string Registradas);
 
     private List<Hours> hours = [];
 
@@ -66,7 +67,7 @@ public partial class HoursWorkedReportPageViewModel : ObservableObject
         await Calculate();
         Show(hours.GroupBy(h => h.EmpCod).Select(g => g.First() with
         {
-            Normales = g.Sum(h => h.Normales), Extras = g.Sum(h => h.Extras), Festivas = g.Sum(h => h.Festivas), Tardanzas = g.Sum(h => h.Tardanzas),
+            Normales = g.Sum(h => h.Normales), Extras = g.Sum(h => h.Extras), Festivas = g.Sum(h => h.Festivas), Tardanzas = g.Sum(h => h.Tardanzas), Nocturnas = g.Sum(h => h.Nocturnas),
             Esperadas = string.Empty, Registradas = string.Empty,
         }).ToList());
     }
@@ -84,9 +85,9 @@ public partial class HoursWorkedReportPageViewModel : ObservableObject
             {
                 decimal worked = Round(d.Worked), extras = d.IsHoliday ? 0 : Math.Max(0, worked - Round(d.Expected));
                 return new Hours(d.EmpCod, d.EmpNom, d.Date, d.IsHoliday ? 0 : worked - extras, extras, d.IsHoliday ? worked : 0,
-                    Math.Round(d.LateMinutes / 60m, 2), Text(Round(d.Expected)), Text(worked));
+                    Math.Round(d.LateMinutes / 60m, 2), Round(d.Night), Text(Round(d.Expected)), Text(worked));
             }),
-            .. ConRegistro ? [] : employees.Where(e => days.All(d => d.EmpCod != e.EmpCod)).Select(e => new Hours(e.EmpCod, e.EmpNom, DateOnly.FromDateTime(StartDate), 0, 0, 0, 0, "", ""))];
+            .. ConRegistro ? [] : employees.Where(e => days.All(d => d.EmpCod != e.EmpCod)).Select(e => new Hours(e.EmpCod, e.EmpNom, DateOnly.FromDateTime(StartDate), 0, 0, 0, 0, 0, "", ""))];
         IsLoading = false;
     }
 
@@ -95,11 +96,11 @@ public partial class HoursWorkedReportPageViewModel : ObservableObject
         ListNomPonch = rows.Select(h => new NomPonchViewModel
         {
             CiaCodigo = SharedData.CiaCodigo, EmpCod = h.EmpCod, EmpNom = h.EmpNom, PonFecha = h.Fecha, Esperadas = h.Esperadas, Registradas = h.Registradas,
-            HorasNormales = Text(h.Normales), HorasExtras = Text(h.Extras), HorasDobles = Text(0), HorasNocturnas = Text(0),
+            HorasNormales = Text(h.Normales), HorasExtras = Text(h.Extras), HorasDobles = Text(0), HorasNocturnas = Text(h.Nocturnas),
             HorasFestivas = Text(h.Festivas), HorasTardanzas = Text(h.Tardanzas),
         }).ToList();
         (TotalHorasNormales, TotalHorasExtras, TotalHorasFestivas, TotalHorasTardanzas, TotalHorasDobles, TotalHorasNocturnas) =
-            (Text(rows.Sum(h => h.Normales)), Text(rows.Sum(h => h.Extras)), Text(rows.Sum(h => h.Festivas)), Text(rows.Sum(h => h.Tardanzas)), Text(0), Text(0));
+            (Text(rows.Sum(h => h.Normales)), Text(rows.Sum(h => h.Extras)), Text(rows.Sum(h => h.Festivas)), Text(rows.Sum(h => h.Tardanzas)), Text(0), Text(rows.Sum(h => h.Nocturnas)));
         TotalHoras = Text(rows.Sum(h => h.Normales + h.Extras + h.Festivas));
     }
 
@@ -117,15 +118,19 @@ public partial class HoursWorkedReportPageViewModel : ObservableObject
         var normales = (await context.NomHorasNormales.Where(x => x.CiaCodigo == cia && x.NominaId == 0).ToListAsync()).Where(x => Waiting(x.EmpCod, x.Fecha)).ToList();
         var extras = (await context.NomHorasExtras.Where(x => x.CiaCodigo == cia && x.NominaId == 0).ToListAsync()).Where(x => Waiting(x.EmpCod, x.Fecha)).ToList();
         var festivas = (await context.NomHorasFeriadas.Where(x => x.CiaCodigo == cia && x.NominaId == 0).ToListAsync()).Where(x => Waiting(x.EmpCod, x.Fecha)).ToList();
+        var nocturnas = (await context.NomHorasNocturnas.Where(x => x.CiaCodigo == cia && x.NominaId == 0).ToListAsync()).Where(x => Waiting(x.EmpCod, x.Fecha)).ToList();
         return (normales.Count == 0 || await new GenericService<NomHorasNormale>().DeleteRangeAsync(normales))
             && (extras.Count == 0 || await new GenericService<NomHorasExtra>().DeleteRangeAsync(extras))
             && (festivas.Count == 0 || await new GenericService<NomHorasFeriada>().DeleteRangeAsync(festivas))
+            && (nocturnas.Count == 0 || await new GenericService<NomHorasNocturna>().DeleteRangeAsync(nocturnas))
             && await new GenericService<NomHorasNormale>().AddRangeAsync(days.Where(d => d.Normales > 0).Select(d => new NomHorasNormale
                 { CiaCodigo = cia, EmpCod = d.EmpCod, Fecha = d.Fecha, CantHoras = d.Normales, HorasOriginales = d.Normales, RegistroManual = false, FechaHoraRegistro = DateTime.Now }).ToList())
             && await new GenericService<NomHorasExtra>().AddRangeAsync(days.Where(d => d.Extras > 0).Select(d => new NomHorasExtra
                 { CiaCodigo = cia, EmpCod = d.EmpCod, Fecha = d.Fecha, CantHoras = d.Extras, HorasOriginales = d.Extras, RegistroManual = false }).ToList())
             && await new GenericService<NomHorasFeriada>().AddRangeAsync(days.Where(d => d.Festivas > 0).Select(d => new NomHorasFeriada
-                { CiaCodigo = cia, EmpCod = d.EmpCod, Fecha = d.Fecha, CantHoras = d.Festivas, HorasOriginales = d.Festivas, RegistroManual = false }).ToList());
+                { CiaCodigo = cia, EmpCod = d.EmpCod, Fecha = d.Fecha, CantHoras = d.Festivas, HorasOriginales = d.Festivas, RegistroManual = false }).ToList())
+            && await new GenericService<NomHorasNocturna>().AddRangeAsync(days.Where(d => d.Nocturnas > 0).Select(d => new NomHorasNocturna
+                { CiaCodigo = cia, EmpCod = d.EmpCod, Fecha = d.Fecha, CantHoras = d.Nocturnas, HorasOriginales = d.Nocturnas, RegistroManual = false }).ToList());
     }
 
     private static decimal Round(TimeSpan span) => Math.Round((decimal)span.TotalHours, 2);
