@@ -309,10 +309,10 @@ public class HrReportTests
         await Employee("REP4");
         await using (var context = new JaltanixContext())
         {
-            // Codes K1 and K2 belong to REP4, K3 to no employee; amounts of company 5 in May 2026, one in April, one of company 4.
+            // Codes K1 and K2 belong to REP4, K3 to no employee, K4 has no settings; amounts of company 5 in May 2026, one in April, one of company 4.
             foreach (var (code, emp, share) in new[] { ("K1", "REP4", 0.25m), ("K2", "REP4", 0.5m), ("K3", "NADIE", 1m) })
                 await context.Database.ExecuteSqlAsync($"INSERT INTO nom.ir4_configuracion (sucursal, codigo, anio, mes, emp_cod, porcentaje_ingreso) VALUES ('00', {code}, 2026, 5, {emp}, {share})");
-            foreach (var (company, code, month, type, column, amount) in new[] { (5, "K1", 5, "C", "A02", 10000m), (5, "K1", 5, "D", "B", 600m), (5, "K2", 5, "I", "A02", 1000m), (5, "K3", 5, "C", "A03", 999m), (5, "K1", 4, "C", "A02", 99m), (4, "K1", 5, "C", "A02", 99m) })
+            foreach (var (company, code, month, type, column, amount) in new[] { (5, "K1", 5, "C", "A02", 10000m), (5, "K1", 5, "D", "B", 600m), (5, "K2", 5, "I", "A02", 1000m), (5, "K3", 5, "C", "A03", 999m), (5, "K4", 5, "C", "A04", 50m), (5, "K1", 4, "C", "A02", 99m), (4, "K1", 5, "C", "A02", 99m) })
                 await context.Database.ExecuteSqlAsync($"INSERT INTO nom.ir4_monto (empresa, codigo, anio, mes, tipo, columna, monto) VALUES ({company}, {code}, 2026, {month}, {type}, {column}, {amount})");
         }
 
@@ -320,7 +320,7 @@ public class HrReportTests
         var ir4 = new ListingIR4ReportViewModel();
         ((MonthYearFilterField)ir4.Filters.AllFields.Single(f => f.Key == "Mes")).Value = new DateTime(2026, 5, 1);
         await ir4.LoadIR4();
-        // Type C takes K1's 25% share; the D amount in column B and K2's I amount in A02 pass whole; K3 names no employee.
+        // Type C takes K1's 25% share; the D amount in column B and K2's I amount in A02 pass whole; K3 and K4 name no employee.
         var row = Assert.Single(ir4.DataIRList);
         Assert.Equal(("Rosa REP4", "001-REP4", 3500m, 600m, 0m), (row.Nombre, row.Cedula, row.A02, row.B, row.A03));
         Assert.True(ir4.Result.Success, ir4.Result.Message);

@@ -48,10 +48,12 @@ public static class ListingIR4
         return rows.Select(r => (r.Codigo.Trim(), r.Tipo, r.Columna.Trim(), r.Total)).ToList();
     }
 
-    public static async Task<ConfiguracionNomina?> GetConfiguracionesNominaAsync(string sucursal, string codigo, short year, short month)
+    /// <summary>The code's settings of the month; with none, settings that name no employee.</summary>
+    public static async Task<ConfiguracionNomina> GetConfiguracionesNominaAsync(string sucursal, string codigo, short year, short month)
     {
         using var db = new JaltanixContext();
-        return (await db.Database.SqlQuery<ConfiguracionNomina>($"SELECT emp_cod AS empleado_id, porcentaje_ingreso, monto_multa, anio AS year, mes FROM nom.ir4_configuracion WHERE sucursal = {sucursal} AND codigo = {codigo} AND anio = {year} AND mes = {month}").ToListAsync()).FirstOrDefault();
+        return (await db.Database.SqlQuery<ConfiguracionNomina>($"SELECT emp_cod AS empleado_id, porcentaje_ingreso, monto_multa, anio AS year, mes FROM nom.ir4_configuracion WHERE sucursal = {sucursal} AND codigo = {codigo} AND anio = {year} AND mes = {month}").ToListAsync())
+            .FirstOrDefault() ?? new ConfiguracionNomina { Year = year, Mes = month };
     }
 
     /// <summary>The company's expenses and interest of the month; null when none is recorded.</summary>
