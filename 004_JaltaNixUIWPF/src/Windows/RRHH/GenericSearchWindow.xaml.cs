@@ -26,12 +26,14 @@ public partial class GenericSearchWindow : Window
         Width = windowWidth;
         Height = windowHeight;
         view = collectionView;
-        // Without columns every public property of the rows is shown.
+        // Without columns every public property of the rows is shown. A column names a property of the rows,
+        // or, where the pages project rows under other names (EmpCod shown from Codigo), the one at its place.
+        var names = view.Cast<object>().FirstOrDefault()?.GetType().GetProperties().Select(p => p.Name).ToList() ?? [];
+        string PathOf(GenericColumn column, int index) => names.Contains(column.Binding) || index >= names.Count ? column.Binding : names[index];
         SearchGrid.AutoGenerateColumns = columns is null;
-        foreach (var column in columns ?? [])
-            SearchGrid.Columns.Add(new DataGridTextColumn { Header = column.Header, Binding = new Binding(column.Binding), Visibility = column.IsVisible ? Visibility.Visible : Visibility.Collapsed });
-        fields = columns?.Where(c => c.IsVisible).Select(c => c.Binding).ToList()
-            ?? view.Cast<object>().FirstOrDefault()?.GetType().GetProperties().Select(p => p.Name).ToList() ?? [];
+        foreach (var (column, index) in (columns ?? []).Select((c, i) => (c, i)))
+            SearchGrid.Columns.Add(new DataGridTextColumn { Header = column.Header, Binding = new Binding(PathOf(column, index)), Visibility = column.IsVisible ? Visibility.Visible : Visibility.Collapsed });
+        fields = columns?.Select((c, i) => (c, i)).Where(x => x.c.IsVisible).Select(x => PathOf(x.c, x.i)).ToList() ?? names;
         SearchGrid.ItemsSource = view;
         // The view may be the source's default view, so the search must not outlive the dialog.
         Closed += (_, _) => { if (view.Filter != null) view.Filter = null; };
