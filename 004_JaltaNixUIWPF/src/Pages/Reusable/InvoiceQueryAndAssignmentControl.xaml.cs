@@ -114,7 +114,7 @@ namespace JaltaNix.UI.WPF.Pages.Reusable
             // null and returns no route.
             if (searchWindow.DialogResult.HasValue && searchWindow.DialogResult.Value)
             {
-                int Id = searchWindow?.selectedItem?.Id;
+                int Id = searchWindow?.selectedItem?.RutaCodigo;
                 return GetRuta(Id);
             }
             else return null;

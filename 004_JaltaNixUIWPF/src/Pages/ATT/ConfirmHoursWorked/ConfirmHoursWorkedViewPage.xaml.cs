@@ -205,9 +205,9 @@ namespace JaltaNix.UI.WPF.Pages.ATT.ConfirmHoursWorked
             genericSearchWindow.ShowDialog();
             if (genericSearchWindow.DialogResult.HasValue && genericSearchWindow.DialogResult.Value)
             {
-                // The row's Codigo is looked up again in the database, so the caller gets the full
+                // The row's EmpCod is looked up again in the database, so the caller gets the full
                 // NomEmpleado and not the projected row.
-                return GetEmployee(genericSearchWindow.selectedItem?.Codigo);
+                return GetEmployee(genericSearchWindow.selectedItem?.EmpCod);
             }
             else return null;
 

@@ -239,7 +239,7 @@ namespace JaltaNix.UI.WPF.Pages.Logistics.Liquidation
             if (search.DialogResult == true)
             {
                 // The selected row's Id is the repartidor Id that was projected as Key.
-                int selectedItemId = (int)search?.selectedItem?.Id;
+                int selectedItemId = (int)search?.selectedItem?.Key;
 
                 return GetRepartidor(selectedItemId);
             }
@@ -309,7 +309,7 @@ namespace JaltaNix.UI.WPF.Pages.Logistics.Liquidation
             search.ShowDialog();
             if (search.DialogResult == true)
             {
-                int selectedItemId = (int)search?.selectedItem?.Id;
+                int selectedItemId = (int)search?.selectedItem?.Key;
 
                 return GetRuta(selectedItemId);
             }

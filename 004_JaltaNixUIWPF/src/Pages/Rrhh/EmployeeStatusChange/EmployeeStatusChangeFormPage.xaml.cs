@@ -114,7 +114,7 @@ public partial class EmployeeStatusChangeFormPage
         {
             // The chosen row is read again through GetEmployee, so the model gets the full
             // NomEmpleado and not the trimmed projection.
-            var code = searchWindow.selectedItem?.Codigo;
+            var code = searchWindow.selectedItem?.EmpCod;
             var employee = GetEmployee(code);
             return employee;
         }

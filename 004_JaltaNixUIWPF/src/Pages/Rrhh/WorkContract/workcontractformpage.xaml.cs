@@ -386,7 +386,7 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
                 if (searchWin.DialogResult.HasValue && searchWin.DialogResult.Value)
                 {
                     dynamic employee = searchWin.selectedItem;
-                    string code = employee.Empleado;
+                    string code = employee.code;
 
                     // The lookup is limited to the current company. SingleOrDefault throws if that
                     // company has two employees with the same trimmed code.
