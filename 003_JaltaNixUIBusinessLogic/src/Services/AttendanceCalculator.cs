@@ -35,9 +35,10 @@ public static class AttendanceCalculator
             .ToListAsync(ct);
         var schedules = await db.EmpHorarios.AsNoTracking().Include(h => h.EmpHorariosDetalles).ToDictionaryAsync(h => h.Id, ct);
         var holidays = (await db.DiasFestivos.Where(f => f.Fecha >= from && f.Fecha <= to).Select(f => f.Fecha).ToListAsync(ct)).ToHashSet();
-        var night = await db.Configuraciones.AsNoTracking().Where(c => c.CiaCodigo == cia)
+        var policy = await db.Configuraciones.AsNoTracking().Where(c => c.CiaCodigo == cia)
             .Select(c => new { c.InicioHorasNocturnas, c.FinHorasNocturnas }).FirstOrDefaultAsync(ct);
-        var hasNight = !string.IsNullOrWhiteSpace(night?.InicioHorasNocturnas) && !string.IsNullOrWhiteSpace(night.FinHorasNocturnas);
+        (TimeSpan From, TimeSpan To)? night = string.IsNullOrWhiteSpace(policy?.InicioHorasNocturnas) || string.IsNullOrWhiteSpace(policy.FinHorasNocturnas)
+            ? null : (ConvertirHora(policy.InicioHorasNocturnas), ConvertirHora(policy.FinHorasNocturnas));
 
         return punches.GroupBy(p => (p.EmpCod, p.Fecha)).OrderBy(g => g.Key.EmpCod).ThenBy(g => g.Key.Fecha).Select(g =>
         {
@@ -74,8 +75,8 @@ public static class AttendanceCalculator
             return new AttendanceDay(g.Key.EmpCod!, first.EmpNom, g.Key.Fecha, dayName, schedule?.NomHorario,
                 ranges, isComplete, isHoliday, expected, worked, late, incidents)
             {
-                Night = hasNight ? times.Chunk(2).Where(r => r.Length == 2).Aggregate(TimeSpan.Zero, (t, r) =>
-                    t + Overlap(r[0], r[1], ConvertirHora(night!.InicioHorasNocturnas), ConvertirHora(night.FinHorasNocturnas))) : TimeSpan.Zero,
+                Night = night is { } window ? times.Chunk(2).Where(r => r.Length == 2)
+                    .Aggregate(TimeSpan.Zero, (t, r) => t + Overlap(r[0], r[1], window.From, window.To)) : TimeSpan.Zero,
             };
         }).ToList();
     }
@@ -84,11 +85,12 @@ public static class AttendanceCalculator
     private static TimeSpan Overlap(TimeSpan start, TimeSpan end, TimeSpan from, TimeSpan to)
     {
         var total = TimeSpan.Zero;
+        var stop = start + Span(start, end);
         foreach (var shift in new[] { -OneDay, TimeSpan.Zero, OneDay })
         {
-            var s = start > from + shift ? start : from + shift;
-            var e = start + Span(start, end) < from + shift + Span(from, to) ? start + Span(start, end) : from + shift + Span(from, to);
-            if (e > s) total += e - s;
+            TimeSpan open = from + shift, close = open + Span(from, to);
+            var overlap = (stop < close ? stop : close) - (start > open ? start : open);
+            if (overlap > TimeSpan.Zero) total += overlap;
         }
         return total;
     }
