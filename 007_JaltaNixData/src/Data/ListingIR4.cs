@@ -38,7 +38,8 @@ public static class ListingIR4
         public decimal? Intereses { get; set; }
     }
 
-    private static readonly string[] Columns = ["A02", "A03", "A04", "A05", "A06", "A07", "A08", "A09", "A10", "B", "C", "DMA", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "X"];
+    private static readonly System.Reflection.PropertyInfo[] Columns = new[] { "A02", "A03", "A04", "A05", "A06", "A07", "A08", "A09", "A10", "B", "C", "DMA", "D", "E", "F", "G", "H", "I", "J", "K", "L", "M", "N", "O", "P", "Q", "R", "S", "T", "U", "V", "X" }
+        .Select(c => typeof(DataIR).GetProperty(c)!).ToArray();
 
     /// <summary>(code, type, column, amount) of the month, from nom.fn_total_ingresos_ir4.</summary>
     public static async Task<List<(string, string, string, decimal)>> ListingTotalIngFunc(short year, short month, int empresa)
@@ -81,10 +82,10 @@ public static class ListingIR4
             using var document = SpreadsheetDocument.Create(path, SpreadsheetDocumentType.Workbook);
             var workbook = document.AddWorkbookPart();
             var sheet = workbook.AddNewPart<WorksheetPart>();
-            var data = new SheetData(new Row(new[] { "Nombre", "Identificacion" }.Concat(Columns).Select(c => new Cell { DataType = CellValues.String, CellValue = new CellValue(c) })));
+            var data = new SheetData(new Row(new[] { "Nombre", "Identificacion" }.Concat(Columns.Select(c => c.Name)).Select(c => new Cell { DataType = CellValues.String, CellValue = new CellValue(c) })));
             foreach (var item in rows)
                 data.Append(new Row(new[] { item.Nombre, item.Cedula }.Select(t => new Cell { DataType = CellValues.String, CellValue = new CellValue(t ?? "") })
-                    .Concat(Columns.Select(c => new Cell { CellValue = new CellValue((decimal)typeof(DataIR).GetProperty(c)!.GetValue(item)!) }))));
+                    .Concat(Columns.Select(c => new Cell { CellValue = new CellValue((decimal)c.GetValue(item)!) }))));
             sheet.Worksheet = new Worksheet(data);
             workbook.Workbook = new Workbook(new Sheets(new Sheet { Id = workbook.GetIdOfPart(sheet), SheetId = 1, Name = $"IR-4 {year}" }));
             return Task.FromResult(new Result { Success = true, Message = $"Listado IR-4 generado en {path}", Data = path });
