@@ -213,16 +213,7 @@ public class AttendanceTests
         // The company's configuration row (its payroll, income and discount types) comes from the
         // payroll configurations page; the hour policy edits it.
         await using (var context = new JaltanixContext())
-            if (!await context.Configuraciones.AnyAsync(c => c.CiaCodigo == "0001"))
-            {
-                var income = new TiposIngreso { CiaCodigo = "0001", TipoNombre = "Horas feriadas", CuentaIncentivo = "", TipoStatus = 'A' };
-                var discount = new TiposDescuento { CiaCodigo = "0001", TipoNombre = "Licencia", CuentaDescuento = "", TipoStatus = 'A' };
-                var payroll = new TiposNomina { CiaCodigo = "0001", TipoCodigo = "Q", TipoDescripcion = "Quincenal", TipoEstado = 'A' };
-                context.AddRange(income, discount, payroll);
-                await context.SaveChangesAsync();
-                context.Configuraciones.Add(new Configuracione { CiaCodigo = "0001", TipoNomina = payroll.Id, TipoIngresoDiasFeriados = income.IdTipo, TipoIngresoHorasDoble = income.IdTipo, TipoDescuentoLicenciaHosp = discount.IdTipo });
-                await context.SaveChangesAsync();
-            }
+            await CompanyConfiguration.GetOrAddAsync(context);
         // As HourPolicyFormPage: Load, edit, the ribbon's save (SaveCommand).
         var page = new HourPolicyFormPageViewModel();
         await page.Load();

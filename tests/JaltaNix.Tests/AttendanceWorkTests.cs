@@ -130,13 +130,8 @@ public class AttendanceWorkTests
         {
             context.DiasFestivos.Add(new DiasFestivo { Fecha = new DateOnly(2025, 3, 4), Descripcion = "Prueba", Ano = 2025 });
             // The hour policy's night window, 18:00 to 06:00.
-            var income = new TiposIngreso { CiaCodigo = "0001", TipoNombre = "Horas", CuentaIncentivo = "", TipoStatus = 'A' };
-            var discount = new TiposDescuento { CiaCodigo = "0001", TipoNombre = "Licencia", CuentaDescuento = "", TipoStatus = 'A' };
-            var payroll = new TiposNomina { CiaCodigo = "0001", TipoCodigo = "Q", TipoDescripcion = "Quincenal", TipoEstado = 'A' };
-            context.AddRange(income, discount, payroll);
-            await context.SaveChangesAsync();
-            context.Configuraciones.Add(new Configuracione { CiaCodigo = "0001", TipoNomina = payroll.Id, TipoIngresoDiasFeriados = income.IdTipo, TipoIngresoHorasDoble = income.IdTipo,
-                TipoDescuentoLicenciaHosp = discount.IdTipo, InicioHorasNocturnas = "18:00", FinHorasNocturnas = "06:00" });
+            var config = await CompanyConfiguration.GetOrAddAsync(context);
+            (config.InicioHorasNocturnas, config.FinHorasNocturnas) = ("18:00", "06:00");
             await context.SaveChangesAsync();
         }
 

@@ -66,16 +66,7 @@ public class DashboardTests
             var low = Employee("L1", new(2024, 1, 1), 9000);
             low.EmpCuenban = "";
             context.NomEmpleados.AddRange(low, Employee("L2", new(2024, 1, 1), 40000));
-            var config = await context.Configuraciones.FirstOrDefaultAsync(c => c.CiaCodigo == "0001");
-            if (config is null)
-            {
-                var income = new TiposIngreso { CiaCodigo = "0001", TipoNombre = "Horas", CuentaIncentivo = "", TipoStatus = 'A' };
-                var discount = new TiposDescuento { CiaCodigo = "0001", TipoNombre = "Licencia", CuentaDescuento = "", TipoStatus = 'A' };
-                var payroll = new TiposNomina { CiaCodigo = "0001", TipoCodigo = "Q", TipoDescripcion = "Quincenal", TipoEstado = 'A' };
-                context.AddRange(income, discount, payroll);
-                await context.SaveChangesAsync();
-                context.Configuraciones.Add(config = new Configuracione { CiaCodigo = "0001", TipoNomina = payroll.Id, TipoIngresoDiasFeriados = income.IdTipo, TipoIngresoHorasDoble = income.IdTipo, TipoDescuentoLicenciaHosp = discount.IdTipo });
-            }
+            var config = await CompanyConfiguration.GetOrAddAsync(context);
             config.SalarioCotizable = 15000;
             await context.SaveChangesAsync();
         }
