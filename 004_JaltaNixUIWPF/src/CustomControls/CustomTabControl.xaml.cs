@@ -46,7 +46,7 @@ namespace JaltaNix.UI.WPF.CustomControls
         /// </param>
         public void AddTab(TabItem tab, bool wasSecondaryWindow = false, Window? tabDestinationWindow = null)
         {
-            if (!IsLoaded) AsignTabs();
+            if (!IsLoaded || MAIN_TAB_CONTROL is null) AsignTabs();
 
             // If there is a tab loaded with that Uri, set it as selected and return
             var properties = (tab.Tag as TabProperties) ?? new TabProperties()
