@@ -1,8 +1,9 @@
 // BUILD STAND-IN for the MaterialDesignThemes package (assembly MaterialDesignThemes.Wpf), which NuGet does not
 // serve here; on Windows 004 uses the real package. Holds only what 004's XAML uses: Card, DrawerHost, PackIcon
-// (the PackIconKind values it names), the *Assist attached properties it sets, and in
-// Themes/MaterialDesign2.Defaults.xaml the style and brush keys it looks up. Everything looks plain:
-// Themes/Generic.xaml gives Card and DrawerHost simple templates; a PackIcon is a rounded outline.
+// (the PackIconKind values it names), the *Assist attached properties it sets, BundledTheme with the brush keys
+// it looks up, and in Themes/MaterialDesign2.Defaults.xaml the style keys it looks up; App.xaml merges them in
+// that order, as the package's documentation asks. Everything looks plain: Themes/Generic.xaml gives Card and
+// DrawerHost simple templates; a PackIcon is a rounded outline.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Markup;
@@ -36,6 +37,46 @@ public enum Elevation
 public enum ShadowDepth
 {
     Depth1,
+}
+
+public enum BaseTheme
+{
+    Light,
+}
+
+// The real PrimaryColor and SecondaryColor live in MaterialDesignColors.
+public enum PrimaryColor
+{
+    DeepPurple,
+}
+
+public enum SecondaryColor
+{
+    Lime,
+}
+
+/// <summary>
+/// The theme dictionary: the real one builds its brushes from BaseTheme, PrimaryColor and SecondaryColor; this one
+/// holds those of Light, DeepPurple and Lime that 004's XAML looks up, whatever the properties say.
+/// </summary>
+public class BundledTheme : ResourceDictionary
+{
+    public BundledTheme()
+    {
+        foreach (var (key, color) in new[] {
+            ("MaterialDesign.Brush.Background", "White"),
+            ("MaterialDesign.Brush.Primary", "#673AB7"),
+            ("MaterialDesign.Brush.PrimaryHue.Light", "#D1C4E9"),
+            ("MaterialDesign.Brush.PrimaryHue.Dark", "#512DA8"),
+            ("MaterialDesign.Brush.Secondary.Foreground", "Black"),
+            ("MaterialDesign.Brush.CurvedScrollbar.Thumb.Foreground", "#9E9E9E"),
+            ("MaterialDesignTextAreaBorder", "#9E9E9E") })
+            Add(key, new SolidColorBrush((Color)ColorConverter.ConvertFromString(color)));
+    }
+
+    public BaseTheme? BaseTheme { get; set; }
+    public PrimaryColor? PrimaryColor { get; set; }
+    public SecondaryColor? SecondaryColor { get; set; }
 }
 
 public class PackIcon : Control
