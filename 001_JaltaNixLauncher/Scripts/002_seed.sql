@@ -130,3 +130,7 @@ SELECT setval(pg_get_serial_sequence('tipo_identificacion', 'id'), 2);
 
 INSERT INTO permisos_usuario (id_usuario, cia_codigo, id_pantalla, visualizar, editar, borrar, imprimir)
 SELECT 1, '0001', id, true, true, true, true FROM pantalla;
+
+-- The version this build carries (FileVersion of JaltaNix.UI.WPF.exe: 004's default Version, 1.0.0.0). The launcher
+-- applies pending scripts only once program_versions holds a row; a later row of a newer version offers the update.
+INSERT INTO program_versions (current_version, installerpath) VALUES ('1.0.0.0', '');

@@ -1,3 +1,4 @@
+using System.Diagnostics;
 using System.Text.Json;
 using System.Xml.Serialization;
 using JaltaNix.Launcher;
@@ -23,6 +24,34 @@ public class LauncherTests(DatabaseFixture db)
         return b.ConnectionString;
     }
 
+    private static LauncherBootstrap.ConnectionInfo Info(string cs)
+    {
+        var b = new NpgsqlConnectionStringBuilder(cs);
+        return new LauncherBootstrap.ConnectionInfo { Host = b.Host!, Port = b.Port, Database = b.Database!, Username = b.Username!, Password = b.Password ?? "" };
+    }
+
+    [Fact]
+    public async Task On_the_seeded_database_the_version_check_passes_and_a_pending_script_is_applied()
+    {
+        // RunAsync's path as far as it runs without WPF: the installed FileVersion (the build gives the exe the
+        // assembly's), the version check against program_versions, then the pending scripts before the start.
+        var installed = Version.Parse(FileVersionInfo.GetVersionInfo(Path.Combine(AppContext.BaseDirectory, "JaltaNix.UI.WPF.dll")).FileVersion!);
+        var dbVersion = await LauncherBootstrap.QueryDbVersionAsync(Info(db.ConnectionString), installed.ToString());
+        Assert.NotNull(dbVersion);
+        Assert.True(installed >= Version.Parse(dbVersion.CurrentVersion));
+
+        var script = Path.Combine(AppContext.BaseDirectory, "Scripts", "zz_launchertest_pending.sql");
+        File.WriteAllText(script, "CREATE TABLE lt_pending (n int);");
+        try
+        {
+            Assert.Equal(["zz_launchertest_pending.sql"], (await DbScriptRunner.ApplyPendingAsync(db.ConnectionString)).Applied);
+        }
+        finally
+        {
+            File.Delete(script);
+        }
+    }
+
     [Fact]
     public async Task Finds_a_newer_version_with_its_patch_notes_and_none_when_up_to_date()
     {
@@ -37,8 +66,7 @@ public class LauncherTests(DatabaseFixture db)
                   (901, '2.0.0.0', 'a.msi', NULL), (902, '2.1.0.0', 'https://example.com/b.msi', '[{"category":"Nómina","items":["ISR 2025"]}]');
                 """, conn).ExecuteNonQueryAsync();
         }
-        var b = new NpgsqlConnectionStringBuilder(cs);
-        var info = new LauncherBootstrap.ConnectionInfo { Host = b.Host!, Port = b.Port, Database = b.Database!, Username = b.Username!, Password = b.Password ?? "" };
+        var info = Info(cs);
 
         var update = (await LauncherBootstrap.QueryDbVersionAsync(info, "2.0.0.0"))!;
         Assert.Equal(("2.1.0.0", "https://example.com/b.msi"), (update.CurrentVersion, update.InstallerPath));
