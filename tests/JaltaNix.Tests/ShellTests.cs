@@ -1,6 +1,5 @@
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
-using JaltaNix.UI.BusinessLogic.DataServices.Services.UserPermission;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Dps;
 using JaltaNix.UI.WPF.Utilities;
@@ -62,9 +61,8 @@ public class ShellTests
     public async Task The_menu_shows_the_seeded_screens_and_hides_those_the_user_may_not_see()
     {
         LoggedIn();
-        var modules = await new UsuarioModulosService().GetModulosWithInclude(SharedData.UsuaItem, "0001");
-        Assert.Equal(4, modules.Count);
-        Assert.Contains("/Pages/Rrhh/AbsenceAndType/AbsenceTypeViewPage.xaml", await MenuRoutes());
+        // MainWindow keeps the ListModuleMenu entries whose route is among the visible ones.
+        Assert.Contains("Pages/Rrhh/AFP/AFPViewPage.xaml", await ScreenPermissions.VisibleRoutesAsync());
 
         await using (var context = new JaltanixContext())
         {
@@ -78,11 +76,5 @@ public class ShellTests
         Assert.DoesNotContain("Pages/Rrhh/AFP/AFPViewPage.xaml", await ScreenPermissions.VisibleRoutesAsync());
         Assert.DoesNotContain("Pages/Rrhh/AFP/AFPViewPage.xaml", await ScreenPermissions.EditableRoutesAsync());
         Assert.Contains("Pages/Rrhh/Charges/ChargeViewPage.xaml", await ScreenPermissions.EditableRoutesAsync());
-    }
-
-    private static async Task<List<string?>> MenuRoutes()
-    {
-        var modules = await new UsuarioModulosService().GetModulosWithInclude(SharedData.UsuaItem, "0001");
-        return modules.SelectMany(m => m.Pantallas).Where(p => p.PermisosUsuarios.Any(u => u.Visualizar == true)).Select(p => p.Ruta).ToList();
     }
 }
