@@ -6,6 +6,10 @@ using JaltaNix.UI.BusinessLogic.Dashboard.Queries;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Logistic;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Reusable;
+using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
+using JaltaNix.UI.WPF.DashboardControl.Infrastructure;
+using JaltaNix.UI.WPF.DashboardControl.ViewModel;
+using JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 
@@ -52,6 +56,42 @@ public class DashboardTests
         Assert.Equal((1, 2, 57000m), (cost.Current.Payrolls, cost.Current.Employees, cost.Current.Income));
         Assert.Null(cost.Previous);
         Assert.Equal(0, (await PayrollDashboardQueries.GetTotalsAsync(March.GetPrevious(), default)).Employees);
+    }
+
+    [Fact]
+    public async Task The_headcount_tile_shows_the_employees_entered_on_the_employee_form()
+    {
+        // As EmployeeFormPage: New gives the next code, then the fields (the city its lists offer)
+        // and the ribbon's save; one employee hired a year ago, one today.
+        await using (var context = new JaltanixContext())
+        {
+            context.Add(new SisCiudade { CiuNombre = "Moca", SisProvincium = new SisProvincium { ProvNombre = "Espaillat", IdPaisNavigation = new SisPaise() } });
+            await context.SaveChangesAsync();
+        }
+        var today = DateOnly.FromDateTime(DateTime.Today);
+        foreach (var hired in new[] { today.AddYears(-1), today })
+        {
+            var form = new EmployeeFormPageViewModel { Enabled = true };
+            form.New();
+            for (int i = 0; i < 500 && form.NomEmpleadoView.EmpCod == null; i++) await Task.Delay(10);
+            await form.LoadEmployee();
+            await form.LoadDataForm();
+            await form.CargaListAcionesEmpleado();
+            // EmpImagen: the photo CargaImagen puts in before the save.
+            (form.NomEmpleadoView.EmpNombres, form.NomEmpleadoView.EmpApellidos, form.NomEmpleadoView.EmpSue, form.NomEmpleadoView.EmpFechai, form.NomEmpleadoView.EmpImagen) = ("Ana", "Dash", 25000m, hired, [1]);
+            form.SelectedCiudad = form.SisPaiseView.SelectMany(p => p.SisProvincia).SelectMany(p => p.SisCiudades).Single(c => c.CiuNombre == "Moca");
+            await form.Save();
+            Assert.True(form.Result.Success, form.Result.Message);
+        }
+
+        // As DasBoardPage: its view model loads the administrator's (management) dashboard, whose
+        // first tile WidgetHost shows through KpiCard bound to EmpCount, PreviousCount, Trend and
+        // ComparisonLabel.
+        var page = new DashBoardPageViewModel();
+        await page.Load();
+        var tile = Assert.IsType<EmployeesCountViewModel>(page.Dashboards.Widgets[0]);
+        Assert.Equal((WidgetLoadState.Ready, 2, 1d, "vs. mes anterior"), (tile.LoadState, tile.EmpCount, tile.PreviousCount, tile.ComparisonLabel));
+        Assert.Equal([1d, 1, 1, 1, 1, 2], tile.Trend);
     }
 
     [Fact]

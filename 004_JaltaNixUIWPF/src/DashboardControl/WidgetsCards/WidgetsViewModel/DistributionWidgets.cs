@@ -8,7 +8,7 @@ using CommunityToolkit.Mvvm.ComponentModel;
 
 namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel;
 
-public class EmployeesByGenderViewModel : WidgetBase
+public class EmployeesByGenderViewModel : CartesianWidgetViewModel
 {
     /// <summary>
     /// The collection instance never changes; ChartSeries.Fill refills it in place so the view's
@@ -17,7 +17,7 @@ public class EmployeesByGenderViewModel : WidgetBase
     public ObservableCollection<SeriesData> SeriesByGender { get; } = new();
 
     public EmployeesByGenderViewModel()
-        : base(WidgetSize.TwoByTwo, WidgetType.EmpleadosGenero)
+        : base(WidgetType.EmpleadosGenero, "GÉNEROS", HrColors.Accent)
     {
     }
 
@@ -34,11 +34,12 @@ public class EmployeesByGenderViewModel : WidgetBase
     {
         var items = await RunQueryAsync(() => EmployeeDashboardQueries.GetEmployeesByGenderAsync(filter, ct), ct);
         ChartSeries.Fill(SeriesByGender, "Género", items);
+        ShowHorizontalCounts(items.Select(i => (i.Category, i.Count)).ToList(), ChartTheme.Violet);
         return items.Count > 0;
     }
 }
 
-public partial class EmployeesByGroupViewModel : WidgetBase
+public partial class EmployeesByGroupViewModel : CartesianWidgetViewModel
 {
     [ObservablePropertyAttribute]
     private int empCount;
@@ -51,7 +52,7 @@ public partial class EmployeesByGroupViewModel : WidgetBase
     public ObservableCollection<SeriesData> SeriesByGroupSeries { get; }
     public List<EmployeeGroup> EmployeeChartGroupType { get; }
 
-    public EmployeesByGroupViewModel() : base(WidgetSize.ThreeByThree, WidgetType.EmpleadosGrupo)
+    public EmployeesByGroupViewModel() : base(WidgetType.EmpleadosGrupo, "EMPLEADOS AGRUPADOS", HrColors.Accent)
     {
         SeriesByGroupSeries = new ObservableCollection<SeriesData>();
         EmployeeChartGroupType = new List<EmployeeGroup>()
@@ -113,8 +114,11 @@ public partial class EmployeesByGroupViewModel : WidgetBase
     }
 
     private void ShowSelectedGroup()
-        => ChartSeries.Fill(SeriesByGroupSeries, SelectedEmployeeGroup.GroupDisplayName,
+    {
+        ChartSeries.Fill(SeriesByGroupSeries, SelectedEmployeeGroup.GroupDisplayName,
             SelectedEmployeeGroup.Items);
+        ShowHorizontalCounts(SelectedEmployeeGroup.Items.Select(i => (i.Category, i.Count)).ToList(), ChartTheme.Blue);
+    }
 
     public class EmployeeGroup
     {
@@ -133,12 +137,12 @@ public partial class EmployeesByGroupViewModel : WidgetBase
     }
 }
 
-public class EmployeesBySchoolLevelViewModel : WidgetBase
+public class EmployeesBySchoolLevelViewModel : CartesianWidgetViewModel
 {
     public ObservableCollection<SeriesData> SeriesBySchool { get; } = new();
 
     public EmployeesBySchoolLevelViewModel()
-        : base(WidgetSize.TwoByTwo, WidgetType.EmpleadosNivel)
+        : base(WidgetType.EmpleadosNivel, "NIVEL ACADÉMICO", HrColors.Accent)
     {
     }
 
@@ -155,6 +159,7 @@ public class EmployeesBySchoolLevelViewModel : WidgetBase
     {
         var items = await RunQueryAsync(() => EmployeeDashboardQueries.GetEmployeesBySchoolLevelAsync(filter, ct), ct);
         ChartSeries.Fill(SeriesBySchool, "Nivel académico", items);
+        ShowHorizontalCounts(items.Select(i => (i.Category, i.Count)).ToList(), ChartTheme.Green);
         return items.Count > 0;
     }
 }

@@ -8,15 +8,15 @@ using System.Data;
 namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel
 {
     /// <summary>
-    /// Card for settlements grouped by reason, filling a bound series collection instead of
-    /// building chart objects as the other cards do.
+    /// Card for settlements grouped by reason: a bound series collection and the bars the chart
+    /// view shows.
     /// </summary>
-    public class LiquidationsReasonsViewModel : WidgetBase
+    public class LiquidationsReasonsViewModel : CartesianWidgetViewModel
     {
         public ObservableCollection<SeriesData> SeriesByLiquidation { get; } = new();
 
         public LiquidationsReasonsViewModel()
-            : base(WidgetSize.TwoByTwo, WidgetType.RazonesLiquidacion) { }
+            : base(WidgetType.RazonesLiquidacion, "LIQUIDACIONES", HrColors.Accent) { }
 
         /// <summary>Selección de filtro en la pantalla; la tarjeta no la usa.</summary>
         public object? SelectedItem
@@ -39,6 +39,7 @@ namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel
             // The bound collection is refilled here, so the view keeps the same instance between
             // loads.
             ChartSeries.Fill(SeriesByLiquidation, "Liquidaciones", items);
+            ShowHorizontalCounts(items.Select(i => (i.Category, i.Count)).ToList(), ChartTheme.Amber);
             return items.Count > 0;
         }
     }

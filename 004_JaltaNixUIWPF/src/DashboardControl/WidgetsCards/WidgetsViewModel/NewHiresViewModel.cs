@@ -10,7 +10,7 @@ namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel;
 /// Nuevos ingresos (módulo Empleados). Lista a los empleados cuya fecha de ingreso cae en el
 /// rango del filtro.
 /// </summary>
-public partial class NewHiresViewModel : WidgetBase
+public partial class NewHiresViewModel : ListWidgetViewModel
 {
     [ObservableProperty]
     private int newHiresCount;
@@ -19,7 +19,7 @@ public partial class NewHiresViewModel : WidgetBase
     private ObservableCollection<NewHireInfo> newHires = [];
 
     public NewHiresViewModel()
-        : base(WidgetSize.TwoByTwo, WidgetType.NuevosIngresos)
+        : base(WidgetType.NuevosIngresos, "NUEVOS INGRESOS", HrColors.Accent)
     {
     }
 
@@ -43,6 +43,8 @@ public partial class NewHiresViewModel : WidgetBase
 
         NewHires = new ObservableCollection<NewHireInfo>(hires);
         NewHiresCount = hires.Count;
+        (Headline, HeadlineCaption) = (hires.Count.ToString(), "en el período");
+        Rows = [.. hires.Select(h => new ListRow(h.EmpNom, h.EmpCargo ?? "", h.HireDateDisplay))];
         // Returning false when nobody was hired in the range lets the base class show the card as
         // empty instead of an empty list.
         return hires.Count > 0;

@@ -7,7 +7,7 @@ using JaltaNix.UI.WPF.DashboardControl.Infrastructure;
 namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel;
 
 /// <summary>Aniversarios laborales del período, con su cantidad.</summary>
-public partial class WorkAnniversaryViewModel : WidgetBase
+public partial class WorkAnniversaryViewModel : ListWidgetViewModel
 {
     /// <summary>
     /// Kept apart from the collection so the count can be bound directly.
@@ -16,7 +16,7 @@ public partial class WorkAnniversaryViewModel : WidgetBase
     [ObservableProperty] private ObservableCollection<WorkAnniversaryInfo> _anniversaries = [];
 
     public WorkAnniversaryViewModel()
-        : base(WidgetSize.ThreeByTwo, WidgetType.AniversariosLaborales) { }
+        : base(WidgetType.AniversariosLaborales, "ANIVERSARIOS LABORALES", HrColors.Accent) { }
 
     public override bool HasDetail => true;
 
@@ -32,6 +32,8 @@ public partial class WorkAnniversaryViewModel : WidgetBase
         // property change per load.
         Anniversaries = new ObservableCollection<WorkAnniversaryInfo>(data);
         AnniversaryCount = data.Count;
+        (Headline, HeadlineCaption) = (data.Count.ToString(), "en el período");
+        Rows = [.. data.Select(a => new ListRow(a.EmpNom, a.EmpCargo ?? "", $"{a.YearsCompleted} años"))];
         // With no anniversaries in the period, the load reports no data.
         return data.Count > 0;
     }
