@@ -11,18 +11,22 @@ namespace JaltaNix.Utilities
         public string Cantidad { get; set; }
         public string Nombre { get; set; }
         public string Cedula { get; set; }
-        public string Sueldos { get; set; }
-        public string OtrosRe { get; set; }
-        public string OtrosPagos { get; set; }
-        public string TotalPag { get; set; }
-        public string RetencionSeguridadSocial { get; set; }
-        public string IngresoExento { get; set; }
+        /// <summary>
+        /// The IR-4 page's columns (grid, its CSV and Excel export), read in the page's order from the
+        /// first amount columns ListingIR4ReportViewModel fills (A02..A10, B, C).
+        /// </summary>
+        public decimal Sueldos => A02;
+        public decimal OtrosRe => A03;
+        public decimal OtrosPagos => A04;
+        public decimal TotalPag => A05;
+        public decimal RetencionSeguridadSocial => A06;
+        public decimal IngresoExento => C;
         public string Detalle1 { get; set; }
-        public string Sueldosubret { get; set; }
-        public string Isr { get; set; }
-        public string Saldoaf { get; set; }
-        public string Nsaldoaf { get; set; }
-        public string Diferencia { get; set; }
+        public decimal Sueldosubret => A07;
+        public decimal Isr => A08;
+        public decimal Saldoaf => A09;
+        public decimal Nsaldoaf => A10;
+        public decimal Diferencia => B;
         public string TIPO_REGISTRO { get; set; }
         public string CLAVE { get; set; }
         public string TIPO_DOCUMENTO { get; set; }

@@ -321,17 +321,18 @@ public class HrReportTests
         ((MonthYearFilterField)ir4.Filters.AllFields.Single(f => f.Key == "Mes")).Value = new DateTime(2026, 5, 1);
         await ir4.LoadIR4();
         // Type C takes K1's 25% share; the D amount in column B and K2's I amount in A02 pass whole; K3 and K4 name no employee.
+        // The grid and the Excel export read them under the page's names: A02 as Sueldos, B as Diferencia, A03 as OtrosRe.
         var row = Assert.Single(ir4.DataIRList);
-        Assert.Equal(("Rosa REP4", "001-REP4", 3500m, 600m, 0m), (row.Nombre, row.Cedula, row.A02, row.B, row.A03));
+        Assert.Equal(("Rosa REP4", "001-REP4", 3500m, 600m, 0m), (row.Nombre, row.Cedula, row.Sueldos, row.Diferencia, row.OtrosRe));
         Assert.True(ir4.Result.Success, ir4.Result.Message);
         Assert.True(File.Exists((string)ir4.Result.Data));
 
         // As its Print: the grid's rows as CSV, then the host with the page's arguments.
         var folder = JaltaNix.Utilities.Routes.Report.FileView();
-        await File.WriteAllLinesAsync(folder + "ListingIR4.csv", ["Nombre,Cedula", $"{row.Nombre},{row.Cedula}"]);
+        await File.WriteAllLinesAsync(folder + "ListingIR4.csv", ["Nombre,Cedula,Sueldo", $"{row.Nombre},{row.Cedula},{row.Sueldos:0.00}"]);
         var host = Assembly.Load("JaltaNix.Report.Crystall").EntryPoint!;
         Assert.Equal(0, host.Invoke(null, [new[] { @"Rrhh\ListingIR4Report", "Empresa", "C/ 1", "101000001", "809", "admin", "ListingIR4", "ListingIR4" }]));
-        Assert.Contains("Rosa REP4", await File.ReadAllTextAsync(folder + "ListingIR4.html"));
+        Assert.Contains("3500.00", await File.ReadAllTextAsync(folder + "ListingIR4.html"));
     }
 
     [Fact]
