@@ -24,5 +24,9 @@ public partial class EmpHorarioViewModel : ValidatableModel
     [ObservableProperty] public int? flexibilidadEntrada;
     [ObservableProperty] public int horasExtras;
     [ObservableProperty] public bool usaHorarioNocturno;
-    [ObservableProperty] public List<EmpHorariosDetalleViewModel>? empHorariosDetalles;
+    /// <summary>
+    /// A new schedule starts with its seven days, times blank; a stored one's days replace them when it is read.
+    /// </summary>
+    [ObservableProperty] public List<EmpHorariosDetalleViewModel>? empHorariosDetalles =
+        [.. Pages.ATT.EmployeeDayOffFormPageViewModel.Dias.Select(d => new EmpHorariosDetalleViewModel { EmpDias = d, InicioLabor = "", FinalLabor = "", InicioDescanso = "", FinalDescanso = "" })];
 }
