@@ -3,13 +3,14 @@ using System.Xml.Serialization;
 
 namespace JaltaNix.Data
 {
-    internal class LoadConnection
+    public class LoadConnection
     {
         /// <summary>
         /// Reads the config file from the current working directory, not the executable's folder. A
-        /// missing file throws, and so does XML that doesn't match Connection.
+        /// missing file throws, and so does XML that doesn't match Connection. The clock's App puts
+        /// what it reads in SharedData.Connection, where JaltanixContext (its company list) reads it.
         /// </summary>
-        internal static string GetConnection()
+        public static JaltaNix.Utilities.Connection Read()
         {
             XmlSerializer reader = new(typeof(JaltaNix.Utilities.Connection));
 
@@ -33,6 +34,12 @@ namespace JaltaNix.Data
                 informacionConnection.Username = JaltaNix.Utilities.EncryptionHelper.Decrypt(informacionConnection.Username);
                 informacionConnection.Password = JaltaNix.Utilities.EncryptionHelper.Decrypt(informacionConnection.Password);
             }
+            return informacionConnection;
+        }
+
+        internal static string GetConnection()
+        {
+            var informacionConnection = Read();
 
             // Port is never decrypted. A value containing ';' or '=' breaks this string, because
             // nothing is quoted or escaped.

@@ -88,9 +88,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Clock
 
             try
             {
-                // Only used to force a round trip to the database; First throws on an empty table,
-                // which is reported here as a connection error as well.
-                NomPonchex query = dbContext.NomPonchexes.First();
+                // Only used to force a round trip to the database (the clock window's start); an empty
+                // table (no punch yet) is no connection error.
+                NomPonchex? query = dbContext.NomPonchexes.FirstOrDefault();
             }
             catch (Exception ex)
             {
