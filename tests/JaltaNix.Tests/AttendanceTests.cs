@@ -4,6 +4,7 @@ using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.ATT;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Rrhh;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT;
+using JaltaNix.UI.BusinessLogic.Services;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 
@@ -95,6 +96,27 @@ public class AttendanceTests
     }
 
     [Fact]
+    public async Task A_new_schedule_starts_with_its_seven_days_whose_hours_the_attendance_calculation_expects()
+    {
+        var form = new ScheduleFormPageViewModel { EmpHorario = new EmpHorarioViewModel() };
+        await form.OpenAsync(true);
+        Assert.Equal(EmployeeDayOffFormPageViewModel.Dias, form.Item!.EmpHorariosDetalles!.Select(d => d.EmpDias));
+        form.Item.NomHorario = "Mañanas";
+        (form.Item.EmpHorariosDetalles[0].InicioLabor, form.Item.EmpHorariosDetalles[0].FinalLabor) = ("08:00", "12:30");
+        await form.RibbonSaveCommand.ExecuteAsync(null);
+        Assert.True(FormResult(form)!.Success, FormResult(form)!.Message);
+
+        await AddEmployee("ATT6", form.Item.Id);
+        await using var context = new JaltanixContext();
+        // Monday 2026-03-02, as the clock or the punch form leaves it.
+        context.NomPonchexes.AddRange(new NomPonchex { CiaCodigo = "0001", EmpCod = "ATT6", Fecha = new DateOnly(2026, 3, 2), Hora = "08:00" },
+            new NomPonchex { CiaCodigo = "0001", EmpCod = "ATT6", Fecha = new DateOnly(2026, 3, 2), Hora = "12:30" });
+        await context.SaveChangesAsync();
+        var day = Assert.Single(await AttendanceCalculator.CalculateAsync(context, "0001", new DateOnly(2026, 3, 2), new DateOnly(2026, 3, 2), "ATT6"));
+        Assert.Equal((TimeSpan.FromHours(4.5), TimeSpan.FromHours(4.5)), (day.Expected, day.Worked));
+    }
+
+    [Fact]
     public async Task Clocks_are_listed_and_deleted_from_the_list()
     {
         await using (var context = new JaltanixContext())
@@ -177,8 +199,12 @@ public class AttendanceTests
         Assert.Equal("El empleado ya tiene asignado este horario", (await Assign("ATT3", id)).Message);
         Assert.Equal("Seleccione un horario", (await Assign("ATT3", 0)).Message);
 
-        // RemoveEmployeeScheduleFormPage: pick the schedule, its employees load, check one, delete.
-        var remove = new RemoveEmployeeScheduleFormPageViewModel { SelectedSchedule = id };
+        // RemoveEmployeeScheduleFormPage: its schedules load (LoadData), the combo's pick sets SelectedSchedule
+        // (SelectedValuePath Id) and its SelectionChanged loads the employees; check one, delete.
+        var remove = new RemoveEmployeeScheduleFormPageViewModel();
+        remove.LoadData();
+        for (int i = 0; i < 100 && remove.ListSchedule.Count == 0; i++) await Task.Delay(20);
+        remove.SelectedSchedule = remove.ListSchedule.Single(h => h.NomHorario == "Nocturno").Id;
         await remove.LoadEmployee();
         Assert.Equal(["ATT3", "ATT4"], remove.ListEmployee.Select(e => e.EmpCod).Order().ToArray());
         remove.ListEmployee.Single(e => e.EmpCod == "ATT3").IsCheck = true;
@@ -205,6 +231,20 @@ public class AttendanceTests
             Assert.Equal("Domingo", (await context.EmpDiaLibres.SingleAsync(x => x.EmpCod == "ATT5")).Dia);
         Assert.Equal("El empleado ya tiene este día libre", (await Save("Domingo")).Message);
         Assert.Equal("Seleccione un día", (await Save("Feriado")).Message);
+    }
+
+    [Fact]
+    public async Task A_saved_rest_day_changed_from_Monday_to_Tuesday_reads_Tuesday()
+    {
+        await AddEmployee("ATT7");
+        var form = new EmployeeDayOffFormPageViewModel();
+        Assert.True((await SaveNew<EmpDiaLibre, EmpDiaLibreViewModel, EmployeeDayOffFormPageViewModel>(form, d => (d.EmpCod, d.Dia) = ("ATT7", "Lunes"))).Success);
+        form.RibbonEditCommand.Execute(null);
+        form.Item!.Dia = "Martes";
+        await form.RibbonSaveCommand.ExecuteAsync(null);
+        Assert.True(form.Result!.Success, form.Result.Message);
+        await using var context = new JaltanixContext();
+        Assert.Equal("Martes", (await context.EmpDiaLibres.SingleAsync(x => x.EmpCod == "ATT7")).Dia);
     }
 
     [Fact]

@@ -46,14 +46,22 @@ public class AttendanceWorkTests
         company.btnAccept();
         Assert.Equal("0001", DataCompany.CiaCodigo);
 
+        // As ClockWindow starts: the round trip (no punch yet is no error) and the server's time.
+        var clock = new ClockViewModel();
+        clock.LoadTemporal();
+        clock.GetDateTimeFromServer();
+        Assert.Equal("", clock.Result.Message);
+        Assert.True(Math.Abs((clock.FechaHora - DateTime.Now).TotalDays) < 1);
         // A time the clock's own two-minute check lets through again, so the repeat meets the duplicate rule.
         string time = DateTime.Now.Hour == 8 ? "10:05" : "08:05";
-        var clock = new ClockViewModel { TextTime = time + " a.m." };
+        clock.TextTime = time + " a.m.";
         await clock.FilterEmployee("00112345678");
         Assert.True(clock.Result.Success, clock.Result.Message);
         Assert.Equal("REGISTRO EXITOSO DE: Ana", clock.Bienvenida);
-        await using (var context = new JaltanixContext())
-            Assert.Equal(time + " am", (await context.NomPonchexes.SingleAsync(x => x.EmpCod == "K1")).Hora);
+        // The punch is among those the attendance control (#81) lists.
+        var punches = new AttendanceControlXViewPageViewModel();
+        await punches.LoadCommand.ExecuteAsync(null);
+        Assert.Equal(time + " am", Assert.Single(punches.Items, p => p.EmpCod == "K1").Hora);
 
         await clock.FilterEmployee("00112345678");
         Assert.Equal("Ya existe un Ponche con esta fecha y hora", clock.Result.Message);
