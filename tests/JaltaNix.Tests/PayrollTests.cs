@@ -78,7 +78,7 @@ public class PayrollTests
         var (type, emp1, emp2) = await Scenario("PG");
         var twice = new PayrollOpenWindowViewModel { SelectedTipoNomina = type, SelectedStartDate = new(2026, 3, 16), SelectedEndDate = new(2026, 3, 31) };
         await twice.OpenPayroll();
-        Assert.StartsWith("Las siguientes nominas ya estan abierta", (string)twice.Result.Data!);
+        Assert.StartsWith("Las siguientes nominas ya estan abierta", twice.Result.Message);
 
         var list = await Generate(type);
         var one = list.ListNomina.Single(r => r.Emp_cod == emp1);

@@ -35,5 +35,7 @@ public partial class PayrollOpenWindowViewModel : ObservableObject
         Result.Data = await payrollService.OpenPayroll(SelectedTipoNomina, DateOnly.FromDateTime(SelectedStartDate), 
                                                                            DateOnly.FromDateTime(SelectedEndDate),
                                                                            fechaPago);
+        // PayrollOpenWindow shows Message when the answer is not "Nomina Aperturada": the refusal's text.
+        Result.Message = Result.Data;
     }
 }
