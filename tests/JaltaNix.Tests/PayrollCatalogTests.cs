@@ -18,7 +18,7 @@ public class PayrollCatalogTests
     public PayrollCatalogTests() => (SharedData.UsuaItem, SharedData.id, SharedData.CiaCodigo) = (1m, 1m, "0001");
 
     /// <summary>As a form page does: Item from the list, OpenAsync, (Edit,) the fields, the ribbon's save.</summary>
-    private static async Task<string> Save<TE, TM>(FormPageViewModel<TE, TM> form, TM item, Action<TM> fill, bool isNew = true)
+    internal static async Task<string> Save<TE, TM>(FormPageViewModel<TE, TM> form, TM item, Action<TM> fill, bool isNew = true)
         where TE : class where TM : class
     {
         form.Item = item;

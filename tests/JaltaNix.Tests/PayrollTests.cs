@@ -2,7 +2,10 @@ using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
+using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
+using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Sis;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 
@@ -51,6 +54,50 @@ public class PayrollTests
         await open.OpenPayroll();
         Assert.Equal("Nomina Aperturada", open.Result.Data);
         return (open.SelectedTipoNomina, code + "1", code + "2");
+    }
+
+    /// <summary>
+    /// The same rates entered through their screens (TSS configuration, ISR table), a fortnightly payroll type
+    /// with the "Incluye algún tipo de salario fijo" option picked on its form, one employee of it entered in
+    /// the employee form, and its first period (1-15 March) opened.
+    /// </summary>
+    internal static async Task<(TiposNominaViewModel Type, string Emp)> Entered(int option, decimal salary)
+    {
+        await PayrollCatalogTests.Save(new TssConfigurationFormPageViewModel(), new NomAfpViewModel(), a => (a.AfpDesde, a.AfpHasta, a.AfpEmple, a.SeguroSocial) = (new(2026, 1, 1), new(2026, 12, 31), 2.87m, 3.04m));
+        await PayrollCatalogTests.Save(new IncomeTaxTableFormPageViewModel(), new NomTablaisrViewModel(), t =>
+            (t.Codigo, t.Desdef, t.Hastaf, t.Hastav1, t.Desdev2, t.Hastav2, t.Porcie2, t.Desdev3, t.Hastav3, t.Porcie3, t.Desdev4, t.Porcie4) =
+            ("ISR26", new(2026, 1, 1), new(2026, 12, 31), 416220m, 416220.01m, 624329m, 15, 624329.01m, 867123m, 20, 867123.01m, 25));
+        var form = new PayrollTypeFormPageViewModel();
+        Assert.Equal("Registro añadido con éxito", await PayrollCatalogTests.Save(form, new TiposNominaViewModel(), t =>
+        {
+            (t.TipoCodigo, t.TipoDescripcion, t.TipoFrecuencia) = ("QE", "QUINCENAL", 2);
+            form.ChangeSalarySelectionCommand.Execute($"{option}");
+        }));
+
+        // The employee form's city (country, province and city through their forms), photo, salary and payroll type.
+        await PayrollCatalogTests.Save(new CountryFormPageViewModel(), new sisPaiseViewModel(), c => c.PaisNombre = "República Dominicana");
+        var province = new ProvinceFormPageViewModel();
+        await province.LoadPaisesAsync();
+        await PayrollCatalogTests.Save(province, new SisProvinciumViewModel(), p => (p.ProvNombre, p.IdPais) = ("Santiago", province.Paises.Single().IdPais));
+        var city = new CityFormPageViewModel();
+        await city.LoadProvinciasAsync();
+        await PayrollCatalogTests.Save(city, new SisCiudadeViewModel(), c => (c.CiuNombre, c.IdProvincia) = ("Santiago", city.Provincias.Single().IdProvincia));
+        var employee = new EmployeeFormPageViewModel { Enabled = true };
+        employee.New();
+        for (int i = 0; i < 500 && employee.NomEmpleadoView.EmpCod == null; i++) await Task.Delay(10);
+        await employee.LoadDataForm();
+        employee.SelectedPais = employee.SisPaiseView.Single();
+        employee.SelectedProvincium = employee.SelectedPais.SisProvincia.Single();
+        employee.SelectedCiudad = employee.SelectedProvincium.SisCiudades.Single();
+        var emp = employee.NomEmpleadoView;
+        (emp.EmpNombres, emp.EmpApellidos, emp.EmpImagen, emp.EmpSue, emp.EmpFechai, emp.TipoNominaId) = ("Ana", "Peña", [1], salary, new(2025, 1, 1), form.Tipo!.Id);
+        await employee.Save();
+        Assert.True(employee.Result.Success, employee.Result.Message);
+
+        var open = new PayrollOpenWindowViewModel { SelectedTipoNomina = form.Tipo, SelectedStartDate = new(2026, 3, 1), SelectedEndDate = new(2026, 3, 15) };
+        await open.OpenPayroll();
+        Assert.Equal("Nomina Aperturada", open.Result.Message);
+        return (form.Tipo, emp.EmpCod);
     }
 
     /// <summary>As PayrollViewPage does: the types, then the type's combo (its open period is selected), then LoadData.</summary>
@@ -150,6 +197,14 @@ public class PayrollTests
         Assert.True(list.Result.Success, list.Result.Message);
         Assert.Equal((2, new DateOnly(2026, 3, 16), new DateOnly(2026, 3, 31)),
             (list.SelectedEncabezado!.TipoSecuencia, list.SelectedEncabezado.FechaInicio, list.SelectedEncabezado.FechaFinal));
+    }
+
+    [Fact]
+    public async Task A_payroll_type_saved_with_its_TSS_and_ISR_option_withholds_them()
+    {
+        var (type, emp) = await Entered(1, 100000m);
+        var row = (await Generate(type)).ListNomina.Single(r => r.Emp_cod == emp);
+        Assert.Equal((50000m, 1435m, 1520m, 6052.68m), (row.Emp_sue, row.Monto_afp, row.Monto_sfs, row.Monto_isr));
     }
 
     [Fact]

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using CommunityToolkit.Mvvm.Input;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Base;
@@ -30,6 +31,10 @@ public partial class PayrollTypeFormPageViewModel : FormPageViewModel<TiposNomin
         if (e.PropertyName == nameof(Item)) OnPropertyChanged(nameof(Tipo));
         if (e.PropertyName == nameof(IsNew)) OnPropertyChanged(nameof(IsCreating));
     }
+
+    /// <summary>The option of "Incluye algún tipo de salario fijo" (0-3) the user picked, into the type's columns.</summary>
+    [RelayCommand]
+    private void ChangeSalarySelection(string option) => Tipo?.ChangeSalarySelection(int.Parse(option));
 
     protected override async Task<string?> CheckSaveAsync(TiposNomina entity)
     {
