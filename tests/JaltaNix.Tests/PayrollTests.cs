@@ -208,6 +208,42 @@ public class PayrollTests
     }
 
     [Fact]
+    public async Task Other_income_and_discount_entered_through_their_forms_change_the_net_by_what_was_entered()
+    {
+        var (type, emp) = await Entered(1, 30000m);
+        var before = (await Generate(type)).ListNomina.Single();
+        // The type forms: name, amount and, for the income, the AFP/SFS/ISR boxes.
+        var incomeType = new IncomeTypeFormPageViewModel { Item = new TiposIngresoViewModel() };
+        await incomeType.OpenAsync(true);
+        (incomeType.Item!.TipoNombre, incomeType.Item.TipoMonto, incomeType.Item.TipoAfp, incomeType.Item.TipoTss, incomeType.Item.TipoIsr) = ("Incentivo", 2000, 1, 1, 1);
+        await incomeType.RibbonSaveCommand.ExecuteAsync(null);
+        var discountType = new DiscountTypeFormPageViewModel { Item = new TiposDescuentoViewModel() };
+        await discountType.OpenAsync(true);
+        (discountType.Item!.TipoNombre, discountType.Item.TipoMonto) = ("Uniforme", 300);
+        await discountType.RibbonSaveCommand.ExecuteAsync(null);
+
+        // The entry forms opened from the payroll: the employee and payroll preloaded, the type picked.
+        var income = new NewOtherIncomeFormPageViewModel();
+        await income.OpenAsync(true);
+        await income.PreloadAsync(emp, type.Id, 1);
+        await income.LoadTiposIngresoAsync();
+        income.Item!.TipoId = income.Tipos.Single().IdTipo;
+        await income.RibbonSaveCommand.ExecuteAsync(null);
+        var discount = new NewOtherDiscountFormPageViewModel();
+        await discount.OpenAsync(true);
+        await discount.PreloadAsync(emp, type.Id, 1);
+        await discount.LoadTiposDescuentoAsync();
+        discount.Item!.TipoId = discount.Tipos.Single().IdTipo;
+        await discount.RibbonSaveCommand.ExecuteAsync(null);
+        Assert.Equal("Registro añadido con éxito", discount.Result!.Message);
+
+        // AFP and SFS on 15,000 + 2,000 (430.50 + 456 before); ISR still 0.
+        var row = (await Generate(type)).ListNomina.Single();
+        Assert.Equal((2000m, 300m, 487.90m, 516.80m, 0m), (row.Monto_ingresos, row.Monto_desc, row.Monto_afp, row.Monto_sfs, row.Monto_isr));
+        Assert.Equal(before.total + 2000 - 300 - 57.40m - 60.80m, row.total);
+    }
+
+    [Fact]
     public async Task Payroll_types_are_saved_listed_named_once_and_kept_while_an_employee_uses_them()
     {
         var form = new PayrollTypeFormPageViewModel { Tipo = new TiposNominaViewModel() };
