@@ -207,7 +207,7 @@ public class PayrollCatalogTests
     }
 
     [Fact]
-    public async Task Other_discounts_are_refused_outside_an_open_payroll()
+    public async Task Other_discounts_are_refused_outside_an_open_payroll_and_New_keeps_the_payroll_shown()
     {
         await Employee("OTD1");
         var type = new TiposDescuento { CiaCodigo = "0001", TipoNombre = "Uniforme", TipoMonto = 300, CuentaDescuento = "" };
@@ -226,6 +226,13 @@ public class PayrollCatalogTests
         var open = await Payroll('A');
         await form.OpenAsync(true);
         await form.PreloadAsync("OTD1", open.Id, 0);
+        form.Item!.TipoId = type.IdTipo;
+        await form.RibbonSaveCommand.ExecuteAsync(null);
+        Assert.Equal(Added, form.Result!.Message);
+
+        // The ribbon's New, then the employee and type again: the payroll still shown is the new entry's.
+        form.RibbonNewCommand.Execute(null);
+        await form.SetEmployeeAsync("OTD1");
         form.Item!.TipoId = type.IdTipo;
         await form.RibbonSaveCommand.ExecuteAsync(null);
         Assert.Equal(Added, form.Result!.Message);

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using CommunityToolkit.Mvvm.ComponentModel;
 using CommunityToolkit.Mvvm.Input;
@@ -71,6 +72,13 @@ public abstract partial class PayrollMovementFormPageViewModel<TEntity> : FormPa
     {
         SelectedNomina = Nominas.FirstOrDefault(n => n.Id == tipoNomina && (secuencia == 0 || n.TipoSecuencia == secuencia));
         await SetEmployeeAsync(empCod);
+    }
+
+    // A new entry (New) keeps the payroll the combo still shows.
+    protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+    {
+        base.OnPropertyChanged(e);
+        if (e.PropertyName == nameof(Item) && Item?.Id == 0) OnSelectedNominaChanged(SelectedNomina);
     }
 
     partial void OnSelectedNominaChanged(EncabezadoViewModel? value)
