@@ -58,7 +58,9 @@ BEGIN
               ORDER BY emp_cod LOOP
         v_sue := round(e.emp_sue * f, 2);
         v_veh := CASE WHEN t.frecuencia_pago_vehiculo IS NULL THEN 0 ELSE round(e.emp_vehiculo * f, 2) END;
-        v_seg := CASE WHEN p_segmed <> 0 THEN round(e.emp_smed * f, 2) ELSE 0 END;
+        -- Medical insurance: the employee's own and the per-capita amounts of descuento_seguro.
+        v_seg := CASE WHEN p_segmed <> 0 THEN round((e.emp_smed + (SELECT coalesce(sum(s.seg_medico + s.seg_vida + s.seg_dependiente + s.seg_complementario), 0)
+                   FROM descuento_seguro s WHERE s.cia_codigo = h.cia_codigo AND s.emp_cod = e.emp_cod)) * f, 2) ELSE 0 END;
 
         -- Vacations that start in the period, paid at the daily salary (monthly / 23.83).
         SELECT coalesce(sum(vac_dias), 0) INTO v_dias FROM nom_vacacione
@@ -77,7 +79,10 @@ BEGIN
           FROM otros_ingreso o JOIN tipos_ingreso ti ON ti.id_tipo = o.tipo_id
          WHERE o.cia_codigo = h.cia_codigo AND o.id = p_id AND o.tipo_secuencia = p_secuencia AND o.emp_cod = e.emp_cod;
 
-        SELECT coalesce(sum(td.tipo_monto), 0) INTO v_desc
+        -- Other discounts of this payroll and the invoices assigned to it.
+        SELECT coalesce(sum(td.tipo_monto), 0) + (SELECT coalesce(sum(fn.monto_descuento), 0) FROM facturas_nomina fn
+                 WHERE fn.cia_codigo = h.cia_codigo AND fn.tipo_nomina_id = p_id AND fn.tipo_nomina_secuencia = p_secuencia AND fn.emp_cod = e.emp_cod)
+          INTO v_desc
           FROM otros_descuento o JOIN tipos_descuento td ON td.id_tipo = o.tipo_id
          WHERE o.cia_codigo = h.cia_codigo AND o.id = p_id AND o.tipo_secuencia = p_secuencia AND o.emp_cod = e.emp_cod;
 
@@ -156,8 +161,9 @@ BEGIN
 END $$;
 
 -- Closes the payroll: pays the loan instalments withheld in nom.detalle (oldest loan first, each up
--- to its instalment and balance; one prestamos_pago row per loan, pago_codigo 'NOM-<id>-<seq>') and
--- marks the header closed on the payment date. 0 = closed, 1 = no such payroll, 2 = already closed.
+-- to its instalment and balance; one prestamos_pago row per loan, pago_codigo 'NOM-<id>-<seq>'),
+-- lowers the balance of the invoices assigned to it by what it discounted and marks the header
+-- closed on the payment date. 0 = closed, 1 = no such payroll, 2 = already closed.
 CREATE OR REPLACE FUNCTION nom.fn_cerrar_nomina(
     p_cia text, p_id integer, p_secuencia integer, p_usuario integer, p_fecha_pago date)
 RETURNS integer LANGUAGE plpgsql AS $$
@@ -200,12 +206,18 @@ BEGIN
         END LOOP;
     END IF;
 
+    UPDATE cxc_factura c SET fact_balance = c.fact_balance - f.monto_descuento
+      FROM facturas_nomina f
+     WHERE f.cia_codigo = h.cia_codigo AND f.tipo_nomina_id = p_id AND f.tipo_nomina_secuencia = p_secuencia
+       AND c.cia_codigo = f.cia_codigo AND c.fact_codigo = f.fact_codigo AND c.fact_pagare = f.fact_pagare;
+
     UPDATE nom.encabezado SET tipo_estado = 'C', fecha_cierre = p_fecha_pago, fecha_pago = p_fecha_pago
      WHERE cia_codigo = h.cia_codigo AND id = p_id AND tipo_secuencia = p_secuencia;
     RETURN 0;
 END $$;
 
--- Reopens a closed payroll (state 'A', closing date back to 0001-01-01) and, per flag: gives back
+-- Reopens a closed payroll (state 'A', closing date back to 0001-01-01), gives its invoices back
+-- what its closing discounted (closing again discounts it again) and, per flag: gives back
 -- the loan payments its closing made, deletes its other incomes, other discounts, commissions and
 -- invoice deductions, and annuls its generated debit notes (cntretra 'ND' set to 'N').
 -- Same codes as closing: 0 = reopened, 1 = no such payroll, 2 = not closed.
@@ -244,6 +256,10 @@ BEGIN
     IF p_borrar_comisiones THEN
         DELETE FROM comisione WHERE cia_codigo = h.cia_codigo AND id = p_id AND tipo_secuencia = p_secuencia;
     END IF;
+    UPDATE cxc_factura c SET fact_balance = c.fact_balance + f.monto_descuento
+      FROM facturas_nomina f
+     WHERE f.cia_codigo = h.cia_codigo AND f.tipo_nomina_id = p_id AND f.tipo_nomina_secuencia = p_secuencia
+       AND c.cia_codigo = f.cia_codigo AND c.fact_codigo = f.fact_codigo AND c.fact_pagare = f.fact_pagare;
     IF p_borrar_factura_cxc THEN
         DELETE FROM facturas_nomina
          WHERE cia_codigo = h.cia_codigo AND tipo_nomina_id = p_id AND tipo_nomina_secuencia = p_secuencia;

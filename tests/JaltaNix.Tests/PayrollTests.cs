@@ -244,6 +244,35 @@ public class PayrollTests
     }
 
     [Fact]
+    public async Task A_per_capita_discount_and_an_assigned_invoice_are_deducted_and_closing_lowers_the_invoice_balance()
+    {
+        var (type, emp) = await Entered(2, 30000m);
+        var perCapita = new InsuranceDiscountFormPageViewModel { Descuento = new DescuentoSeguroViewModel() };
+        await perCapita.OpenAsync(true);
+        await perCapita.SetEmployeeAsync(emp);
+        perCapita.Item!.SegDependiente = 1200;
+        await perCapita.RibbonSaveCommand.ExecuteAsync(null);
+        // No screen gives an employee a client code or enters CxC invoices.
+        await using (var context = new JaltanixContext())
+        {
+            await context.NomEmpleados.Where(e => e.EmpCod == emp).ExecuteUpdateAsync(u => u.SetProperty(e => e.ClieCodigo, "C01"));
+            await context.Database.ExecuteSqlRawAsync("INSERT INTO cxc_factura (cia_codigo, fact_tipo, fact_codigo, fact_pagare, clie_codigo, fact_balance, fact_fecha) VALUES ('0001', 'FA', 'F100', '1', 'C01', 1500, '2026-02-10')");
+        }
+        var invoice = new OutstandingInvoicesAccountsReceivableViewPageViewModel();
+        await invoice.OpenAsync(true);
+        await invoice.SetEmployeeAsync(emp);
+        (invoice.SelectedNomina, invoice.SelectedFactura, invoice.Item!.MontoDescuento) = (invoice.Nominas.Single(), invoice.Facturas.Single(), 500);
+        await invoice.RibbonSaveCommand.ExecuteAsync(null);
+
+        // 1,200 a month is 600 a fortnight.
+        var list = await Generate(type);
+        Assert.Equal((600m, 500m), (list.ListNomina.Single().Monto_seguros, list.ListNomina.Single().Monto_desc));
+        await new PayrollCloseWindowViewModel { Encabezado = list.SelectedEncabezado! }.ClosePayroll();
+        await using var check = new JaltanixContext();
+        Assert.Equal(1000m, (await check.CxcFacturas.SingleAsync()).FactBalance);
+    }
+
+    [Fact]
     public async Task Payroll_types_are_saved_listed_named_once_and_kept_while_an_employee_uses_them()
     {
         var form = new PayrollTypeFormPageViewModel { Tipo = new TiposNominaViewModel() };
