@@ -26,7 +26,7 @@ public class PayrollReportTests
         await using (var context = new JaltanixContext())   // names as the employee form keeps them
             await context.NomEmpleados.Where(e => e.EmpCod.StartsWith(code)).ExecuteUpdateAsync(u => u.SetProperty(e => e.EmpNom, e => "Empleado " + e.EmpCod));
         var list = await PayrollTests.Generate(scenario.Type);
-        list.SelectedEncabezado!.FechaPago = new(2026, 3, 15);   // paid on the period's last day
+        list.SelectedEncabezado!.FechaPago = new(2026, 3, 20);   // paid after the period's end
         await new PayrollCloseWindowViewModel { Encabezado = list.SelectedEncabezado }.ClosePayroll();
         return scenario;
     }
@@ -94,7 +94,7 @@ public class PayrollReportTests
         await slips.LoadRecord();
         var rows = slips.GetFilter()!.Rows.Cast<System.Data.DataRow>().ToList();
         Assert.Equal([emp1, emp2], rows.Select(r => r["EmpCod"]));
-        Assert.Equal(("01/03/2026", "15/03/2026", 50000m), (rows[1]["Desde"], rows[1]["FechaPago"], D(rows[1]["Sueldo"])));
+        Assert.Equal(("01/03/2026", "20/03/2026", 50000m), (rows[1]["Desde"], rows[1]["FechaPago"], D(rows[1]["Sueldo"])));
 
         // As the page's Process: the slips written into the Report folder (as FunctionCsv does), then the host.
         var folder = JaltaNix.Utilities.Routes.Report.FileView();

@@ -69,11 +69,15 @@ public abstract partial class PayrollReportViewModel : ObservableObject
 
     protected virtual void OnEmployee(NomEmpleadoViewModel? employee) { }
 
-    /// <summary>Rows of the company's closed payrolls paid in the range (of the employee and payroll type when chosen).</summary>
+    /// <summary>
+    /// Rows of the company's closed payrolls (of the employee and payroll type when chosen): the period chosen,
+    /// whenever it was paid, or else those paid in the range.
+    /// </summary>
     protected IQueryable<Detalle> Closed(JaltanixContext db) => db.Detalles.Include(d => d.Encabezado).ThenInclude(h => h.IdNavigation)
         .Where(d => d.CiaCodigo == SharedData.CiaCodigo && d.Encabezado.TipoEstado == 'C' && (EmpleadoBox == "" || d.EmpCod == EmpleadoBox)
             && (SelectedNomina == null || d.TipoNominaId == SelectedNomina.Id)
-            && d.Encabezado.FechaPago >= DesdeFilter && d.Encabezado.FechaPago <= HastaFilter)
+            && (SelectedEncabezado == null || d.TipoNominaSecuencia == SelectedEncabezado.TipoSecuencia)
+            && (SelectedEncabezado != null || d.Encabezado.FechaPago >= DesdeFilter && d.Encabezado.FechaPago <= HastaFilter))
         .OrderBy(d => d.Encabezado.FechaPago).ThenBy(d => d.EmpCod);
 
     protected static decimal Net(Detalle d) => d.EmpSue + d.OtrosIngresos + d.Comision + d.MontoVacaciones + (d.MontoVehiculo ?? 0)
