@@ -1,8 +1,10 @@
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cxc;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.Functions;
+using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 
@@ -82,9 +84,12 @@ public class PayrollToolsTests
     }
 
     [Fact]
-    public async Task A_banks_file_layout_is_saved_once_per_bank_and_then_updated()
+    public async Task A_banks_file_layout_is_saved_once_per_bank_then_updated_and_offered_by_the_electronic_payroll()
     {
-        await Bank();
+        var bank = new BankMaintenanceFormPageViewModel { Banco = new CxcBancoViewModel() };
+        await bank.OpenAsync(true);
+        (bank.Item!.BancCodigo, bank.Item.BancNombre) = ("BP", "Banco Popular");
+        await bank.RibbonSaveCommand.ExecuteAsync(null);
         var page = new BankFileConfigurationPageViewModel();
         await page.LoadData();
         Assert.Equal(11, ((List<string>)page.LayoutList).Count);
@@ -106,6 +111,11 @@ public class PayrollToolsTests
         Assert.Equal("Registro actualizado con éxito", page.Result.Message);
         await using var context = new JaltanixContext();
         Assert.Equal("02", (await context.NomConfarchbancos.SingleAsync()).SecEnvio);
+
+        var electronic = new ElectronicPayrollFormPageViewModel();
+        electronic.Reload();
+        for (int i = 0; i < 100 && electronic.SelectedBanco == null; i++) await Task.Delay(50);
+        Assert.Equal(("BP", "800-1"), (electronic.SelectedBanco?.BancCodigo, electronic.CuentaBancaria));
     }
 
     [Fact]
