@@ -2,7 +2,10 @@ using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
+using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
+using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Sis;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 
@@ -53,6 +56,50 @@ public class PayrollTests
         return (open.SelectedTipoNomina, code + "1", code + "2");
     }
 
+    /// <summary>
+    /// The same rates entered through their screens (TSS configuration, ISR table), a fortnightly payroll type
+    /// with the "Incluye algún tipo de salario fijo" option picked on its form, one employee of it entered in
+    /// the employee form, and its first period (1-15 March) opened.
+    /// </summary>
+    internal static async Task<(TiposNominaViewModel Type, string Emp)> Entered(int option, decimal salary)
+    {
+        await PayrollCatalogTests.Save(new TssConfigurationFormPageViewModel(), new NomAfpViewModel(), a => (a.AfpDesde, a.AfpHasta, a.AfpEmple, a.SeguroSocial) = (new(2026, 1, 1), new(2026, 12, 31), 2.87m, 3.04m));
+        await PayrollCatalogTests.Save(new IncomeTaxTableFormPageViewModel(), new NomTablaisrViewModel(), t =>
+            (t.Codigo, t.Desdef, t.Hastaf, t.Hastav1, t.Desdev2, t.Hastav2, t.Porcie2, t.Desdev3, t.Hastav3, t.Porcie3, t.Desdev4, t.Porcie4) =
+            ("ISR26", new(2026, 1, 1), new(2026, 12, 31), 416220m, 416220.01m, 624329m, 15, 624329.01m, 867123m, 20, 867123.01m, 25));
+        var form = new PayrollTypeFormPageViewModel();
+        Assert.Equal("Registro añadido con éxito", await PayrollCatalogTests.Save(form, new TiposNominaViewModel(), t =>
+        {
+            (t.TipoCodigo, t.TipoDescripcion, t.TipoFrecuencia) = ("QE", "QUINCENAL", 2);
+            form.ChangeSalarySelectionCommand.Execute($"{option}");
+        }));
+
+        // The employee form's city (country, province and city through their forms), photo, salary and payroll type.
+        await PayrollCatalogTests.Save(new CountryFormPageViewModel(), new sisPaiseViewModel(), c => c.PaisNombre = "República Dominicana");
+        var province = new ProvinceFormPageViewModel();
+        await province.LoadPaisesAsync();
+        await PayrollCatalogTests.Save(province, new SisProvinciumViewModel(), p => (p.ProvNombre, p.IdPais) = ("Santiago", province.Paises.Single().IdPais));
+        var city = new CityFormPageViewModel();
+        await city.LoadProvinciasAsync();
+        await PayrollCatalogTests.Save(city, new SisCiudadeViewModel(), c => (c.CiuNombre, c.IdProvincia) = ("Santiago", city.Provincias.Single().IdProvincia));
+        var employee = new EmployeeFormPageViewModel { Enabled = true };
+        employee.New();
+        for (int i = 0; i < 500 && employee.NomEmpleadoView.EmpCod == null; i++) await Task.Delay(10);
+        await employee.LoadDataForm();
+        employee.SelectedPais = employee.SisPaiseView.Single();
+        employee.SelectedProvincium = employee.SelectedPais.SisProvincia.Single();
+        employee.SelectedCiudad = employee.SelectedProvincium.SisCiudades.Single();
+        var emp = employee.NomEmpleadoView;
+        (emp.EmpNombres, emp.EmpApellidos, emp.EmpImagen, emp.EmpSue, emp.EmpFechai, emp.TipoNominaId) = ("Ana", "Peña", [1], salary, new(2025, 1, 1), form.Tipo!.Id);
+        await employee.Save();
+        Assert.True(employee.Result.Success, employee.Result.Message);
+
+        var open = new PayrollOpenWindowViewModel { SelectedTipoNomina = form.Tipo, SelectedStartDate = new(2026, 3, 1), SelectedEndDate = new(2026, 3, 15) };
+        await open.OpenPayroll();
+        Assert.Equal("Nomina Aperturada", open.Result.Message);
+        return (form.Tipo, emp.EmpCod);
+    }
+
     /// <summary>As PayrollViewPage does: the types, then the type's combo (its open period is selected), then LoadData.</summary>
     internal static async Task<PayrollViewPageViewModel> Generate(TiposNominaViewModel type)
     {
@@ -78,7 +125,7 @@ public class PayrollTests
         var (type, emp1, emp2) = await Scenario("PG");
         var twice = new PayrollOpenWindowViewModel { SelectedTipoNomina = type, SelectedStartDate = new(2026, 3, 16), SelectedEndDate = new(2026, 3, 31) };
         await twice.OpenPayroll();
-        Assert.StartsWith("Las siguientes nominas ya estan abierta", (string)twice.Result.Data!);
+        Assert.StartsWith("Las siguientes nominas ya estan abierta", twice.Result.Message);
 
         var list = await Generate(type);
         var one = list.ListNomina.Single(r => r.Emp_cod == emp1);
@@ -150,6 +197,79 @@ public class PayrollTests
         Assert.True(list.Result.Success, list.Result.Message);
         Assert.Equal((2, new DateOnly(2026, 3, 16), new DateOnly(2026, 3, 31)),
             (list.SelectedEncabezado!.TipoSecuencia, list.SelectedEncabezado.FechaInicio, list.SelectedEncabezado.FechaFinal));
+    }
+
+    [Fact]
+    public async Task A_payroll_type_saved_with_its_TSS_and_ISR_option_withholds_them()
+    {
+        var (type, emp) = await Entered(1, 100000m);
+        var row = (await Generate(type)).ListNomina.Single(r => r.Emp_cod == emp);
+        Assert.Equal((50000m, 1435m, 1520m, 6052.68m), (row.Emp_sue, row.Monto_afp, row.Monto_sfs, row.Monto_isr));
+    }
+
+    [Fact]
+    public async Task Other_income_and_discount_entered_through_their_forms_change_the_net_by_what_was_entered()
+    {
+        var (type, emp) = await Entered(1, 30000m);
+        var before = (await Generate(type)).ListNomina.Single();
+        // The type forms: name, amount and, for the income, the AFP/SFS/ISR boxes.
+        var incomeType = new IncomeTypeFormPageViewModel { Item = new TiposIngresoViewModel() };
+        await incomeType.OpenAsync(true);
+        (incomeType.Item!.TipoNombre, incomeType.Item.TipoMonto, incomeType.Item.TipoAfp, incomeType.Item.TipoTss, incomeType.Item.TipoIsr) = ("Incentivo", 2000, 1, 1, 1);
+        await incomeType.RibbonSaveCommand.ExecuteAsync(null);
+        var discountType = new DiscountTypeFormPageViewModel { Item = new TiposDescuentoViewModel() };
+        await discountType.OpenAsync(true);
+        (discountType.Item!.TipoNombre, discountType.Item.TipoMonto) = ("Uniforme", 300);
+        await discountType.RibbonSaveCommand.ExecuteAsync(null);
+
+        // The entry forms opened from the payroll: the employee and payroll preloaded, the type picked.
+        var income = new NewOtherIncomeFormPageViewModel();
+        await income.OpenAsync(true);
+        await income.PreloadAsync(emp, type.Id, 1);
+        await income.LoadTiposIngresoAsync();
+        income.Item!.TipoId = income.Tipos.Single().IdTipo;
+        await income.RibbonSaveCommand.ExecuteAsync(null);
+        var discount = new NewOtherDiscountFormPageViewModel();
+        await discount.OpenAsync(true);
+        await discount.PreloadAsync(emp, type.Id, 1);
+        await discount.LoadTiposDescuentoAsync();
+        discount.Item!.TipoId = discount.Tipos.Single().IdTipo;
+        await discount.RibbonSaveCommand.ExecuteAsync(null);
+        Assert.Equal("Registro añadido con éxito", discount.Result!.Message);
+
+        // AFP and SFS on 15,000 + 2,000 (430.50 + 456 before); ISR still 0.
+        var row = (await Generate(type)).ListNomina.Single();
+        Assert.Equal((2000m, 300m, 487.90m, 516.80m, 0m), (row.Monto_ingresos, row.Monto_desc, row.Monto_afp, row.Monto_sfs, row.Monto_isr));
+        Assert.Equal(before.total + 2000 - 300 - 57.40m - 60.80m, row.total);
+    }
+
+    [Fact]
+    public async Task A_per_capita_discount_and_an_assigned_invoice_are_deducted_and_closing_lowers_the_invoice_balance()
+    {
+        var (type, emp) = await Entered(2, 30000m);
+        var perCapita = new InsuranceDiscountFormPageViewModel { Descuento = new DescuentoSeguroViewModel() };
+        await perCapita.OpenAsync(true);
+        await perCapita.SetEmployeeAsync(emp);
+        perCapita.Item!.SegDependiente = 1200;
+        await perCapita.RibbonSaveCommand.ExecuteAsync(null);
+        // No screen gives an employee a client code or enters CxC invoices.
+        await using (var context = new JaltanixContext())
+        {
+            await context.NomEmpleados.Where(e => e.EmpCod == emp).ExecuteUpdateAsync(u => u.SetProperty(e => e.ClieCodigo, "C01"));
+            await context.Database.ExecuteSqlRawAsync("INSERT INTO cxc_factura (cia_codigo, fact_tipo, fact_codigo, fact_pagare, clie_codigo, fact_balance, fact_fecha) VALUES ('0001', 'FA', 'F100', '1', 'C01', 1500, '2026-02-10')");
+        }
+        var invoice = new OutstandingInvoicesAccountsReceivableViewPageViewModel();
+        await invoice.OpenAsync(true);
+        await invoice.SetEmployeeAsync(emp);
+        (invoice.SelectedNomina, invoice.SelectedFactura, invoice.Item!.MontoDescuento) = (invoice.Nominas.Single(), invoice.Facturas.Single(), 500);
+        await invoice.RibbonSaveCommand.ExecuteAsync(null);
+
+        // 1,200 a month is 600 a fortnight.
+        var list = await Generate(type);
+        Assert.Equal((600m, 500m), (list.ListNomina.Single().Monto_seguros, list.ListNomina.Single().Monto_desc));
+        await new PayrollCloseWindowViewModel { Encabezado = list.SelectedEncabezado! }.ClosePayroll();
+        await using var check = new JaltanixContext();
+        Assert.Equal(1000m, (await check.CxcFacturas.SingleAsync()).FactBalance);
     }
 
     [Fact]
