@@ -94,20 +94,22 @@ public class HrTransactionTests
     }
 
     [Fact]
-    public async Task Absences_are_recorded_listed_edited_and_deleted()
+    public async Task Absences_are_recorded_for_the_employee_they_are_opened_for_listed_edited_and_deleted()
     {
         await Employee("AUS9");
         var type = await Add(new NomTipoAusencia { TipoAusNombre = "Enfermedad" });
+        // As EmployeeActions' "Ausencia": the new absence comes with the employee, which OpenAsync keeps.
         var form = new AbsenceFormPageViewModel { Ausencia = new NomEmpAusenciaViewModel { EmpCod = "AUS9", CiaCodigo = "0001" } };
         var result = await Save(form, true, async m =>
         {
-            await form.SetEmployeeAsync("AUS9");
             await form.LoadTipoAusenciaList();
             (m.IdTipoAusencia, m.AusFecha, m.AusFechaf) = (type.IdTipoAusencia, new(2026, 3, 2), new(2026, 3, 4));
         });
         Assert.True(result.Success, result.Message);
         Assert.Contains(form.TiposAusencia, t => t.TipoAusNombre == "Enfermedad");
         Assert.Contains(await form.GetLookupAsync(), l => l.EmpCod == "AUS9" && l.AusFechaf == new DateOnly(2026, 3, 4));
+        form.RibbonNewCommand.Execute(null);
+        Assert.Null(form.Ausencia!.EmpCod);
 
         var list = new AbsenceViewPageViewModel();
         var row = Assert.Single(await Listed(list), x => x.EmpCod == "AUS9");
@@ -235,7 +237,7 @@ public class HrTransactionTests
         var form = new AbsenceFormPageViewModel { Ausencia = new NomEmpAusenciaViewModel() };
         Assert.Equal("Debe seleccionar un empleado", (await Save(form, true, m => { m.IdTipoAusencia = type.IdTipoAusencia; return Task.CompletedTask; })).Message);
         Assert.True(form.FieldErrors.ContainsKey("NomEmpAusenciaViewModel.EmpCod"));
-        Assert.Equal("Debe seleccionar el tipo de ausencia", (await Save(form, true, m => { m.EmpCod = "ERR1"; return Task.CompletedTask; })).Message);
+        Assert.Equal("Debe seleccionar el tipo de ausencia", (await Save(form, true, m => { (m.EmpCod, m.IdTipoAusencia) = ("ERR1", 0); return Task.CompletedTask; })).Message);
         Assert.Equal("El empleado no existe", (await Save(form, true, m => { (m.EmpCod, m.IdTipoAusencia) = ("NADIE", type.IdTipoAusencia); return Task.CompletedTask; })).Message);
         Assert.Equal("La fecha final no puede ser anterior a la inicial", (await Save(form, true, m =>
         {

@@ -69,12 +69,12 @@ public abstract partial class FormPageViewModel<TEntity, TModel> : ObservableObj
     protected virtual TModel ToModel(TEntity entity) => Mapper.Map<TModel>(entity);
 
     /// <summary>
-    /// A new record starts blank and editable; an existing one (the Item the list handed over) is
-    /// read again from the database.
+    /// A new record starts editable, from the Item the caller prepared (an employee, a day) or
+    /// blank; an existing one (the Item the list handed over) is read again from the database.
     /// </summary>
     public virtual async Task OpenAsync(bool isNew)
     {
-        if (isNew) RibbonNew();
+        if (isNew) New(Item);
         else await LoadRecordAsync(KeyOf(Mapper.Map<TEntity>(Item!)));
     }
 
@@ -91,9 +91,11 @@ public abstract partial class FormPageViewModel<TEntity, TModel> : ObservableObj
     }
 
     [RelayCommand]
-    private void RibbonNew()
+    private void RibbonNew() => New(null);
+
+    private void New(TModel? prepared)
     {
-        Show(Activator.CreateInstance<TModel>(), true);
+        Show(prepared ?? Activator.CreateInstance<TModel>(), true);
         IsEnabled = true;
     }
 
