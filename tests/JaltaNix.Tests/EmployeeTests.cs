@@ -101,6 +101,17 @@ public class EmployeeTests
     }
 
     [Fact]
+    public async Task An_employee_is_saved_without_a_city()
+    {
+        var form = await OpenFormAsync(null);
+        (form.NomEmpleadoView.EmpNombres, form.NomEmpleadoView.EmpApellidos) = ("Luis", "Mora");
+        await form.Save();
+        Assert.True(form.Result.Success, form.Result.Message);
+        await using var context = new JaltanixContext();
+        Assert.Null((await context.NomEmpleados.SingleAsync(e => e.EmpCod == form.NomEmpleadoView.EmpCod)).IdCiudad);
+    }
+
+    [Fact]
     public async Task A_salary_adjustment_sets_the_employee_salary_and_shows_in_the_employee_form()
     {
         await AddEmployeeAsync("SAL1", 20000m);

@@ -657,8 +657,9 @@ public partial class EmployeeFormPageViewModel : ObservableObject
             if (NomEmpleadoView.EmpNombres != null && NomEmpleadoView.EmpApellidos != null)
                 NomEmpleadoView.EmpNom = NomEmpleadoView.EmpNombres.Trim() + " " + NomEmpleadoView.EmpApellidos.Trim();
 
-            // With no city selected, the city id is reset to 0. Province, sector and country
-            // instead keep their previous ids when nothing is selected.
+            // With no city selected, the employee is stored without a city (null, as the foreign
+            // key to sis_ciudades allows). Province, sector and country instead keep their
+            // previous ids when nothing is selected.
             if (SelectedCiudad != null)
             {
                 NomEmpleadoView.EmpCiu = SelectedCiudad.CiuNombre.Trim();
@@ -666,7 +667,7 @@ public partial class EmployeeFormPageViewModel : ObservableObject
             }
             else
             {
-                NomEmpleadoView.IdCiudad = 0;
+                NomEmpleadoView.IdCiudad = null;
             }
 
             if (NomEmpleadoView.NacionalidadId != null)
