@@ -4349,6 +4349,8 @@ CREATE TABLE reconocimiento (
     cia_codigo text,
     emp_cod text,
     id_motivo integer NOT NULL,
+    fecha date NOT NULL,
+    nota text,
     CONSTRAINT pk_reconocimiento PRIMARY KEY (id),
     CONSTRAINT fk_reconocimiento_motivo_id_motivo FOREIGN KEY (id_motivo) REFERENCES motivo (id),
     CONSTRAINT fk_reconocimiento_nom_empleado_cia_codigo_emp_cod FOREIGN KEY (cia_codigo, emp_cod) REFERENCES nom_empleado (cia_codigo, emp_cod),

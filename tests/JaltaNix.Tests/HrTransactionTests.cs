@@ -174,7 +174,7 @@ public class HrTransactionTests
     }
 
     [Fact]
-    public async Task Recognitions_are_recorded_for_a_motive_listed_edited_and_deleted()
+    public async Task Recognitions_are_recorded_for_a_motive_dated_today_with_their_note_listed_edited_printed_and_deleted()
     {
         await Employee("REC1");
         var motive = await Add(new Motivo { Descripcion = "Puntualidad" });
@@ -184,7 +184,7 @@ public class HrTransactionTests
         {
             await form.SetEmployeeAsync("REC1");
             await form.LoadMotivoList();
-            m.IdMotivo = motive.Id;
+            (m.IdMotivo, m.Nota) = (motive.Id, "Un año sin tardanzas");
         });
         Assert.True(result.Success, result.Message);
         Assert.Contains(form.Motivos, x => x.Descripcion == "Servicio");
@@ -195,7 +195,8 @@ public class HrTransactionTests
         Assert.True((await Save(edit, false, m => { m.IdMotivo = other.Id; return Task.CompletedTask; })).Success);
         Assert.Contains(await edit.GetLookupAsync(), l => l.Codigo == "REC1" && l.Motivo == "Servicio");
         list.SelectedItem = (await Listed(list)).Single(x => x.EmpCod == "REC1");
-        Assert.NotNull(await list.ReportData());
+        var data = (await list.ReportData())!;
+        Assert.Equal((DateTime.Today.ToString("dd/MM/yyyy"), "Un año sin tardanzas"), ((string)data.Rows[0]["Fecha"], (string)data.Rows[0]["Nota"]));
         await Delete(list, list.SelectedItem);
 
         var empty = new RecognitionFormPageViewModel { Reconocimiento = new ReconocimientoViewModel() };

@@ -10,6 +10,10 @@ public partial class Reconocimiento
 
     public int IdMotivo { get; set; }
 
+    public DateOnly Fecha { get; set; }
+
+    public string? Nota { get; set; }
+
     public virtual SisCompania? CiaCodigoNavigation { get; set; }
 
     public virtual Motivo IdMotivoNavigation { get; set; } = null!;

@@ -33,7 +33,7 @@ public class RecognitionViewPageViewModel : ListPageViewModel<Reconocimiento, Re
 }
 
 /// <summary>
-/// A recognition of an employee of the session's company for a motive (RecognitionFormPage).
+/// A recognition of an employee of the session's company for a motive (RecognitionFormPage); dated today when none is given.
 /// </summary>
 public partial class RecognitionFormPageViewModel : FormPageViewModel<Reconocimiento, ReconocimientoViewModel>
 {
@@ -50,6 +50,7 @@ public partial class RecognitionFormPageViewModel : FormPageViewModel<Reconocimi
     protected override async Task<string?> CheckSaveAsync(Reconocimiento entity)
     {
         entity.CiaCodigo = SharedData.CiaCodigo;
+        if (entity.Fecha == default) entity.Fecha = DateOnly.FromDateTime(DateTime.Today);
         (entity.NomEmpleado, entity.IdMotivoNavigation) = (null, null!);
         if (entity.IdMotivo == 0) return "Debe seleccionar un motivo";
         return await EmployeeRecords.FindAsync(entity.EmpCod) == null ? "El empleado no existe" : null;
