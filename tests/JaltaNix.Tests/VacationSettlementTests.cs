@@ -118,6 +118,19 @@ public class VacationSettlementTests
     }
 
     [Fact]
+    public async Task A_new_vacation_payment_shows_its_amounts_once_saved()
+    {
+        await Employee("VAC5", new(2020, 1, 15));
+        // As VacationPaymentFormPage from the list's New: a blank payment opened new, filled and saved.
+        var pay = new VacationPaymentFormPageViewModel { Item = new NomVacacioneViewModel() };
+        await pay.OpenAsync(true);
+        (pay.Item!.EmpCod, pay.Item.VacFsalida, pay.Item.VacFretorno, pay.Item.VacDias) = ("VAC5", new(2026, 9, 7), new(2026, 9, 12), 5);
+        await pay.RibbonSaveCommand.ExecuteAsync(null);
+        Assert.True(Of(pay).Success, Of(pay).Message);
+        Assert.Equal((1000m, 5000m), (pay.Item!.SDiario, pay.Item.Total));
+    }
+
+    [Fact]
     public async Task The_planner_lists_employees_and_plans_a_request_for_those_without_one()
     {
         await Employee("VAC3", new(2025, 1, 10));

@@ -227,14 +227,25 @@ public class VacationPaymentViewPageViewModel : ListPageViewModel<NomVacacione, 
 /// </summary>
 public class VacationPaymentFormPageViewModel : FormPageViewModel<NomVacacione, NomVacacioneViewModel>
 {
-    public static async Task<NomVacacioneViewModel> PayAsync(NomVacacioneViewModel v)
+    /// <summary>
+    /// The employee's monthly salary, read by the save's check for the amounts shown once saved.
+    /// </summary>
+    private decimal salary;
+
+    public static async Task<NomVacacioneViewModel> PayAsync(NomVacacioneViewModel v) => Pay(v, (await VacationCalculator.EmployeeAsync(v.EmpCod))?.EmpSue ?? 0);
+
+    private static NomVacacioneViewModel Pay(NomVacacioneViewModel v, decimal monthly)
     {
-        var employee = await VacationCalculator.EmployeeAsync(v.EmpCod);
-        v.SDiario = VacationCalculator.DailySalary(employee?.EmpSue ?? 0);
+        v.SDiario = VacationCalculator.DailySalary(monthly);
         v.Dias = v.VacDias;
         v.Monto = v.Total = Math.Round(v.SDiario * v.VacDias, 2);
         return v;
     }
+
+    /// <summary>
+    /// The saved payment shows its amounts, as reopening it does.
+    /// </summary>
+    protected override NomVacacioneViewModel ToModel(NomVacacione entity) => Pay(base.ToModel(entity), salary);
 
     public override async Task OpenAsync(bool isNew)
     {
@@ -247,7 +258,7 @@ public class VacationPaymentFormPageViewModel : FormPageViewModel<NomVacacione, 
         var employee = await VacationCalculator.EmployeeAsync(v.EmpCod);
         if (employee == null) return "El empleado no existe";
         if (v.VacFretorno <= v.VacFsalida) return "La fecha de retorno debe ser posterior a la de salida";
-        (v.CiaCodigo, v.DepCodigo) = (SharedData.CiaCodigo, employee.DepCodigo);
+        (v.CiaCodigo, v.DepCodigo, salary) = (SharedData.CiaCodigo, employee.DepCodigo, employee.EmpSue);
         if (v.VacFanio == 0) v.VacFanio = v.VacFsalida.Year;
         if (v.VacDias == 0) v.VacDias = await VacationCalculator.WorkingDaysAsync(v.VacFsalida, v.VacFretorno.AddDays(-1));
         return null;
