@@ -83,18 +83,8 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
             }
             else if (sender == this.customRibbon.btnNew)
             {
+                // The contract names the legal representative LoadData read, as Print does.
                 await viewModel.LoadData();
-
-                viewModel.RepresentanteLegal = new()
-                {
-                    AdmNombre = "Pedro Ejemplo",
-                    NacionalidadId = 1,
-                    AdmEstadoCivil = "SOLTERO",
-                    AdmCedula = "000-0000000-0",
-                    CiudadId = 1,
-                    AdmDireccion = "CALLE PRINCIPAL 1",
-                    Id = 1,
-                };
 
                 if (viewModel.RepresentanteLegal is not null && viewModel.Empleado is not null)
                     GenerateWordReport();
