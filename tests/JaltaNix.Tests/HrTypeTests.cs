@@ -237,6 +237,18 @@ public class HrTypeTests
         Assert.Equal([("BON1", 60500m, 7), ("BON2", 37767.52m, 7)], saved.Select(b => (b.EmpCod!, b.Monto, b.TipoNominaSecuencia ?? 0)));
     }
 
+    [Fact]
+    public async Task The_bonus_summary_splits_the_salaries_of_the_period()
+    {
+        await Add(new NomEmpleado { CiaCodigo = "0001", EmpCod = "BF1", EmpNombres = "Rosa", EmpApellidos = "Díaz", EmpImagen = [], EmpSue = 30000, EmpFechai = new(2020, 1, 1), EmpAct = 'V' },
+            new NomEmpleado { CiaCodigo = "0001", EmpCod = "BF2", EmpNombres = "Juan", EmpApellidos = "Gil", EmpImagen = [], EmpSue = 20000, EmpFechai = new(2024, 3, 1), EmpAct = 'L' });
+        // As BonusFormPage: the period, the profit, then F5.
+        var bonus = new BonusFormPageViewModel { StartYearSelected = new(2024, 1, 1), EndYearSelected = new(2024, 12, 31), GrossProfitToEmployees = 100000 };
+        await bonus.CallSearchCommand.ExecuteAsync(null);
+        Assert.Equal((30000m, 60000m, 20000m, 30000m, 20000m, 2232.48m), (bonus.PreviousSalaryPerYear, bonus.PreviousPayrollTwoMonthsPerYear,
+            bonus.TotalIncome, bonus.FurloughSalary, bonus.LiquidatedSalaries, bonus.TotalDeductionsFromEmployee));
+    }
+
     private static byte[] Docx(string text)
     {
         var stream = new MemoryStream();

@@ -51,6 +51,12 @@ public partial class BonusFormPageViewModel : ObservableObject
     [ObservableProperty] private decimal? grossProfitToEmployees;
     [ObservableProperty] private List<BonusRow> bonificacion = [];
     [ObservableProperty] private decimal salaryPerYear;
+    [ObservableProperty] private decimal previousSalaryPerYear;
+    [ObservableProperty] private decimal previousPayrollTwoMonthsPerYear;
+    [ObservableProperty] private decimal totalIncome;
+    [ObservableProperty] private decimal furloughSalary;
+    [ObservableProperty] private decimal liquidatedSalaries;
+    [ObservableProperty] private decimal totalDeductionsFromEmployee;
     [ObservableProperty] private decimal totalRefunds;
     [ObservableProperty] private decimal netProfit;
     [ObservableProperty] private string getEmployeeWithoutBonus = "";
@@ -98,7 +104,16 @@ public partial class BonusFormPageViewModel : ObservableObject
                 AdmissionDate = e.EmpFechai, RetirementDate = e.EmpFechas, Salary = e.EmpSue, CompanyProfit = share, AmountProfit = Math.Min(share, cap),
             };
         }).ToList();
+        // The summary splits the monthly salaries of the period: those already employed before it
+        // (and two months of that payroll), those hired in it, those on vacation ('V') and those
+        // liquidated ('L'); the employees' deductions are what the legal cap takes from their shares.
         SalaryPerYear = salaries;
+        PreviousSalaryPerYear = employees.Where(e => e.EmpFechai < start).Sum(e => e.EmpSue);
+        PreviousPayrollTwoMonthsPerYear = PreviousSalaryPerYear * 2;
+        TotalIncome = salaries - PreviousSalaryPerYear;
+        FurloughSalary = employees.Where(e => e.EmpAct == 'V').Sum(e => e.EmpSue);
+        LiquidatedSalaries = employees.Where(e => e.EmpAct == 'L').Sum(e => e.EmpSue);
+        TotalDeductionsFromEmployee = Bonificacion.Sum(b => b.CompanyProfit - b.AmountProfit);
         CalculateTotals();
     }
 
