@@ -163,8 +163,9 @@ public class HrCatalogTests
     }
 
     [Fact]
-    public async Task Training_institutions_are_saved_listed_edited_and_stay_while_a_training_uses_them()
+    public async Task Training_institutions_are_saved_with_a_name_listed_edited_and_stay_while_a_training_uses_them()
     {
+        Assert.Equal("El nombre de la institución es obligatorio", (await SaveNewAsync(new InstitutionFormPageViewModel(), c => c.Nombre = "")).Message);
         Assert.True((await SaveNewAsync(new InstitutionFormPageViewModel(), c => c.Nombre = "INTEC")).Success);
         var institution = Assert.Single(await ListAsync(new InstitutionViewPageViewModel()), c => c.Nombre == "INTEC");
 
