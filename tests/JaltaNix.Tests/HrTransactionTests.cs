@@ -94,20 +94,22 @@ public class HrTransactionTests
     }
 
     [Fact]
-    public async Task Absences_are_recorded_listed_edited_and_deleted()
+    public async Task Absences_are_recorded_for_the_employee_they_are_opened_for_listed_edited_and_deleted()
     {
         await Employee("AUS9");
         var type = await Add(new NomTipoAusencia { TipoAusNombre = "Enfermedad" });
+        // As EmployeeActions' "Ausencia": the new absence comes with the employee, which OpenAsync keeps.
         var form = new AbsenceFormPageViewModel { Ausencia = new NomEmpAusenciaViewModel { EmpCod = "AUS9", CiaCodigo = "0001" } };
         var result = await Save(form, true, async m =>
         {
-            await form.SetEmployeeAsync("AUS9");
             await form.LoadTipoAusenciaList();
             (m.IdTipoAusencia, m.AusFecha, m.AusFechaf) = (type.IdTipoAusencia, new(2026, 3, 2), new(2026, 3, 4));
         });
         Assert.True(result.Success, result.Message);
         Assert.Contains(form.TiposAusencia, t => t.TipoAusNombre == "Enfermedad");
         Assert.Contains(await form.GetLookupAsync(), l => l.EmpCod == "AUS9" && l.AusFechaf == new DateOnly(2026, 3, 4));
+        form.RibbonNewCommand.Execute(null);
+        Assert.Null(form.Ausencia!.EmpCod);
 
         var list = new AbsenceViewPageViewModel();
         var row = Assert.Single(await Listed(list), x => x.EmpCod == "AUS9");
@@ -172,7 +174,7 @@ public class HrTransactionTests
     }
 
     [Fact]
-    public async Task Recognitions_are_recorded_for_a_motive_listed_edited_and_deleted()
+    public async Task Recognitions_are_recorded_for_a_motive_dated_today_with_their_note_listed_edited_printed_and_deleted()
     {
         await Employee("REC1");
         var motive = await Add(new Motivo { Descripcion = "Puntualidad" });
@@ -182,7 +184,7 @@ public class HrTransactionTests
         {
             await form.SetEmployeeAsync("REC1");
             await form.LoadMotivoList();
-            m.IdMotivo = motive.Id;
+            (m.IdMotivo, m.Nota) = (motive.Id, "Un año sin tardanzas");
         });
         Assert.True(result.Success, result.Message);
         Assert.Contains(form.Motivos, x => x.Descripcion == "Servicio");
@@ -193,7 +195,8 @@ public class HrTransactionTests
         Assert.True((await Save(edit, false, m => { m.IdMotivo = other.Id; return Task.CompletedTask; })).Success);
         Assert.Contains(await edit.GetLookupAsync(), l => l.Codigo == "REC1" && l.Motivo == "Servicio");
         list.SelectedItem = (await Listed(list)).Single(x => x.EmpCod == "REC1");
-        Assert.NotNull(await list.ReportData());
+        var data = (await list.ReportData())!;
+        Assert.Equal((DateTime.Today.ToString("dd/MM/yyyy"), "Un año sin tardanzas"), ((string)data.Rows[0]["Fecha"], (string)data.Rows[0]["Nota"]));
         await Delete(list, list.SelectedItem);
 
         var empty = new RecognitionFormPageViewModel { Reconocimiento = new ReconocimientoViewModel() };
@@ -235,7 +238,7 @@ public class HrTransactionTests
         var form = new AbsenceFormPageViewModel { Ausencia = new NomEmpAusenciaViewModel() };
         Assert.Equal("Debe seleccionar un empleado", (await Save(form, true, m => { m.IdTipoAusencia = type.IdTipoAusencia; return Task.CompletedTask; })).Message);
         Assert.True(form.FieldErrors.ContainsKey("NomEmpAusenciaViewModel.EmpCod"));
-        Assert.Equal("Debe seleccionar el tipo de ausencia", (await Save(form, true, m => { m.EmpCod = "ERR1"; return Task.CompletedTask; })).Message);
+        Assert.Equal("Debe seleccionar el tipo de ausencia", (await Save(form, true, m => { (m.EmpCod, m.IdTipoAusencia) = ("ERR1", 0); return Task.CompletedTask; })).Message);
         Assert.Equal("El empleado no existe", (await Save(form, true, m => { (m.EmpCod, m.IdTipoAusencia) = ("NADIE", type.IdTipoAusencia); return Task.CompletedTask; })).Message);
         Assert.Equal("La fecha final no puede ser anterior a la inicial", (await Save(form, true, m =>
         {
