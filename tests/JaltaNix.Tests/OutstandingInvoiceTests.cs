@@ -49,11 +49,10 @@ public class OutstandingInvoiceTests
             Assert.Equal(("INV1", "F100", 500m, 1000m, new DateOnly(2026, 2, 10), form.SelectedNomina.Id), (row.EmpCod, row.FactCodigo, row.MontoDescuento, row.MontoBalance, row.FactFecha, row.TipoNominaId));
         }
 
-        // The page opened again, and the same invoice for the same payroll.
-        form = new OutstandingInvoicesAccountsReceivableViewPageViewModel();
-        await form.OpenAsync(true);
+        // New keeps the payroll shown: the same invoice for the same payroll.
+        form.RibbonNewCommand.Execute(null);
         await form.SetEmployeeAsync("INV1");
-        (form.SelectedNomina, form.SelectedFactura) = (form.Nominas[0], form.Facturas[0]);
+        form.SelectedFactura = form.Facturas[0];
         form.Item!.MontoDescuento = 100;
         await form.RibbonSaveCommand.ExecuteAsync(null);
         Assert.Equal("La factura ya está asignada a esa nómina", form.Result!.Message);

@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using CommunityToolkit.Mvvm.ComponentModel;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
@@ -26,6 +27,13 @@ public partial class OutstandingInvoicesAccountsReceivableViewPageViewModel : Fo
         await base.OpenAsync(isNew);
         using var context = new JaltanixContext();
         Nominas = Mapper.Map<List<EncabezadoViewModel>>(await context.Encabezados.Where(h => h.CiaCodigo == SharedData.CiaCodigo && h.TipoEstado != 'C').AsNoTracking().ToListAsync());
+    }
+
+    // A new record (New) keeps the payroll the combo still shows.
+    protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+    {
+        base.OnPropertyChanged(e);
+        if (e.PropertyName == nameof(Item) && Item?.Id == 0) OnSelectedNominaChanged(SelectedNomina);
     }
 
     partial void OnSelectedNominaChanged(EncabezadoViewModel? value)
