@@ -6,7 +6,6 @@ using JaltaNix.UI.BusinessLogic.Dashboard.Queries;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Logistic;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Reusable;
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
 using JaltaNix.UI.WPF.DashboardControl.Infrastructure;
 using JaltaNix.UI.WPF.DashboardControl.ViewModel;
 using JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel;
@@ -61,25 +60,14 @@ public class DashboardTests
     [Fact]
     public async Task The_headcount_tile_shows_the_employees_entered_on_the_employee_form()
     {
-        // As EmployeeFormPage: New gives the next code, then the fields (the city its lists offer)
-        // and the ribbon's save; one employee hired a year ago, one today.
-        await using (var context = new JaltanixContext())
-        {
-            context.Add(new SisCiudade { CiuNombre = "Moca", SisProvincium = new SisProvincium { ProvNombre = "Espaillat", IdPaisNavigation = new SisPaise() } });
-            await context.SaveChangesAsync();
-        }
+        // As EmployeeFormPage: New gives the next code, then the fields and the ribbon's save; one
+        // employee hired a year ago, one today.
         var today = DateOnly.FromDateTime(DateTime.Today);
         foreach (var hired in new[] { today.AddYears(-1), today })
         {
-            var form = new EmployeeFormPageViewModel { Enabled = true };
-            form.New();
-            for (int i = 0; i < 500 && form.NomEmpleadoView.EmpCod == null; i++) await Task.Delay(10);
-            await form.LoadEmployee();
-            await form.LoadDataForm();
-            await form.CargaListAcionesEmpleado();
+            var form = await EmployeeTests.OpenFormAsync(null);
             // EmpImagen: the photo CargaImagen puts in before the save.
             (form.NomEmpleadoView.EmpNombres, form.NomEmpleadoView.EmpApellidos, form.NomEmpleadoView.EmpSue, form.NomEmpleadoView.EmpFechai, form.NomEmpleadoView.EmpImagen) = ("Ana", "Dash", 25000m, hired, [1]);
-            form.SelectedCiudad = form.SisPaiseView.SelectMany(p => p.SisProvincia).SelectMany(p => p.SisCiudades).Single(c => c.CiuNombre == "Moca");
             await form.Save();
             Assert.True(form.Result.Success, form.Result.Message);
         }

@@ -19,7 +19,7 @@ public class EmployeeTests
     public EmployeeTests() => (SharedData.UsuaItem, SharedData.id, SharedData.CiaCodigo) = (1m, 1m, "0001");
 
     /// <summary>As EmployeeFormPage's constructor and LoadData: a blank code asks New for the next one.</summary>
-    private static async Task<EmployeeFormPageViewModel> OpenFormAsync(string? code)
+    internal static async Task<EmployeeFormPageViewModel> OpenFormAsync(string? code)
     {
         var form = new EmployeeFormPageViewModel { Enabled = code == null, CodigoEmp = code };
         if (code == null)

@@ -2,10 +2,8 @@ using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Base;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom;
-using JaltaNix.UI.BusinessLogic.ViewModels.Models.SIS;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh;
-using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Sis;
 using JaltaNix.Utilities;
 using Microsoft.EntityFrameworkCore;
 
@@ -59,7 +57,7 @@ public class PayrollTests
     /// <summary>
     /// The same rates entered through their screens (TSS configuration, ISR table), a fortnightly payroll type
     /// with the "Incluye algún tipo de salario fijo" option picked on its form, one employee of it entered in
-    /// the employee form, and its first period (1-15 March) opened.
+    /// the employee form (EmployeeTests.OpenFormAsync), and its first period (1-15 March) opened.
     /// </summary>
     internal static async Task<(TiposNominaViewModel Type, string Emp)> Entered(int option, decimal salary)
     {
@@ -74,21 +72,8 @@ public class PayrollTests
             form.ChangeSalarySelectionCommand.Execute($"{option}");
         }));
 
-        // The employee form's city (country, province and city through their forms), photo, salary and payroll type.
-        await PayrollCatalogTests.Save(new CountryFormPageViewModel(), new sisPaiseViewModel(), c => c.PaisNombre = "República Dominicana");
-        var province = new ProvinceFormPageViewModel();
-        await province.LoadPaisesAsync();
-        await PayrollCatalogTests.Save(province, new SisProvinciumViewModel(), p => (p.ProvNombre, p.IdPais) = ("Santiago", province.Paises.Single().IdPais));
-        var city = new CityFormPageViewModel();
-        await city.LoadProvinciasAsync();
-        await PayrollCatalogTests.Save(city, new SisCiudadeViewModel(), c => (c.CiuNombre, c.IdProvincia) = ("Santiago", city.Provincias.Single().IdProvincia));
-        var employee = new EmployeeFormPageViewModel { Enabled = true };
-        employee.New();
-        for (int i = 0; i < 500 && employee.NomEmpleadoView.EmpCod == null; i++) await Task.Delay(10);
-        await employee.LoadDataForm();
-        employee.SelectedPais = employee.SisPaiseView.Single();
-        employee.SelectedProvincium = employee.SelectedPais.SisProvincia.Single();
-        employee.SelectedCiudad = employee.SelectedProvincium.SisCiudades.Single();
+        // The employee form's photo, salary and payroll type.
+        var employee = await EmployeeTests.OpenFormAsync(null);
         var emp = employee.NomEmpleadoView;
         (emp.EmpNombres, emp.EmpApellidos, emp.EmpImagen, emp.EmpSue, emp.EmpFechai, emp.TipoNominaId) = ("Ana", "Peña", [1], salary, new(2025, 1, 1), form.Tipo!.Id);
         await employee.Save();
