@@ -141,6 +141,12 @@ public class PayrollTests
         await close.ClosePayroll();
         Assert.Equal("Nomina cerrada.", close.Message);
         Assert.Equal(('C', 1500m), await Stored(type, emp1));
+        await using (var closed = new JaltanixContext())
+        {
+            // Generation dated the payment at the period end; the close keeps that date and closes on it.
+            var header = await closed.Encabezados.SingleAsync(e => e.Id == type.Id && e.TipoSecuencia == 1);
+            Assert.Equal((new DateOnly(2026, 3, 15), new DateOnly(2026, 3, 15)), (header.FechaPago, header.FechaCierre));
+        }
         await close.ClosePayroll();
         Assert.Equal("Ocurrio un error al cerrar la nomina!", close.Message);
         Assert.Equal(1500m, (await Stored(type, emp1)).Balance);

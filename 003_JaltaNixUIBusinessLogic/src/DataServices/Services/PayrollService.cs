@@ -164,13 +164,14 @@ namespace JaltaNix.UI.BusinessLogic.DataServices.Services
                         .ToListAsync();
 
                     // The header is updated only when the function returned at least one row. In
-                    // that case the payment date defaults to the period end date.
+                    // that case the payment date defaults to the period end date, in the stored header and
+                    // in the one handed in, which the close reads.
                     if (listaDetalles.Count > 0)
                     {
                         var encabezado = await dbContext.Encabezados
                             .SingleOrDefaultAsync(en => en.Id == Encabezado.Id && en.TipoSecuencia == Encabezado.TipoSecuencia && en.CiaCodigo == Encabezado.CiaCodigo);
 
-                        encabezado.FechaPago = Encabezado.FechaFinal;
+                        encabezado.FechaPago = Encabezado.FechaPago = Encabezado.FechaFinal;
 
                         await new GenericService<Encabezado>(dbContext).SaveChanges(dbContext);
                     }
