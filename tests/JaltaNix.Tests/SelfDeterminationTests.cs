@@ -17,8 +17,7 @@ public class SelfDeterminationTests
     {
         var (type, emp1, emp2) = await PayrollTests.Scenario("SD");
         var payroll = await PayrollTests.Generate(type);
-        payroll.SelectedEncabezado!.FechaPago = new(2026, 3, 15);
-        await new PayrollCloseWindowViewModel { Encabezado = payroll.SelectedEncabezado }.ClosePayroll();
+        await new PayrollCloseWindowViewModel { Encabezado = payroll.SelectedEncabezado! }.ClosePayroll();
         await using (var context = new JaltanixContext())
         {
             context.Add(new NomBonificacion { CiaCodigo = "0001", EmpCod = emp1, Ano = "2026", FecPago = new(2026, 3, 20), Monto = 3000 });
