@@ -253,28 +253,29 @@ namespace JaltaNix.UI.BusinessLogic.DataServices.Services
             {
                 var TipoNomina = Encabezado.IdNavigation;
                 DateOnly FechaFinal = new();
+                DateOnly NuevoInicio = Encabezado.FechaFinal.AddDays(1);
 
-                // The month length comes from the start year and the end month. For 31-day months,
+                // The month length comes from the new period's start date. For 31-day months,
                 // the new end date is start plus TipoDiasFrecuencia. For shorter months it is one
                 // day less. For example, with start Jan 1 and a frequency of 15, the end date is
                 // Jan 16.
-                int daysInMonth = DateTime.DaysInMonth(Encabezado.FechaInicio.Year, Encabezado.FechaFinal.Month);
+                int daysInMonth = DateTime.DaysInMonth(NuevoInicio.Year, NuevoInicio.Month);
 
                 switch (daysInMonth)
                 {
                     case 31:
-                        FechaFinal = Encabezado.FechaInicio.AddDays(TipoNomina.TipoDiasFrecuencia);
+                        FechaFinal = NuevoInicio.AddDays(TipoNomina.TipoDiasFrecuencia);
                         break;
                     case < 31:
-                        FechaFinal = Encabezado.FechaInicio.AddDays(TipoNomina.TipoDiasFrecuencia - 1);
+                        FechaFinal = NuevoInicio.AddDays(TipoNomina.TipoDiasFrecuencia - 1);
                         break;
                     default:
                         break;
                 }
 
                 // The new period starts the day after the closed end date. The end date computed
-                // above is still based on the closed period's start date.
-                ClosePayrollResult = ClosePayrollResult + " Nueva " + await OpenPayroll(TipoNomina, Encabezado.FechaFinal.AddDays(1), FechaFinal);
+                // above is based on that new start date.
+                ClosePayrollResult = ClosePayrollResult + " Nueva " + await OpenPayroll(TipoNomina, NuevoInicio, FechaFinal);
 
             }
 
