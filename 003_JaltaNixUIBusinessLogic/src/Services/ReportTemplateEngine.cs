@@ -72,6 +72,10 @@ public static class ReportTemplateEngine
         // Image markers are replaced before text markers because both use the same "(KEY)" form.
         // If a key appeared in both dictionaries, text replacement would otherwise consume the
         // marker first.
+        uint nextDocPrId = mainPart.Document.Descendants<EmuDrawing.DocProperties>()
+            .Concat(mainPart.HeaderParts.SelectMany(h => h.Header.Descendants<EmuDrawing.DocProperties>()))
+            .Concat(mainPart.FooterParts.SelectMany(f => f.Footer.Descendants<EmuDrawing.DocProperties>()))
+            .Select(d => d.Id?.Value ?? 0U).DefaultIfEmpty(0U).Max() + 1;
         foreach (var (key, imageBytes) in imagePlaceholders)
         {
             // Null or empty image data leaves its marker in place, so the text pass can still
@@ -82,7 +86,10 @@ public static class ReportTemplateEngine
             string tokenPrefix   = $"({key}:";     // con tamaño: ({KEY:WxH})
 
             // Iterar sobre párrafos que contengan el token
+            // Each pass replaces one marker and removes its text, so every marker of the key in a
+            // paragraph gets its own image.
             foreach (Paragraph paragraph in body.Descendants<Paragraph>().ToList())
+            while (true)
             {
                 // Only direct Run children are read, so a marker inside a hyperlink or other
                 // wrapper element is not seen here.
@@ -90,7 +97,7 @@ public static class ReportTemplateEngine
                 bool hasSimple  = paraText.Contains(token);
                 bool hasSized   = paraText.Contains(tokenPrefix);
 
-                if (!hasSimple && !hasSized) continue;
+                if (!hasSimple && !hasSized) break;
 
                 // Determinar tamaño: valor por defecto o valor del token
                 long widthEmu  = CmToEmu(3.0);
@@ -126,7 +133,7 @@ public static class ReportTemplateEngine
 
                 // Detectar tipo de imagen
                 string   contentType = DetectContentType(imageBytes);
-                // A new image part is added for every matching paragraph, even when the bytes are
+                // A new image part is added for every marker, even when the bytes are
                 // the same.
                 ImagePart imgPart = mainPart.AddImagePart(contentType);
                 using (var imgStream = new MemoryStream(imageBytes))
@@ -134,13 +141,28 @@ public static class ReportTemplateEngine
 
                 string relationshipId = mainPart.GetIdOfPart(imgPart);
 
-                // Vaciar los Runs del párrafo e insertar un Run con la imagen
-                foreach (Run r in paragraph.Elements<Run>().ToList()) r.Remove();
-
                 // The key is also used as the picture name.
                 var drawing = BuildInlineImage(relationshipId, widthEmu, heightEmu, key!);
+                drawing.Inline!.DocProperties!.Id = nextDocPrId++;
                 var imgRun  = new Run(drawing);
-                paragraph.Append(imgRun);
+
+                // Sustituir sólo el marcador por un Run con la imagen, conservando el resto del texto
+                int mStart = hasSized ? paraText.IndexOf(tokenPrefix) : paraText.IndexOf(token);
+                int mEnd   = hasSized ? paraText.IndexOf(')', mStart) + 1 : mStart + token.Length;
+                if (mEnd <= mStart) mEnd = paraText.Length;
+                int pos = 0;
+                foreach (Run r in paragraph.Elements<Run>().ToList())
+                {
+                    string t = r.InnerText;
+                    int rStart = pos, rEnd = pos + t.Length;
+                    pos = rEnd;
+                    if (rEnd <= mStart || rStart >= mEnd) continue;
+                    RunProperties? props = r.GetFirstChild<RunProperties>();
+                    if (rStart < mStart) r.InsertBeforeSelf(CreateRun(props, t.Substring(0, mStart - rStart)));
+                    if (rStart <= mStart) r.InsertBeforeSelf(imgRun);
+                    if (rEnd > mEnd) r.InsertAfterSelf(CreateRun(props, t.Substring(mEnd - rStart)));
+                    r.Remove();
+                }
             }
         }
     }
@@ -155,8 +177,8 @@ public static class ReportTemplateEngine
         long   heightEmu,
         string name)
     {
-        // Extent and Extents carry the same size. DocProperties Id is always 1 for every inserted
-        // image.
+        // Extent and Extents carry the same size. DocProperties Id is set to 1 here and is
+        // reassigned by the caller so that every inserted image gets its own id.
         return new Drawing(
             new EmuDrawing.Inline(
                 new EmuDrawing.Extent { Cx = widthEmu, Cy = heightEmu },
