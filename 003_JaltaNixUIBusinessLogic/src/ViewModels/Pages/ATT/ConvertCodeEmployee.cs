@@ -21,7 +21,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT
             using JaltanixContext dbContext = new();
             ObservableCollection<NomEmpleado> ListOfEmployees = new(dbContext.NomEmpleados);
             // Both codes are trimmed before comparing, so padded stored codes still match.
-            NomEmpleado? Empleado = ListOfEmployees.FirstOrDefault(e => e.CiaCodigo == SharedData.CiaCodigo.Trim() && e.EmpCod.Trim() == value.ToString().Trim());
+            NomEmpleado? Empleado = ListOfEmployees.FirstOrDefault(e => e.CiaCodigo == SharedData.CiaCodigo.Trim() && e.EmpCod.Trim() == value?.ToString()?.Trim());
             return Empleado?.EmpNom.Trim();
         }
              
