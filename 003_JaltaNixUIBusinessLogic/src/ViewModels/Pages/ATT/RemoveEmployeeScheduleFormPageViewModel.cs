@@ -81,7 +81,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT
                                       where empHorario.IdHorario == SelectedSchedule &&
                                           empHorario.CiaCodigo == SharedData.CiaCodigo &&
                                           empleado.EmpAct == 65 &&
-                                          (string.IsNullOrWhiteSpace(SearchText) || empleado.EmpNom.Trim().ToLower().Contains(SearchText.Trim().ToLower()))
+                                          (string.IsNullOrWhiteSpace(SearchText) || empleado.EmpNom.Trim().ToLower().Contains((SearchText ?? string.Empty).Trim().ToLower()))
                                       select empleado).ToListAsync();
             ListEmployee = mapper.Map<List<NomEmpleado>, List<NomEmpleadoViewModel>>(querySchedule);
         }
@@ -175,9 +175,11 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT
                 await LoadEmployee();
             }
             else
+            {
                 Result.Message = "Ocurrio un erro al eliminarar los registros.";
 
-            OpenNotification();
+                OpenNotification();
+            }
         }
 
         /// <summary>
