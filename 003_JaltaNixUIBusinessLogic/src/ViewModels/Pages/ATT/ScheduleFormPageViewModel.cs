@@ -201,6 +201,13 @@ public partial class ScheduleFormPageViewModel : Base.FormPageViewModel<EmpHorar
             Expression<Func<EmpHorario, object>> include = x => x.EmpHorariosDetalles;
             Expression<Func<EmpHorario, bool>> filter = x => x.Id == EmpHorario.Id;
             EmpHorario data = await repository.GetFirstOrDefaultAsync(filter, include, false);
+            if (data == null)
+            {
+                // Reported through the base Notify, which the page listens to.
+                if (EmpHorario.Id > 0) Notify(false, "El elemento ya había sido eliminado previamente");
+                return;
+            }
+
             // Days sort Monday to Sunday by name after trimming; any unrecognized name maps to 0
             // and sorts before Monday.
             var sortedHorario = data.EmpHorariosDetalles.OrderBy(dia => ObtenerNumeroDia(dia.EmpDias.Trim()));
