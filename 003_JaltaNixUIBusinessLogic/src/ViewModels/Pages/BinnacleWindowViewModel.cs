@@ -27,12 +27,10 @@ public partial class BinnacleWindowViewModel : ObservableObject
         {
             List<AuditoriumViewModel> aux = new List<AuditoriumViewModel>();
 
-            // Compania and LlavePrimaria must match exactly once trimmed on both sides, but Tabla
-            // is a substring match, so a table name that is contained in another also returns that
-            // table's entries.
+            // Compania, Tabla and LlavePrimaria must match exactly once trimmed on both sides.
             var query = context.Auditoria
                 .Include(x => x.Usuario)
-                .Where(audit => audit.Compania.Trim() == SharedData.CiaCodigo.Trim() && audit.Tabla.Contains(table.Trim()) && audit.LlavePrimaria.Trim() == primarykey.Trim());
+                .Where(audit => audit.Compania.Trim() == SharedData.CiaCodigo.Trim() && audit.Tabla.Trim() == table.Trim() && audit.LlavePrimaria.Trim() == primarykey.Trim());
 
             var result = query.Select(audit => new { audit = audit }).ToList();
 
