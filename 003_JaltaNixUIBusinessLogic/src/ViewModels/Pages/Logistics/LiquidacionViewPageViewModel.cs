@@ -28,6 +28,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
         public async void ChangeStstus()
         {
             var dbContext = new JaltanixContext();
+            var changed = new List<LiquidacionViewModel>();
 
             try
             {
@@ -38,6 +39,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
                 foreach (var item in LiquidacionesList.Where(x => x.IsCheck && x.Estado == '1'))
                 {
                     item.Estado = '2';
+                    changed.Add(item);
                     // Each row is mapped to a new entity and attached with Update, so every mapped
                     // column is written, not just the state.
                     Liquidacion update = mapper.Map<LiquidacionViewModel, Liquidacion>(item);
@@ -45,8 +47,15 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
                 }
 
                 // A single save covers every changed row. The state is set on the view models
-                // before saving, so if the save throws, the on-screen rows keep showing '2'.
+                // before saving, so if the save throws, the changed rows are set back to '1'.
                 await dbContext.SaveChangesAsync();
+            }
+            catch (Exception)
+            {
+                changed.ForEach(x => x.Estado = '1');
+                Result = new Result();
+                Result.Message = "Error inesperado al actualizar el registro";
+                OpenNotification();
             }
             finally
             {
@@ -190,9 +199,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
         [RelayCommand]
         private async Task LastPage()
         {
-            // When NumberOfPages is 0, CurrentPage becomes 0 and the Skip in GetData turns
+            // When NumberOfPages is 0, CurrentPage stays at 1 so the Skip in GetData is never
             // negative.
-            CurrentPage = NumberOfPages;
+            CurrentPage = Math.Max(1, NumberOfPages);
             await LoadData();
         }
 
