@@ -143,6 +143,12 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom
 
 				// The keys come from the current company and bank before validation, so they are
 				// checked too.
+				if (SelectedCxcBanco == null)
+				{
+					Result.Message = "Seleccione un banco";
+					OpenNotification();
+					return;
+				}
 				SelectedNomConfarchbanco.CiaCodigo = SharedData.CiaCodigo;
 				SelectedNomConfarchbanco.BancCodigo = SelectedCxcBanco.BancCodigo;
 
