@@ -140,6 +140,7 @@ public partial class ElectronicPayrollFormPageViewModel : ObservableObject
 			});	
 		}
 
+		BancoViewList = BancoViewList.ToList();
 		// Selects the first bank so that CuentaBancaria has a value right after loading.
 		SelectedBanco = BancoViewList?.FirstOrDefault();
 	}
@@ -247,7 +248,7 @@ public partial class ElectronicPayrollFormPageViewModel : ObservableObject
 				foreach (var d in detalle)
 				{
 					// This layout looks the employee up by trimmed company and employee code. The
-					// other layouts match on EmpCod alone.
+					// other layouts match on the trimmed company and the EmpCod as stored.
 					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.CiaCodigo.Trim() == d.CiaCodigo.Trim() && x.EmpCod.Trim() == d.EmpCod.Trim());
 					decimal totalAPagar = CalcularTotalAPagar(d);
 					montoTotal += totalAPagar;
@@ -270,7 +271,7 @@ public partial class ElectronicPayrollFormPageViewModel : ObservableObject
 					// truncated. The last record gets no trailing CRLF.
 					file.fileDetails += $"{cols[0]}{cols[1],-34}{cols[2],-45}{cols[3].PadRight(31)[..30]} {cols[4]}{(d == detalle.Last() ? "" : "\r\n")}";
 				}
-				var monTotalSeparado = ((int)(montoTotal * 100)).ToString()?.Replace(",", "").Split(".");
+				var monTotalSeparado = ((long)(montoTotal * 100)).ToString()?.Replace(",", "").Split(".");
 				// Built after the loop because it carries the record count and the cent total of
 				// all records. countDetalle is taken after the non-positive filter, so it matches
 				// the number of detail lines.
@@ -294,7 +295,7 @@ public partial class ElectronicPayrollFormPageViewModel : ObservableObject
 				string formatedDate = fechaPago.ToString("dd-MM-yyyy").Replace("-", "");
 				foreach (var d in detalle)
 				{
-					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.EmpCod == d.EmpCod);
+					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.CiaCodigo.Trim() == d.CiaCodigo.Trim() && x.EmpCod == d.EmpCod);
 					decimal totalAPagar = CalcularTotalAPagar(d);
 					file.fileDetails +=
 						idCiaBanco.PadRight(6) 
@@ -309,7 +310,7 @@ public partial class ElectronicPayrollFormPageViewModel : ObservableObject
 				}
 				file.fileHeader = 
 					idCiaBanco.PadRight(6) + bankAc.PadLeft(14, '0')
-					+ idCiaBanco.PadLeft(6, '0') + ((int)montoTotal).ToString().Replace(",", ".").PadLeft(14, '0')
+					+ idCiaBanco.PadLeft(6, '0') + montoTotal.ToString().Replace(",", ".").PadLeft(14, '0')
 					+ formatedDate
 					+ $"{("PAGO NOMINA NO." + payrollSequence.ToString()),-23}" 
 					+ formatedDate;
@@ -327,7 +328,7 @@ public partial class ElectronicPayrollFormPageViewModel : ObservableObject
 			case BANRESERVASV1:
 				foreach (var d in detalle)
 				{
-					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.EmpCod == d.EmpCod);
+					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.CiaCodigo.Trim() == d.CiaCodigo.Trim() && x.EmpCod == d.EmpCod);
 					decimal totalAPagar = CalcularTotalAPagar(d);
 					file.fileDetails +=
 						$"CC,DOP,{bankAc},"
@@ -350,7 +351,7 @@ public partial class ElectronicPayrollFormPageViewModel : ObservableObject
 			case BHDV2:
 				foreach (var d in detalle)
 				{
-					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.EmpCod == d.EmpCod);
+					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.CiaCodigo.Trim() == d.CiaCodigo.Trim() && x.EmpCod == d.EmpCod);
 					decimal totalAPagar = CalcularTotalAPagar(d);
 					var cols = 
 					$"{d.NomEmpleado.EmpCuenban.Trim()};" +
@@ -374,7 +375,7 @@ public partial class ElectronicPayrollFormPageViewModel : ObservableObject
 			case MOMONBUENO:
 				foreach (var d in detalle)
 				{
-					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.EmpCod == d.EmpCod);
+					d.NomEmpleado = await dbContext.NomEmpleados.FirstOrDefaultAsync(x => x.CiaCodigo.Trim() == d.CiaCodigo.Trim() && x.EmpCod == d.EmpCod);
 					// This layout does not add to montoTotal or set TotalNomina.
 					file.fileDetails += $"{idCiaBanco,2},{d.NomEmpleado.EmpCed?.Replace("-", "")},,{CalcularTotalAPagar(d).ToString().Replace(",", ".")} \r\n";
 				}
