@@ -152,8 +152,8 @@ public partial class EmployeeAccountStatusPageViewModel : BaseViewModel
 		var movimientos = TransaccionesPrestamos.Where(t => !string.IsNullOrWhiteSpace(t.Tipo)).ToList();
 		// Amounts are read back from the formatted "N2" strings. A row whose text does not parse
 		// counts as 0.
-		TotalDebitos = movimientos.Sum(t => decimal.TryParse(t.Debitos, NumberStyles.Any, CultureInfo.InvariantCulture, out var d) ? d : 0);
-		TotalCreditos = movimientos.Sum(t => decimal.TryParse(t.Creditos, NumberStyles.Any, CultureInfo.InvariantCulture, out var c) ? c : 0);
+		TotalDebitos = movimientos.Sum(t => decimal.TryParse(t.Debitos, NumberStyles.Any, CultureInfo.CurrentCulture, out var d) ? d : 0);
+		TotalCreditos = movimientos.Sum(t => decimal.TryParse(t.Creditos, NumberStyles.Any, CultureInfo.CurrentCulture, out var c) ? c : 0);
 		// Balance is total loaned minus total paid. For example, a 1,000.00 loan with payments of
 		// 200.00 and 300.00 gives debits 1,000.00, credits 500.00 and a balance of 500.00.
 		BalanceGeneral = TotalDebitos - TotalCreditos;
