@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Microsoft.EntityFrameworkCore;
 using JaltaNix.Data.Data;
 using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Cnt;
@@ -28,7 +29,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.FunctionsBanks
                     return response;
                 }
 
-                Cntrebat bank = dbContext.Cntrebats.FirstOrDefault(bank => bank.Tipban.Trim() == retra.Codban.Trim());
+                Cntrebat bank = dbContext.Cntrebats.FirstOrDefault(bank => bank.CiaCodigo == SharedData.CiaCodigo && bank.Tipban.Trim() == retra.Codban.Trim());
 
 
 
@@ -92,6 +93,11 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.FunctionsBanks
             else
             {
                 var tretip = dbContext.Cntretips.FirstOrDefault(tretip => tretip.Tiptip.Trim() == retra.Tiptra.Trim());
+                if (tretip == null)
+                {
+                    response.Message = "No se ha configurado la secuencia para este tipo de transacción";
+                    return response;
+                }
                 // Non-bank documents use an eight-digit sequence per transaction type, with no
                 // bank prefix; for example Sectip "00000123" becomes "00000124".
                 retra.Doctra = (1 + int.Parse(tretip.Sectip)).ToString().PadLeft(8, '0');
@@ -143,7 +149,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.FunctionsBanks
                 // stay linked to the header.
                 foreach (var item in cntreites)
                 {
-                    var cntrei = dbContext.Cntreites.FirstOrDefault(i => i.CntSerial == item.CntSerial);
+                    var cntrei = dbContext.Cntreites.AsNoTracking().FirstOrDefault(i => i.CntSerial == item.CntSerial);
 
                     item.Doctra = retra.Doctra;
                     item.Pertra = retra.Pertra;
@@ -175,7 +181,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.FunctionsBanks
         /// </summary>
         public static bool ValidPermitsToTheBank(string tipban, string tiptra)
         {
-            bool validarPer = new JaltanixContext().Cntrebats.FirstOrDefault(x => x.Tipban == tipban && x.CiaCodigo == SharedData.CiaCodigo).Validarperban;
+            var bancoCia = new JaltanixContext().Cntrebats.FirstOrDefault(x => x.Tipban.Trim() == tipban.Trim() && x.CiaCodigo == SharedData.CiaCodigo);
+            if (bancoCia == null) return false;
+            bool validarPer = bancoCia.Validarperban;
 
 
             if (!validarPer) return true;
@@ -186,6 +194,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.FunctionsBanks
             var userItem = new JaltanixContext().SisMovCia.FirstOrDefault(x => x.CiaCodigo == SharedData.CiaCodigo).UsuaItem;
 
             var banc = new JaltanixContext().Cntbancocentros.FirstOrDefault(x => x.CiaCodigo == SharedData.CiaCodigo && x.UsuaItem == userItem && x.Codban.Trim() == tipban.Trim());
+            if (banc == null) return false;
             switch (tiptra)
             {
                 case "CK":
