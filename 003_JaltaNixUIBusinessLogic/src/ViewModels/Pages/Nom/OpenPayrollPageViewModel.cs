@@ -62,9 +62,12 @@ public partial class OpenPayrollPageViewModel : BaseViewModel
             IsTipoNominaLabelEnabled = true;
         }
         // Called once here so the dates and frequency are filled in before the user changes
-        // anything; this uses SelectedTipoNomina, so a type must already be selected.
-        await TipoNominaSelectionChanged();
-        SelectedStartDateChanged();
+        // anything; this uses SelectedTipoNomina, so it runs only when a type is already selected.
+        if (SelectedTipoNomina is not null)
+        {
+            await TipoNominaSelectionChanged();
+            SelectedStartDateChanged();
+        }
     }
 
     [RelayCommand]
