@@ -72,6 +72,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom
 
                     if (!result.Response)
                         return;
+
+                    await GeneratePayroll();
                 }
                 else
                 {
