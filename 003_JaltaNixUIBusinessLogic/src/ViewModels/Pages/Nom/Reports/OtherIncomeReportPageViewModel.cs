@@ -43,7 +43,18 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.Reports
 
             this.Filters.Register(this.empleado, this.fecha, this.tipoNomina, this.tipoIngreso);
             // Each search from the panel reloads the rows with the criteria the panel built.
-            this.Filters.SearchRequested += async (_, criteria) => await this.LoadData(criteria);
+            this.Filters.SearchRequested += async (_, criteria) =>
+            {
+                try
+                {
+                    await this.LoadData(criteria);
+                }
+                catch (Exception ex)
+                {
+                    this.Result.Message = ex.Message;
+                    this.OpenNotification();
+                }
+            };
             this.Filters.IsOpen = true;
         }
 
@@ -137,12 +148,17 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.Reports
             this.appliedCriteria = criteria;
             this.ShowProgressBar = true;
 
-            var registros = await this.QueryOtherIncomes(criteria);
-            // The list is replaced as a whole rather than edited in place, so the generated
-            // property raises its change notification.
-            this.ListOtrosIngresos = registros.Select(this.MapToRow).ToList();
-
-            this.ShowProgressBar = false;
+            try
+            {
+                var registros = await this.QueryOtherIncomes(criteria);
+                // The list is replaced as a whole rather than edited in place, so the generated
+                // property raises its change notification.
+                this.ListOtrosIngresos = registros.Select(this.MapToRow).ToList();
+            }
+            finally
+            {
+                this.ShowProgressBar = false;
+            }
         }
 
         // One row per other income of the company's payrolls, dated by the payroll's pay date;
