@@ -194,9 +194,9 @@ public partial class SalaryAdvanceViewPageViewModel : ListPageViewModel<NomPrest
     [RelayCommand]
     async Task LastPage()
     {
-        // With no records NumberOfPages is 0, so CurrentPage becomes 0 and the offset (0 - 1) *
-        // SelectedRecord turns negative.
-        CurrentPage = NumberOfPages;
+        // With no records NumberOfPages is 0, so CurrentPage stays at least 1 to keep the offset
+        // (CurrentPage - 1) * SelectedRecord from turning negative.
+        CurrentPage = Math.Max(NumberOfPages, 1);
         await LoadData();
     }
 
