@@ -196,9 +196,9 @@ public partial class AFPViewPageViewModel : ListPageViewModel<NomAdmFondosp, Nom
     [RelayCommand]
     private async Task LastPage()
     {
-        // With zero records NumberOfPages is 0, so CurrentPage becomes 0 and the skip in GetData
-        // goes negative.
-        CurrentPage = NumberOfPages;
+        // With zero records NumberOfPages is 0, so CurrentPage is held at 1 and the skip in GetData
+        // stays non-negative.
+        CurrentPage = Math.Max(1, NumberOfPages);
         await LoadData();
     }
     #endregion
