@@ -170,6 +170,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             if (validationResults.Count > 0)
             {
                 Result.Message = validationResults[0].ErrorMessage!;
+                IsDelete = false;
+                OpenNotification();
+                return;
             }
 
             if (WasRemoved())
