@@ -231,10 +231,10 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
                 NomTipoAusencia updateEntity = mapper.Map<NomTipoAusencia>(TipoAusenciaView);
 
                 // Checks if the absence type to be updated already exists in the database
-                Expression<Func<NomTipoAusencia, bool>> filter = x => (x.TipoAusNombre == updateEntity.TipoAusNombre && x.IdTipoAusencia != updateEntity.IdTipoAusencia && x.TipoAusNota == TipoAusenciaView.TipoAusNota);
+                Expression<Func<NomTipoAusencia, bool>> filter = x => (x.TipoAusNombre == updateEntity.TipoAusNombre && x.IdTipoAusencia != updateEntity.IdTipoAusencia);
 
                 // A missing note is stored as an empty string rather than null. The duplicate
-                // filter compares against the view's note, so this does not change what the filter
+                // filter does not compare notes, so this does not change what the filter
                 // matches.
                 updateEntity.TipoAusNota = updateEntity.TipoAusNota == null ? string.Empty : updateEntity.TipoAusNota;
 
