@@ -312,9 +312,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
         [RelayCommand]
         private async Task LastPage()
         {
-            // When there are no records NumberOfPages is 0, so CurrentPage becomes 0. The Skip in
-            // GetData then gets a negative count.
-            CurrentPage = NumberOfPages;
+            // When there are no records NumberOfPages is 0, so CurrentPage stays at 1 to keep the
+            // Skip in GetData from getting a negative count.
+            CurrentPage = Math.Max(1, NumberOfPages);
             await LoadData();
         }
 
