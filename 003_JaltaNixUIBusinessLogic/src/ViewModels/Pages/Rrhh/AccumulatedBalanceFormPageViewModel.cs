@@ -249,10 +249,10 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             // goes to the update, not only the balance.
             var updateEntity = mapper.Map<NomEmpleado>(NomEmpleadoView);
 
-            // Any row with this EmpCod and an EmpAcumulado above zero blocks the save. A zero or
-            // negative balance counts as none. This check runs before UpdateAsync, so a blocked
-            // save writes nothing.
-            var entity = await genericServices.GetFirstOrDefaultAsync(x => x.EmpCod.Trim() == updateEntity.EmpCod.Trim() && x.EmpAcumulado > 0);
+            // Any row of the current company with this EmpCod and an EmpAcumulado above zero blocks
+            // the save. A zero or negative balance counts as none. This check runs before UpdateAsync,
+            // so a blocked save writes nothing.
+            var entity = await genericServices.GetFirstOrDefaultAsync(x => x.CiaCodigo.Trim() == SharedData.CiaCodigo.Trim() && x.EmpCod.Trim() == updateEntity.EmpCod.Trim() && x.EmpAcumulado > 0);
 
             if (entity != null)
             {
@@ -269,7 +269,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
                 Result.Message = "Registro actualizado con éxito";
                 // This re-reads with the same filter as the duplicate check. Data is therefore
                 // null when the saved EmpAcumulado is not above zero.
-                Result.Data = await genericServices.GetFirstOrDefaultAsync(x => x.EmpCod.Trim() == updateEntity.EmpCod.Trim() && x.EmpAcumulado > 0);
+                Result.Data = await genericServices.GetFirstOrDefaultAsync(x => x.CiaCodigo.Trim() == SharedData.CiaCodigo.Trim() && x.EmpCod.Trim() == updateEntity.EmpCod.Trim() && x.EmpAcumulado > 0);
                 // The view refresh is raised only on success, and before Notification, so the page
                 // reloads before the message appears.
                 RefresViewPage();
