@@ -159,7 +159,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             using JaltanixContext dbContext = new();
             List<NomEmpAmonestacioneViewModel> admonitionList = [];
 
-            TotalRecords = await dbContext.NomEmpAmonestaciones.CountAsync();
+            TotalRecords = await dbContext.NomEmpAmonestaciones.CountAsync(NomEmpAmonestacione => NomEmpAmonestacione.CiaCodigo.Trim() == SharedData.CiaCodigo.Trim());
 
             // Rows come newest first by IdAmonestacion. Each page is cut with Skip/Take: page 3 at
             // 100 per page skips 200 rows and takes the next 100.
@@ -252,7 +252,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
         [RelayCommand]
         private async Task LastPage()
         {
-            CurrentPage = NumberOfPages;
+            CurrentPage = Math.Max(NumberOfPages, 1);
             await LoadData();
         }
 
