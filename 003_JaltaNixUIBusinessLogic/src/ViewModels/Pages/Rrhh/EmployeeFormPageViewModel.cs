@@ -162,17 +162,17 @@ public partial class EmployeeFormPageViewModel : ObservableObject
 
     public int SelectedPaisId
     {
-        get { return (SelectedPais == null) ? -1 : SelectedProvincium.IdProvincia; }
+        get { return (SelectedPais == null) ? -1 : SelectedPais.IdPais; }
     }
 
     public int SelectedProvinciaId
     {
-        get { return (SelectedProvincium == null) ? -1 : SelectedCiudad.IdCiudad; }
+        get { return (SelectedProvincium == null) ? -1 : SelectedProvincium.IdProvincia; }
     }
 
     public int SelectedCuidadId
     {
-        get { return (SelectedCiudad == null) ? -1 : SelectedSector.IdSector; }
+        get { return (SelectedCiudad == null) ? -1 : SelectedCiudad.IdCiudad; }
     }
 
     /// <summary>
@@ -718,7 +718,7 @@ public partial class EmployeeFormPageViewModel : ObservableObject
             NomEmpleadoView.IdTipoIdentificacion = TipoIdentificacion ? 1 : 2;
             NomEmpleadoView.EmpTipopag = TipoPago;
             NomEmpleadoView.EmpVehiculo = default(decimal);
-            NomEmpleadoView.EmpTiponom = string.Empty;
+            NomEmpleadoView.EmpTiponom = tipoNominaEncontrado?.TipoDescripcion?.Trim() ?? string.Empty;
             NomEmpleadoView.EmpFoto = "";
             NomEmpleadoView.EmpEstr = "";
             NomEmpleadoView.EmpHoras = "";
@@ -801,8 +801,9 @@ public partial class EmployeeFormPageViewModel : ObservableObject
                 return;
             }
 
-            // The existence check matches on the trimmed code alone, across companies.
-            Expression<Func<NomEmpleado, bool>> filter = x => x.EmpCod.Trim() == NomEmpleadoView.EmpCod.Trim();
+            // The existence check matches on the trimmed code and the company.
+            Expression<Func<NomEmpleado, bool>> filter = x => x.EmpCod.Trim() == NomEmpleadoView.EmpCod.Trim() &&
+                                x.CiaCodigo == NomEmpleadoView.CiaCodigo.Trim();
 
             var validate = await repository.GetFirstOrDefaultAsync(filter);
 
