@@ -140,10 +140,13 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             context.NomEmpleados.Update(NomEmpleado);
             context.SaveChanges();
 
-            // This runs whether or not the activation save above succeeded, and it overwrites that
+            // This runs only when the activation save above succeeded, and it overwrites that
             // message and success flag.
-            Result.Message = "Registro de ingresos modificado con éxito";
-            Result.Success = true;
+            if (Result.Success)
+            {
+                Result.Message = "Registro de ingresos modificado con éxito";
+                Result.Success = true;
+            }
             OpenNotification();
         }
 
