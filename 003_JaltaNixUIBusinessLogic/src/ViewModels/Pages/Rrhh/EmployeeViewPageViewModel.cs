@@ -285,9 +285,8 @@ public partial class EmployeeViewPageViewModel : ListPageViewModel<NomEmpleado, 
     [RelayCommand]
     private async Task LastPage()
     {
-        // When there are no records, NumberOfPages is 0, so CurrentPage becomes 0. The Skip in
-        // GetData then receives a negative count.
-        CurrentPage = NumberOfPages;
+        // When there are no records, NumberOfPages is 0, so CurrentPage stays at page 1.
+        CurrentPage = Math.Max(1, NumberOfPages);
         await LoadData();
     }
 
