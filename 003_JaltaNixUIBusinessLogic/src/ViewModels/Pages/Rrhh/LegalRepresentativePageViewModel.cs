@@ -222,6 +222,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
                 if(await repository.AddAsync(data))
                 {
                     Result.Success = true;
+                    NomConfLiquidacionsView.Id = data.Id;
                     Result.Message = "Registro actualizado con éxito";
                     NomConfLiquidacionsView.Nacionalidad = Nacionalidad;
                     Result.Data = await repository.GetByIdAsync(NomConfLiquidacionsView.Id);
