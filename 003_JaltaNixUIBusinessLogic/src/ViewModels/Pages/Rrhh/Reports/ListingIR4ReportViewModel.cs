@@ -44,7 +44,18 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports
             Filters.Register(mes);
             // Each search request from the panel reloads the report with the criteria the panel
             // supplies.
-            Filters.SearchRequested += async (_, criteria) => await LoadIR4(criteria);
+            Filters.SearchRequested += async (_, criteria) =>
+            {
+                try
+                {
+                    await LoadIR4(criteria);
+                }
+                catch (Exception ex)
+                {
+                    Result = new Result { Message = ex.Message };
+                    OpenNotification();
+                }
+            };
             Filters.IsOpen = true;
         }
 
@@ -62,8 +73,14 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports
         {
             ShowProgressBar = true;
             appliedCriteria = criteria;
-            await GetData(criteria);
-            ShowProgressBar = false;
+            try
+            {
+                await GetData(criteria);
+            }
+            finally
+            {
+                ShowProgressBar = false;
+            }
         }
 
         [ObservableProperty]
