@@ -197,6 +197,11 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
                  .Where(h => h.empleado.EmpCod.Trim() == SanctionsView.EmpCod.Trim())
                  .Select(h => new { h.empleado, h.departamento }).FirstOrDefaultAsync();
 
+                if (empleadoDepartamento is null)
+                {
+                    return;
+                }
+
                 // Only the fields needed for the sanction's employee and department are copied.
                 NomEmpleadoViewModel? employee = new()
                 {
@@ -466,9 +471,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             System.Linq.Expressions.Expression<Func<NomEmpSancione, bool>>
                 filter = x => x.IdSancion == SanctionsView.IdSancion;
 
-            // When no stored row has this id, the form is treated as a new sanction and inserted;
-            // otherwise it is an update.
-            if (await repository.GetFirstOrDefaultAsync(filter) is null)
+            // When no stored row has this id and the sanction was not removed, the form is treated
+            // as a new sanction and inserted; otherwise it is an update.
+            if (!WasRemoved() && await repository.GetFirstOrDefaultAsync(filter) is null)
             {
                 NomEmpSancione newEntity = mapper.Map<NomEmpSancione>(SanctionsView);
                 // The sanction date is set to today only on insert; an update keeps whatever date
