@@ -165,9 +165,9 @@ public partial class SanctionsTypeViewPageViewModel : ListPageViewModel<NomTipoS
     [RelayCommand]
     private async Task LastPage()
     {
-        // An empty table makes NumberOfPages 0, which sets CurrentPage to 0 and makes the Skip
-        // offset negative.
-        CurrentPage = NumberOfPages;
+        // An empty table makes NumberOfPages 0, so CurrentPage is kept at 1 at least to keep the
+        // Skip offset non-negative.
+        CurrentPage = Math.Max(1, NumberOfPages);
         await LoadDatas();
     }
     #endregion
