@@ -68,10 +68,8 @@ namespace JaltaNix.UI.WPF.CustomControls
 
             if (findTab != null)
             {
-                // The duplicate found in newTabControl is selected through currentTabControl.
-                // These are the same control only when the destination is the window that hosts
-                // this control.
-                currentTabControl.SelectedItem = findTab;
+                // The duplicate found in newTabControl is selected in that same control.
+                newTabControl.SelectedItem = findTab;
             }
             else
             {
