@@ -52,13 +52,13 @@ namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel
         async Task<ObservableCollection<BusinessLogic.ViewModels.Pages.DashBoard.SeriesData>> LoadHoursData()
         {
             // The period starts at the month range of today minus one year plus four months, i.e.
-            // eight months back, and ends at today minus eight months. Example: on 15 March 2025
+            // eight months back, and ends at the end of that month. Example: on 15 March 2025
             // the start month is July 2024.
             var lastYear = DateTime.Now;
             lastYear = lastYear.AddYears(-1);
             (DateTime start, DateTime end) = BusinessLogic.ViewModels.LoadDataForDashBoard.GetMonthRangeByDate(lastYear.AddMonths(4));
 
-            var hoursData = await Task.Run(async () => await BusinessLogic.ViewModels.LoadDataForDashBoard.GetHoursData(start, DateTime.Now.AddMonths(-8)));
+            var hoursData = await Task.Run(async () => await BusinessLogic.ViewModels.LoadDataForDashBoard.GetHoursData(start, end));
 
             var incidencias =
                 Enum.GetValues(typeof(BusinessLogic.ViewModels.LoadDataForDashBoard.TipoIncidencia))
