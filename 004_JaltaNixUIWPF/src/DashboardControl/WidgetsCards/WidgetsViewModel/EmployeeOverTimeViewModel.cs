@@ -38,7 +38,7 @@ public partial class EmployeeOverTimeViewModel : WidgetBase
         lastYear = lastYear.AddYears(-1);
         (DateTime start, DateTime end) = GetMonthRangeByDate(lastYear.AddMonths(4));
 
-        var hoursData = await Task.Run(async () => await GetHoursData(start, DateTime.Now.AddMonths(-8)));
+        var hoursData = await Task.Run(async () => await GetHoursData(start, end));
 
         var dataByEmp = hoursData
             .GroupBy(x => x.EmpCod);
@@ -56,7 +56,7 @@ public partial class EmployeeOverTimeViewModel : WidgetBase
                 EmpCod = totalOverTimeGroupedEmp.Key,
                 EmpNom = totalOverTimeGroupedEmp.FirstOrDefault()?.NomEmpleado?.EmpNom?.Trim(),
                 Count = totalOverTimeGroupedEmp.Count(),
-                Time = FormatHours(new TimeSpan((long)totalOverTimeGroupedEmp.Sum(x => x.TardinessTimeByDay.Ticks)))
+                Time = FormatHours(TimeSpan.FromMinutes((double)totalOverTimeGroupedEmp.Sum(x => x.CantHorasExtras)))
             }
             : null;
         MostTotalOvertimeWorkedEmp = item;
