@@ -40,9 +40,9 @@ namespace JaltaNix.UI.WPF.DashboardControl.WidgetsCards.WidgetsViewModel
         private async Task<DashBoardPageViewModel.AttendanceEmployeeInfo> LoadHoursData()
         {
             // The range starts at the month of a date eight months back (minus one year plus four
-            // months), and the end passed below is the current time minus eight months.
+            // months), and the end passed below is the end of that same month.
             var (start, end) = LoadDataForDashBoard.GetMonthRangeByDate(DateTime.Now.AddYears(-1).AddMonths(4));
-            List<NomPonchViewModel> hoursData = await Task.Run(async () => await LoadDataForDashBoard.GetHoursData(start, DateTime.Now.AddMonths(-8)));
+            List<NomPonchViewModel> hoursData = await Task.Run(async () => await LoadDataForDashBoard.GetHoursData(start, end));
             var dataByEmp = hoursData.GroupBy(x => x.EmpCod);
             // MaxBy returns null when there are no records, so the card gets a null employee; on
             // equal totals it keeps the first group met.
