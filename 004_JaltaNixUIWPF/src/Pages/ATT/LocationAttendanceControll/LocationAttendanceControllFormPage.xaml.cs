@@ -65,14 +65,14 @@ namespace JaltaNix.UI.WPF.Pages.ATT.LocationAttendanceControll
             if (dialog.ShowDialog() != true)
                 return;
 
-            // Only IOException is caught; an unreadable or locked file shows a warning for 5
+            // IOException and access-denied errors are caught; an unreadable or locked file shows a warning for 5
             // seconds and leaves the current image as it was.
             try
             {
                 var bytes = File.ReadAllBytes(dialog.FileName);
                 ViewModel.SetImage(bytes);
             }
-            catch (IOException ex)
+            catch (System.Exception ex) when (ex is IOException || ex is System.UnauthorizedAccessException)
             {
                 msgbar.Clear();
                 msgbar.SetWarningAlert("No se pudo leer la imagen: " + ex.Message, 5);
