@@ -326,9 +326,9 @@ namespace JaltaNix.UI.WPF.Pages.Logistics.Liquidation
             JaltanixContext context = new JaltanixContext();
             ObservableCollection<CxcRuta> cxcArticuloList = new ObservableCollection<CxcRuta>(context.CxcRutas);
 
-            // Routes are keyed by RutaCodigo rather than by a separate Id, matching the Key
+            // Routes are keyed by RutaCodigo within the current company, matching the Key
             // projected in the search dialog.
-            CxcRuta? cxcRuta = cxcArticuloList.FirstOrDefault(x => x.RutaCodigo == id);
+            CxcRuta? cxcRuta = cxcArticuloList.FirstOrDefault(x => x.RutaCodigo == id && x.CiaCodigo == SharedData.CiaCodigo);
 
             if (cxcRuta == null) return null;
             else return cxcRuta;
@@ -490,7 +490,7 @@ namespace JaltaNix.UI.WPF.Pages.Logistics.Liquidation
                 e.Handled = true;
                 Btn_Click(customRibbon.btnDelete, e);
             }
-            else if (e.Key == Key.F4 && !viewModel.Enabled)
+            else if (e.Key == Key.F4 && !viewModel.Enabled && viewModel.Liquidacion.Estado.ToString() != "2")
             {
                 e.Handled = true;
                 Btn_Click(customRibbon.btnEdit, e);
