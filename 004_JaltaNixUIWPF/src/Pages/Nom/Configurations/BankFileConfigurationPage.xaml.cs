@@ -82,6 +82,7 @@ namespace JaltaNix.UI.WPF.Pages.Nom.Configurations
                 customRibbon.ButtonEnabled(false, false);
                 customRibbon.btnNew.IsEnabled = false;
                 customRibbon.btnDelete.IsEnabled = false;
+                Nombre_del_BancoComboBox.IsEnabled = true;
             }
             else
             {
