@@ -96,15 +96,15 @@ namespace JaltaNix.UI.WPF.Pages.Nom.Payroll
                     break;
                 case 15:
                     // Half month: starts up to the 15th end on the 15th, later ones on the month's
-                    // last day; year and month come from the current end date, not the start.
-                    viewModel.SelectedEndDate = viewModel.SelectedStartDate.Day <= 15? new DateTime(viewModel.SelectedEndDate.Year, viewModel.SelectedEndDate.Month, 15): new DateTime(viewModel.SelectedEndDate.Year, viewModel.SelectedEndDate.Month, DateTime.DaysInMonth(viewModel.SelectedEndDate.Year, viewModel.SelectedEndDate.Month));
+                    // last day; year and month come from the start date.
+                    viewModel.SelectedEndDate = viewModel.SelectedStartDate.Day <= 15? new DateTime(viewModel.SelectedStartDate.Year, viewModel.SelectedStartDate.Month, 15): new DateTime(viewModel.SelectedStartDate.Year, viewModel.SelectedStartDate.Month, DateTime.DaysInMonth(viewModel.SelectedStartDate.Year, viewModel.SelectedStartDate.Month));
                         break;
                 case 30:
-                    viewModel.SelectedEndDate = new DateTime(viewModel.SelectedEndDate.Year, viewModel.SelectedEndDate.Month, DateTime.DaysInMonth(viewModel.SelectedEndDate.Year, viewModel.SelectedEndDate.Month));
+                    viewModel.SelectedEndDate = new DateTime(viewModel.SelectedStartDate.Year, viewModel.SelectedStartDate.Month, DateTime.DaysInMonth(viewModel.SelectedStartDate.Year, viewModel.SelectedStartDate.Month));
                     break;
-                // Ends on December 31 of the end date's year.
+                // Ends on December 31 of the start date's year.
                 case 385:
-                        viewModel.SelectedEndDate = new DateTime(viewModel.SelectedEndDate.Year, 12, DateTime.DaysInMonth(viewModel.SelectedEndDate.Year, 12));
+                        viewModel.SelectedEndDate = new DateTime(viewModel.SelectedStartDate.Year, 12, DateTime.DaysInMonth(viewModel.SelectedStartDate.Year, 12));
                     break;
                 default:
                     break;
