@@ -38,6 +38,7 @@ public partial class EmployeeRecordReportView
         customRibbon.GrupoArchivo.Visibility = Visibility.Collapsed;
         customRibbon.BtnFilter.Visibility = Visibility.Collapsed;
         LoadData();
+        initialPage = true;
     }
     #endregion
 
