@@ -120,15 +120,15 @@ namespace JaltaNix.UI.WPF.Pages.Reusable
             else return null;
         }
         /// <summary>
-        /// The lookup matches on route code alone, not on company, so it takes the first route with
-        /// that code from the full table.
+        /// The lookup matches on route code within the current company, so it takes the first route
+        /// with that code for that company.
         /// </summary>
         private CxcRuta GetRuta(int id)
         {
             var viewModel = (InvoiceQueryAndAssignmentWindowViewModel)this.DataContext;
             JaltanixContext context = new JaltanixContext();
             var data = new ObservableCollection<CxcRuta>(context.CxcRutas);
-            var ret = data.FirstOrDefault(x => x.RutaCodigo == id);
+            var ret = data.FirstOrDefault(x => x.RutaCodigo == id && x.CiaCodigo == SharedData.CiaCodigo);
             if (ret == null) return null;
             return ret;
         }
