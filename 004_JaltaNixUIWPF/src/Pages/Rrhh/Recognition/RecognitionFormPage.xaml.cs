@@ -188,9 +188,9 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.Recognition
             if (employee != null)
             {
                 Mouse.OverrideCursor = Cursors.Wait;
-                // A match replaces the whole record view model before the code is written back,
-                // discarding any reason, date or note typed so far.
-                viewModel.ReconocimientoView = new ReconocimientoViewModel();
+                // A match assigns the employee to the record before the code is written back,
+                // keeping any reason, date or note typed so far.
+                viewModel.ReconocimientoView.NomEmpleado = new Mapper(AutoMapperConfig.CreateMap()).Map<NomEmpleadoViewModel>(employee);
                 codigo_empleadoTextBox.Text = employee.EmpCod;
                 Mouse.OverrideCursor = null;
             }
