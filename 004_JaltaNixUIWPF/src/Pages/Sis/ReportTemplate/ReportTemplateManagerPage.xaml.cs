@@ -277,7 +277,16 @@ public partial class ReportTemplateManagerPage : Page
         if (dialog.ShowDialog() != true)
             return;
 
-        await File.WriteAllBytesAsync(dialog.FileName, file.Value.bytes);
+        try
+        {
+            await File.WriteAllBytesAsync(dialog.FileName, file.Value.bytes);
+        }
+        catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
+        {
+            msgbar.Clear();
+            msgbar.SetWarningAlert("No se pudo guardar la plantilla. Verifique que el archivo no esté abierto y que tenga permisos de escritura.", 5);
+            return;
+        }
         msgbar.Clear();
         msgbar.SetSuccessAlert($"Plantilla '{template.Name}' descargada correctamente.", 3);
     }
