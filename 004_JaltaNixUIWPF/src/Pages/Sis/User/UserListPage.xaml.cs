@@ -57,7 +57,7 @@ public partial class UserListPage : Page, IDisposable
 
     private void Page_KeyDown(object sender, KeyEventArgs e)
     {
-        e.Handled = true;
+        e.Handled = e.Key is Key.F1 or Key.F2 or Key.F5;
         BusinessLogic.ViewModels.Pages.Sis.UserListPageViewModel DC = (BusinessLogic.ViewModels.Pages.Sis.UserListPageViewModel)DataContext;
         if (e.OriginalSource is UIElement element)
         {
