@@ -133,7 +133,7 @@ public static class FieldErrors
     }
 
     /// <summary>Binding que gobierna la validación del control. PasswordBox no
-    /// tiene una propiedad de contraseña bindeable: se crea un binding TwoWay de
+    /// tiene una propiedad de contraseña bindeable: se crea un binding OneWay de
     /// Tag sobre un string fijo ("") para que WPF sepa que el control está
     /// "bound" y pueda poner/limpiar el tinte de error. El resto de controles
     /// usan el DP real.</summary>
@@ -154,7 +154,7 @@ public static class FieldErrors
                 BindingOperations.SetBinding(passwordBox, FrameworkElement.TagProperty, new Binding
                 {
                     Source = string.Empty,
-                    Mode = BindingMode.TwoWay,
+                    Mode = BindingMode.OneWay,
                 });
             return BindingOperations.GetBindingExpressionBase(passwordBox, FrameworkElement.TagProperty);
         }
