@@ -56,6 +56,8 @@ public partial class MonthViewPage : Page
     /// </summary>
     public void CurrentMonthYear_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
     {
+        if (CurrentMonthYear.SelectedDate == null)
+            return;
         var isMonth12 = CurrentMonthYear.SelectedDate.Value.Month == 12;
         var Year = isMonth12 ? 
             CurrentMonthYear.SelectedDate.Value.Year + 1 : 
@@ -76,6 +78,8 @@ public partial class MonthViewPage : Page
     {
         var button = sender as Button;
         var dataContext = button.DataContext as MothView;
+        if (CurrentMonthYear.SelectedDate == null)
+            return;
         // Each click gets its own mapper and its own context.
         var mapper = new Mapper(AutoMapperConfig.CreateMap());
         var dbContext = new JaltanixContext();
