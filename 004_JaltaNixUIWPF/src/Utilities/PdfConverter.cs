@@ -31,19 +31,25 @@ namespace JaltaNix.UI.WPF.Utilities
                 if (word == null) return (false, docxFilePath);
 
                 dynamic app = Activator.CreateInstance(word);
-                app.Visible       = false;
-                // With alerts off, a hidden Word instance raises no dialogs that nobody could
-                // answer.
-                app.DisplayAlerts = 0;
+                try
+                {
+                    app.Visible       = false;
+                    // With alerts off, a hidden Word instance raises no dialogs that nobody could
+                    // answer.
+                    app.DisplayAlerts = 0;
 
-                // The source opens read-only and stays off Word's recent files list.
-                dynamic doc = app.Documents.Open(docxFilePath, ReadOnly: true, AddToRecentFiles: false);
-                doc.SaveAs2(pdfPath, WdFormatPdf);
-                doc.Close(false);
-                app.Quit();
-                Marshal.ReleaseComObject(app);
+                    // The source opens read-only and stays off Word's recent files list.
+                    dynamic doc = app.Documents.Open(docxFilePath, ReadOnly: true, AddToRecentFiles: false);
+                    doc.SaveAs2(pdfPath, WdFormatPdf);
+                    doc.Close(false);
 
-                return (true, pdfPath);
+                    return (true, pdfPath);
+                }
+                finally
+                {
+                    app.Quit(false);
+                    Marshal.ReleaseComObject(app);
+                }
             }
             catch
             {
@@ -69,13 +75,19 @@ namespace JaltaNix.UI.WPF.Utilities
                     ?? throw new InvalidOperationException("Microsoft Word no está instalado. Es necesario para generar el PDF.");
 
                 dynamic wordApp = Activator.CreateInstance(wordType);
-                wordApp.Visible       = false;
-                wordApp.DisplayAlerts = 0;
-                dynamic doc = wordApp.Documents.Open(tempDocxPath, ReadOnly: true, AddToRecentFiles: false);
-                doc.SaveAs2(outputPdfPath, WdFormatPdf);
-                doc.Close(false);
-                wordApp.Quit();
-                Marshal.ReleaseComObject(wordApp);
+                try
+                {
+                    wordApp.Visible       = false;
+                    wordApp.DisplayAlerts = 0;
+                    dynamic doc = wordApp.Documents.Open(tempDocxPath, ReadOnly: true, AddToRecentFiles: false);
+                    doc.SaveAs2(outputPdfPath, WdFormatPdf);
+                    doc.Close(false);
+                }
+                finally
+                {
+                    wordApp.Quit(false);
+                    Marshal.ReleaseComObject(wordApp);
+                }
             }
             finally
             {
