@@ -35,7 +35,14 @@ public sealed class RecordActionMenu
     /// </summary>
     private async void LoadAsync(IReadOnlyList<RecordAction> actions)
     {
-        allowed = await RecordActions.AllowedAsync(actions);
+        try
+        {
+            allowed = await RecordActions.AllowedAsync(actions);
+        }
+        catch (System.Exception)
+        {
+            // The allowed list stays empty, so Show does nothing.
+        }
     }
 
     /// <summary>
