@@ -58,9 +58,16 @@ public static class RecordActions
             submenu.IsEnabled = submenu.Items.Count > 0;
         };
         // The handler is registered before this await, so a menu opened during the lookup shows
-        // the empty, disabled submenu. A failed lookup ends in async void and never reaches the
-        // caller.
-        allowed = await AllowedAsync(actions);
+        // the empty, disabled submenu. A failed lookup keeps the default deny and never reaches
+        // the caller.
+        try
+        {
+            allowed = await AllowedAsync(actions);
+        }
+        catch (Exception)
+        {
+            allowed = Array.Empty<RecordAction>();
+        }
     }
 
     /// <summary>
