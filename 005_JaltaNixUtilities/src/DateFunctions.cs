@@ -32,14 +32,14 @@ namespace JaltaNix.Utilities
 
             while (dueDate < Today)
             {
-                dueDate = dueDate.AddMonths(1);
+                dueDate = StartDate.AddMonths(totalMeses + 1);
                 if (dueDate <= Today)
                 {
                     totalMeses++;
                 }
                 else if (dueDate > Today)
                 {
-                    dueDate = dueDate.AddMonths(-1);
+                    dueDate = StartDate.AddMonths(totalMeses);
                     break;
                 }
                 //En el caso de que la diferencia de fechas no este correctamente capturada
