@@ -37,7 +37,7 @@ namespace JaltaNix.Utilities
 
         public static TimeSpan CalcularHorasNormales(List<TimeSpan> horas, TimeSpan horaInicioEsperado, TimeSpan horaFinEsperado, TimeSpan? descansoInicio = null, TimeSpan? descansoFin = null)
         {
-            if (horas == null || horas.Count == 0 || horaInicioEsperado == default || horaFinEsperado == default)
+            if (horas == null || horas.Count == 0 || horaInicioEsperado == horaFinEsperado)
                 return TimeSpan.Zero;
 
             if (horaInicioEsperado > horaFinEsperado)
