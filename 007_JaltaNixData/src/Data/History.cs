@@ -64,7 +64,7 @@ namespace JaltaNix.Data.Data
                 if (all)
                 {
                     var values = entry.OriginalValues.Properties
-                        .Select(property => $"{property.Name}={entry.CurrentValues[property]}")
+                        .Select(property => $"{property.Name}={entry.OriginalValues[property]}")
                         .ToList();
                     return string.Join(", ", values);
                 }
@@ -128,7 +128,7 @@ namespace JaltaNix.Data.Data
                 if (all)
                 {
                     var values = entry.OriginalValues.Properties
-                        .Select(property => $"{property.Name}={entry.CurrentValues[property]}")
+                        .Select(property => $"{property.Name}={entry.OriginalValues[property]}")
                         .ToList();
                     return string.Join(", ", values);
                 }
