@@ -42,7 +42,10 @@ public partial class serviceEmailContext : DbContext
     /// EF Core calls this on every context instance, including ones built with injected options.
     /// </summary>
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
-        => optionsBuilder.UseNpgsql("Server=10.20.20.65;Database=payroll_db;User id=postgres;Password=<password>;Port=5432");
+    {
+        if (!optionsBuilder.IsConfigured)
+            optionsBuilder.UseNpgsql("Server=10.20.20.65;Database=payroll_db;User id=postgres;Password=<password>;Port=5432");
+    }
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
