@@ -241,9 +241,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.ATT
         [RelayCommand]
         private async Task LastPage()
         {
-            // With no records NumberOfPages is 0, so CurrentPage becomes 0 and the Skip offset is
-            // negative.
-            CurrentPage = NumberOfPages;
+            // With no records NumberOfPages is 0, so CurrentPage stays at 1 and the Skip offset is
+            // never negative.
+            CurrentPage = Math.Max(1, NumberOfPages);
             await LoadData();
         }
 
