@@ -176,7 +176,7 @@ public partial class DiscountTypeViewPageViewModel : ListPageViewModel<TiposDesc
   [RelayCommand]
   private async Task LastPage()
   {
-    CurrentPage = NumberOfPages;
+    CurrentPage = Math.Max(1, NumberOfPages);
     await LoadData();
   }
 
