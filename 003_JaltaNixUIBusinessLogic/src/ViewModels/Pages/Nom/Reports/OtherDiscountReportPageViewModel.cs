@@ -46,7 +46,18 @@ public partial class OtherDiscountReportPageViewModel : ObservableObject
 
         Filters.Register(empleado, fecha, tipoNomina, tipoDescuento);
         // Every search from the panel reloads the grid with the criteria the panel passes.
-        Filters.SearchRequested += async (_, criteria) => await LoadData(criteria);
+        Filters.SearchRequested += async (_, criteria) =>
+        {
+            try
+            {
+                await LoadData(criteria);
+            }
+            catch (Exception ex)
+            {
+                Result.Message = ex.Message;
+                OpenNotification();
+            }
+        };
         Filters.IsOpen = true;   // pantalla solo con filtros: arranca abierto para que se vea de inmediato
     }
 
@@ -143,12 +154,17 @@ public partial class OtherDiscountReportPageViewModel : ObservableObject
         appliedCriteria = criteria;
         ShowProgressBar = true;
 
-        var registros = await QueryOtherDiscounts(criteria);
-        // Assigns a new list instead of adding to the old one, so the generated property setter
-        // raises change notification and the grid rebinds.
-        ListOtrosDescuentos = [.. registros.Select(MapToRow)];
-
-        ShowProgressBar = false;
+        try
+        {
+            var registros = await QueryOtherDiscounts(criteria);
+            // Assigns a new list instead of adding to the old one, so the generated property setter
+            // raises change notification and the grid rebinds.
+            ListOtrosDescuentos = [.. registros.Select(MapToRow)];
+        }
+        finally
+        {
+            ShowProgressBar = false;
+        }
     }
 
     // One row per other discount of the company's payrolls, dated by the payroll's pay date; the
