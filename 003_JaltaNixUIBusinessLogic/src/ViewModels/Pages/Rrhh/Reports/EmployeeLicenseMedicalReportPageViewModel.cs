@@ -62,9 +62,19 @@ public partial class EmployeeLicenseMedicalReportPageViewModel : ObservableObjec
       // Registration order sets the order the fields appear in the panel.
       this.Filters.Register(empleado, tipoLicencia, fecha, this.baseFecha, this.agruparPor, departamento, autorizadaPor, esHospitalaria, medico, nota);
 
-      // The handler is async void in effect; exceptions from the load are not returned to Filters
-      // and the progress bar can stay shown.
-      this.Filters.SearchRequested += async (_, criteria) => await this.LoadLicenciaMedica(criteria);
+      // The handler is async void in effect, so a failed load is caught here rather than returned
+      // to Filters; the load itself hides the progress bar either way.
+      this.Filters.SearchRequested += async (_, criteria) =>
+      {
+         try
+         {
+            await this.LoadLicenciaMedica(criteria);
+         }
+         catch (Exception ex)
+         {
+            System.Diagnostics.Debug.WriteLine(ex);
+         }
+      };
       this.Filters.IsOpen = true;
    }
 
@@ -169,8 +179,14 @@ public partial class EmployeeLicenseMedicalReportPageViewModel : ObservableObjec
       ShowProgressBar = true;
       // Stored before the query runs so FilterData describes this search even if GetData throws.
       this.appliedCriteria = criteria;
-      await this.GetData(criteria);
-      ShowProgressBar = false;
+      try
+      {
+         await this.GetData(criteria);
+      }
+      finally
+      {
+         ShowProgressBar = false;
+      }
    }
 
    // The company's medical leaves that match every filter of the panel; the date range is read
