@@ -31,7 +31,17 @@ public abstract partial class HrReportPageViewModel : ObservableObject
     {
         agruparPor = new("AgruparPor", "Agrupar Por", grupos.Prepend("Sin Agrupar").Select((g, i) => new FilterOption($"{i}", g))) { DefaultCode = "0" };
         Filters.Register([empleado, .. fields, agruparPor, departamento]);
-        Filters.SearchRequested += async (_, criteria) => await Search(criteria);
+        Filters.SearchRequested += async (_, criteria) =>
+        {
+            try
+            {
+                await Search(criteria);
+            }
+            catch (Exception ex)
+            {
+                System.Diagnostics.Debug.WriteLine(ex);
+            }
+        };
         Filters.IsOpen = true;
     }
 
@@ -54,8 +64,14 @@ public abstract partial class HrReportPageViewModel : ObservableObject
         ShowProgressBar = true;
         applied = criteria;
         using var db = new JaltanixContext();
-        await Query(db, criteria, criteria.Codes("Empleado"), criteria.Codes("Departamento"));
-        ShowProgressBar = false;
+        try
+        {
+            await Query(db, criteria, criteria.Codes("Empleado"), criteria.Codes("Departamento"));
+        }
+        finally
+        {
+            ShowProgressBar = false;
+        }
     }
 
     protected abstract Task Query(JaltanixContext db, FilterCriteria criteria, IReadOnlyList<string> empleados, IReadOnlyList<string> departamentos);
