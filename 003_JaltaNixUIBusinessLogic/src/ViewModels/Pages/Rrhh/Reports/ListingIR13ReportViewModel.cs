@@ -55,7 +55,18 @@ public partial class ListingIR13ReportViewModel : ObservableObject
         Filters.Register(year);
         // Every search from the filter bar goes through LoadIR13, which keeps appliedCriteria in
         // step with what was loaded.
-        Filters.SearchRequested += async (_, criteria) => await LoadIR13(criteria);
+        Filters.SearchRequested += async (_, criteria) =>
+        {
+            try
+            {
+                await LoadIR13(criteria);
+            }
+            catch (Exception ex)
+            {
+                Result = new Result { Message = ex.Message };
+                OpenNotification();
+            }
+        };
         Filters.IsOpen = true;
     }
 
@@ -68,9 +79,14 @@ public partial class ListingIR13ReportViewModel : ObservableObject
         // search even while that search is still loading.
         appliedCriteria = criteria;
 
-        await GetData(criteria);
-
-        ShowProgressBar = false;
+        try
+        {
+            await GetData(criteria);
+        }
+        finally
+        {
+            ShowProgressBar = false;
+        }
     }
 
     // One row per employee with what the company's closed payrolls paid in the year (by pay
