@@ -43,10 +43,13 @@ public class ClockContext : DbContext
 
     /// <summary>
     /// EF Core calls OnConfiguring for every instance, including ones built with options, so
-    /// LoadConnection.GetConnection runs each time a context is configured.
+    /// LoadConnection.GetConnection runs each time a context without a provider is configured.
     /// </summary>
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
-        => optionsBuilder.UseNpgsql(LoadConnection.GetConnection());
+    {
+        if (!optionsBuilder.IsConfigured)
+            optionsBuilder.UseNpgsql(LoadConnection.GetConnection());
+    }
 
     /// <summary>
     /// Each entity block fixes the table, key name, column names and types. Constraint names match
