@@ -392,8 +392,11 @@ public partial class JaltanixContext : DbContext
     /// </summary>
     protected override void OnConfiguring(DbContextOptionsBuilder optionsBuilder)
 #warning To protect potentially sensitive information in your connection string, you should move it out of source code. You can avoid scaffolding the connection string by using the Name= syntax to read it from configuration - see https://go.microsoft.com/fwlink/?linkid=2131148. For more guidance on storing connection strings, see https://go.microsoft.com/fwlink/?LinkId=723263.
-        => optionsBuilder.UseNpgsql($"Server={Connection.Host};Database={Connection.Database};User id={Connection.Username};Password={Connection.Password};Port={Connection.Port}")
-            .UseSnakeCaseNamingConvention();
+    {
+        if (!optionsBuilder.IsConfigured)
+            optionsBuilder.UseNpgsql($"Server={Connection.Host};Database={Connection.Database};User id={Connection.Username};Password={Connection.Password};Port={Connection.Port}");
+        optionsBuilder.UseSnakeCaseNamingConvention();
+    }
 
     /// <summary>
     /// Keys, tables and relationships. Columns are the snake_case of the property names; tables are
