@@ -53,7 +53,7 @@ namespace JaltaNix.UI.WPF.Pages.Sis.Modules
             {
                 ViewModel.SetImage(File.ReadAllBytes(dialog.FileName));
             }
-            catch (IOException ex)
+            catch (Exception ex) when (ex is IOException or UnauthorizedAccessException)
             {
                 msgbar.Clear();
                 msgbar.SetWarningAlert("No se pudo leer la imagen: " + ex.Message, 5);
