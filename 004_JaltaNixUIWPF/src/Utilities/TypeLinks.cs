@@ -95,7 +95,9 @@ public static class TypeLinks
 
         // The method returns to its caller at this await, so the menu items already exist but stay
         // collapsed until the visible routes arrive.
-        var visible = await ScreenPermissions.VisibleRoutesAsync();
+        HashSet<string> visible;
+        try { visible = await ScreenPermissions.VisibleRoutesAsync(); }
+        catch (Exception) { return; }
         // Both sides go through Normalize so the comparison matches however the route is written;
         // the same flag gates both actions.
         allowed = visible.Contains(ScreenPermissions.Normalize(catalog.ListRoute));
