@@ -157,6 +157,18 @@ public class PayrollToolsTests
         Assert.Equal(file.fileHeader + "\r\n" + file.fileDetails, file.fileContent);
         Assert.Equal(($"PE0000102{DateTime.Today:MMdd}01E", 55987.62m), (file.fileName, page.TotalNomina));
 
+        // Layout 6 writes each amount with its cents, and so the header's total.
+        await using (var context = new JaltanixContext())
+            await context.NomConfarchbancos.ExecuteUpdateAsync(u => u.SetProperty(c => c.IdLayout, 6));
+        var layout6 = new ElectronicPayrollFormPageViewModel();
+        layout6.Reload();
+        await layout6.FillPayrollViewList();
+        for (int i = 0; i < 100 && layout6.SelectedBanco == null; i++) await Task.Delay(50);
+        layout6.SelectedTipoNomina = layout6.TipoNominaViewList.Single(t => t.Id == type.Id);
+        layout6.SelectedEncabezado = layout6.SelectedTipoNomina.Encabezados.Single();
+        await layout6.ProcessCommand.ExecuteAsync(null);
+        Assert.Contains("00000055987.62", layout6.finalFile!.fileHeader);
+
         // The page's answer to "marcar la nomina como pagada a banco".
         await page.ChangedStatePayroll();
         await using var check = new JaltanixContext();
