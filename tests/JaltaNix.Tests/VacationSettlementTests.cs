@@ -241,12 +241,20 @@ public class VacationSettlementTests
         await form.SaveCommand.ExecuteAsync(null);
         Assert.Equal("El código del empleado es obligatorio", form.Result.Message);
 
+        // Another company's employee of the same code and balance does not count.
+        await using (var context = new JaltanixContext())
+        {
+            context.SisCompanias.Add(new SisCompania { CiaCodigo = "0002", CiaNombre = "Otra SRL" });
+            context.NomEmpleados.Add(new NomEmpleado { CiaCodigo = "0002", EmpCod = "ACU1", EmpNombres = "Luis", EmpApellidos = "Gil", EmpNom = "Luis Gil",
+                EmpAct = 'A', EmpSue = 23830m, EmpFechai = new(2022, 5, 1), EmpImagen = [], EmpAcumulado = 900m });
+            await context.SaveChangesAsync();
+        }
         await form.GetEmployee();
         form.NomEmpleadoView = (await form.GetEmployeeByCode("ACU1"))!;
         form.NomEmpleadoView.EmpAcumulado = 5000m;
         await form.SaveCommand.ExecuteAsync(null);
         Assert.True(form.Result.Success, form.Result.Message);
-        Assert.Equal(5000m, (await new JaltanixContext().NomEmpleados.SingleAsync(e => e.EmpCod == "ACU1")).EmpAcumulado);
+        Assert.Equal(5000m, (await new JaltanixContext().NomEmpleados.SingleAsync(e => e.CiaCodigo == "0001" && e.EmpCod == "ACU1")).EmpAcumulado);
         await form.SaveCommand.ExecuteAsync(null);
         Assert.Equal("Ya existe un balance acumulado para este nomEmpleado", form.Result.Message);
     }
