@@ -101,14 +101,26 @@ public class EmployeeTests
     }
 
     [Fact]
-    public async Task An_employee_is_saved_without_a_city()
+    public async Task An_employee_is_saved_without_a_city_beside_another_company_s_employee_of_the_same_code()
     {
+        await using (var other = new JaltanixContext())
+        {
+            other.SisCompanias.Add(new SisCompania { CiaCodigo = "0002", CiaNombre = "Otra SRL" });
+            await other.SaveChangesAsync();
+        }
+        SharedData.CiaCodigo = "0002";
+        var first = await OpenFormAsync(null);
+        (first.NomEmpleadoView.EmpNombres, first.NomEmpleadoView.EmpApellidos) = ("Rosa", "Peña");
+        await first.Save();
+        SharedData.CiaCodigo = "0001";
+
         var form = await OpenFormAsync(null);
+        Assert.Equal(first.NomEmpleadoView.EmpCod, form.NomEmpleadoView.EmpCod);
         (form.NomEmpleadoView.EmpNombres, form.NomEmpleadoView.EmpApellidos) = ("Luis", "Mora");
         await form.Save();
         Assert.True(form.Result.Success, form.Result.Message);
         await using var context = new JaltanixContext();
-        Assert.Null((await context.NomEmpleados.SingleAsync(e => e.EmpCod == form.NomEmpleadoView.EmpCod)).IdCiudad);
+        Assert.Null((await context.NomEmpleados.SingleAsync(e => e.CiaCodigo == "0001" && e.EmpCod == form.NomEmpleadoView.EmpCod)).IdCiudad);
     }
 
     [Fact]
