@@ -1,4 +1,4 @@
--- IR-4 listing (job #67, ListingIR4 in 007): per code of a branch and month, the employee the code belongs to,
+-- IR-4 listing (ListingIR4 in 007): per code of a branch and month, the employee the code belongs to,
 -- the share of its income the listing takes and a fine; the code's amounts of the month by type (D, I, C, V) and
 -- listing column, which nom.fn_total_ingresos_ir4 totals; and a company's expenses and interest of the month.
 CREATE TABLE IF NOT EXISTS nom.ir4_configuracion (

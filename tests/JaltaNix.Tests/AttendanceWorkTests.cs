@@ -58,7 +58,7 @@ public class AttendanceWorkTests
         await clock.FilterEmployee("00112345678");
         Assert.True(clock.Result.Success, clock.Result.Message);
         Assert.Equal("REGISTRO EXITOSO DE: Ana", clock.Bienvenida);
-        // The punch is among those the attendance control (#81) lists.
+        // The punch is among those the attendance control lists.
         var punches = new AttendanceControlXViewPageViewModel();
         await punches.LoadCommand.ExecuteAsync(null);
         Assert.Equal(time + " am", Assert.Single(punches.Items, p => p.EmpCod == "K1").Hora);

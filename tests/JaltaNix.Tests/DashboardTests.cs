@@ -15,8 +15,8 @@ using Microsoft.EntityFrameworkCore;
 namespace JaltaNix.Tests;
 
 /// <summary>
-/// The home dashboard (#6) through the 003 queries and alert rules its widgets call, on rows put
-/// there; delivery liquidations (#126) through the list and form view models their pages drive.
+/// The home dashboard through the 003 queries and alert rules its widgets call, on rows put
+/// there; delivery liquidations through the list and form view models their pages drive.
 /// </summary>
 [Collection("database"), FreshDatabase]
 public class DashboardTests
@@ -72,7 +72,7 @@ public class DashboardTests
             Assert.True(form.Result.Success, form.Result.Message);
         }
 
-        // As DasBoardPage: its view model loads the administrator's (management) dashboard, whose
+        // As DashBoardPage: its view model loads the administrator's (management) dashboard, whose
         // first tile WidgetHost shows through KpiCard bound to EmpCount, PreviousCount, Trend and
         // ComparisonLabel.
         var page = new DashBoardPageViewModel();

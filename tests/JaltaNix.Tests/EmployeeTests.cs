@@ -12,7 +12,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.Tests;
 
-/// <summary>Employees (#28), salary adjustment (#43) and group/scale salary adjustment (#44).</summary>
+/// <summary>Employees, salary adjustment and group/scale salary adjustment.</summary>
 [Collection("database"), FreshDatabase]
 public class EmployeeTests
 {

@@ -13,7 +13,7 @@ using Microsoft.EntityFrameworkCore;
 namespace JaltaNix.Tests;
 
 /// <summary>
-/// HR catalogs (#22–#32) through the view models their pages drive: a form opened as the list
+/// HR catalogs through the view models their pages drive: a form opened as the list
 /// hands it over and saved with the ribbon, the list loaded, an edit, and the delete rules.
 /// </summary>
 [Collection("database"), FreshDatabase]

@@ -12,7 +12,7 @@ using Microsoft.EntityFrameworkCore;
 
 namespace JaltaNix.Tests;
 
-/// <summary>HR catalogs #33–#42 through the view models their pages drive.</summary>
+/// <summary>HR catalogs through the view models their pages drive.</summary>
 [Collection("database"), FreshDatabase]
 public class HrTypeTests
 {

@@ -123,7 +123,7 @@ public class PayrollTests
         Assert.Equal((50000m, 1435m, 1520m, 6052.68m), (two.Emp_sue, two.Monto_afp, two.Monto_sfs, two.Monto_isr));
         Assert.Equal(one.total + two.total, list.TotalNeto);
 
-        // The drawer (#98): the employee's row, the income behind it and the loan it withholds.
+        // The drawer: the employee's row, the income behind it and the loan it withholds.
         await list.LoadSelectedDetalle(emp1);
         Assert.Equal(emp1, Assert.Single(list.DataView).Emp_cod);
         Assert.Single(list.Detalle.ListOtrosIngreso);

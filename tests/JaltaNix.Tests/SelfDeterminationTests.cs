@@ -6,7 +6,7 @@ using JaltaNix.Utilities;
 
 namespace JaltaNix.Tests;
 
-/// <summary>Self-determination sheet (#76) through ListingSelf_determinationPageViewModel, on a closed March 2026 payroll.</summary>
+/// <summary>Self-determination sheet through ListingSelf_determinationPageViewModel, on a closed March 2026 payroll.</summary>
 [Collection("database"), FreshDatabase]
 public class SelfDeterminationTests
 {

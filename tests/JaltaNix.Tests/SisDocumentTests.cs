@@ -6,9 +6,9 @@ using JaltaNix.Utilities;
 namespace JaltaNix.Tests;
 
 /// <summary>
-/// The map page (#18): ListModuleMenu opens it (Configuración, Mapas) and the punches page opens it for a punch.
-/// The audit trail and the template pages (#19-#21) have no menu entry nor caller; the code of theirs that jobs
-/// run (audit rows on save, the work contract's Word template) is tested with those jobs.
+/// The map page: ListModuleMenu opens it (Configuración, Mapas) and the punches page opens it for a punch.
+/// The audit trail and the template pages have no menu entry nor caller; the code of theirs that other pages
+/// run (audit rows on save, the work contract's Word template) is tested with those pages.
 /// </summary>
 [Collection("database"), FreshDatabase]
 public class SisDocumentTests

@@ -30,7 +30,7 @@ public partial class PayrollViewPageViewModel : BaseViewModel
 
     public Configuracione? ConfiguracioneView { get; private set; }
 
-    /// <summary>The drawer's detail of the selected employee (#98).</summary>
+    /// <summary>The drawer's detail of the selected employee.</summary>
     public PayrollDetailsEmployeePageViewModel Detalle { get; } = new();
 
     public event EventHandler? ButtonNotification;

@@ -118,7 +118,7 @@ public abstract partial class PayrollReportViewModel : ObservableObject
         [[title, EmpleadoBox == "" ? "Todos" : $"{EmpleadoBox} {EmpleadoBlock}", SelectedNomina?.TipoDescripcion?.Trim() ?? "Todas", $"{DesdeFilter:dd/MM/yyyy}", $"{HastaFilter:dd/MM/yyyy}"]])!;
 }
 
-/// <summary>Employee record (#113): one employee's closed payrolls, in detail (a line a payroll) or summed by concept.</summary>
+/// <summary>Employee record: one employee's closed payrolls, in detail (a line a payroll) or summed by concept.</summary>
 public partial class EmployeeRecordReportViewModel : PayrollReportViewModel
 {
     [ObservableProperty] private bool visibilityFilter = true;
@@ -159,7 +159,7 @@ public partial class EmployeeRecordReportViewModel : PayrollReportViewModel
     private DataTable AddEmployee(DataTable filter) => With(filter, ("Cargo", CargoBox), ("Cedula", IdentificacionBox), ("FechaIngreso", FechaIngresoBox));
 }
 
-/// <summary>Employee concept report (#116): the other incomes (or discounts) of one type in the closed payrolls of the range.</summary>
+/// <summary>Employee concept report: the other incomes (or discounts) of one type in the closed payrolls of the range.</summary>
 public partial class EmployeeConceptPageViewModel : PayrollReportViewModel
 {
     [ObservableProperty] private bool selectedTipoCheck = true;
@@ -211,7 +211,7 @@ public partial class EmployeeConceptPageViewModel : PayrollReportViewModel
 }
 
 /// <summary>
-/// General payroll report (#115): the closed payrolls of a type in the range, by employee in detail (1) or summed
+/// General payroll report: the closed payrolls of a type in the range, by employee in detail (1) or summed
 /// by concept (2) for the whole payroll or per employee, narrowed to cost centers and departments.
 /// </summary>
 public partial class GeneralPayrollReportsPageViewModel : PayrollReportViewModel
@@ -295,7 +295,7 @@ public partial class GeneralPayrollReportsPageViewModel : PayrollReportViewModel
 }
 
 /// <summary>
-/// Per-employee news (#120): what the employee's record holds in the range (other incomes and discounts of the
+/// Per-employee news: what the employee's record holds in the range (other incomes and discounts of the
 /// payrolls of the range, loans, absences, permissions, medical licenses, admonitions, sanctions), one row each.
 /// </summary>
 public partial class EmployeeNewsReportPageViewModel : PayrollReportViewModel
@@ -357,7 +357,7 @@ public partial class EmployeeNewsReportPageViewModel : PayrollReportViewModel
         FilteredNovedades.Select(n => new object?[] { EmpleadoBox, EmpleadoBlock, n.Tipo, n.Concepto, $"{n.Fecha:dd/MM/yyyy}", n.Monto, n.DiaHora, n.Estado, n.Observaciones, $"{DesdeFilter:dd/MM/yyyy}", $"{HastaFilter:dd/MM/yyyy}" }));
 }
 
-/// <summary>Pay slips (#114): one slip a employee of a closed payroll period (or of the employee chosen).</summary>
+/// <summary>Pay slips: one slip a employee of a closed payroll period (or of the employee chosen).</summary>
 public partial class PrintPaymentSlipPageViewModel : PayrollReportViewModel
 {
     public List<Detalle> ListDetalle { get; private set; } = [];

@@ -11,7 +11,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
 
 public partial class ListingIR13ReportViewModel : ObservableObject
 {
-    /// <summary>Barra de filtros (UN.1) que sustituye al filtro de año individual de la v1.</summary>
+    /// <summary>Barra de filtros del listado IR-13 (año).</summary>
     public FilterPanelViewModel Filters { get; } = new();
 
     private readonly YearFilterField year = new("Year", "Año a Listar", pinned: true)

@@ -11,7 +11,7 @@ using Microsoft.EntityFrameworkCore;
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh.Reports;
 
 /// <summary>
-/// Self-determination sheet (#76): one TSS row per employee with what the company's closed payrolls of the month
+/// Self-determination sheet: one TSS row per employee with what the company's closed payrolls of the month
 /// paid (of the payroll type, employee and cost centres chosen), and the TSS file: a header (E, AM or AR for
 /// retroactive, RNC, MMyyyy), a D line per row and a summary (S, lines). The month is that of the pay date,
 /// or of the period's end when Configuracione.SetFechaArchivoAutodeterminacion is 1.
