@@ -85,9 +85,9 @@ public class DashboardTests
     [Fact]
     public async Task Alerts_are_raised_by_the_rows_that_trigger_them_and_not_otherwise()
     {
-        var context0 = new AlertContext(March, new DateOnly(2026, 3, 15));
-        Assert.Null(await new BelowMinimumWageRule().EvaluateAsync(context0, default));
-        Assert.Null(await new IncompleteEmployeeDataRule().EvaluateAsync(context0, default));
+        var alertContext = new AlertContext(March, new DateOnly(2026, 3, 15));
+        Assert.Null(await new BelowMinimumWageRule().EvaluateAsync(alertContext, default));
+        Assert.Null(await new IncompleteEmployeeDataRule().EvaluateAsync(alertContext, default));
 
         await using (var context = new JaltanixContext())
         {
@@ -99,16 +99,16 @@ public class DashboardTests
             await context.SaveChangesAsync();
         }
 
-        var wage = await new BelowMinimumWageRule().EvaluateAsync(context0, default);
+        var wage = await new BelowMinimumWageRule().EvaluateAsync(alertContext, default);
         Assert.Equal("L1 Dash", Assert.Single(wage!.Items).Subject);
-        var gaps = await new IncompleteEmployeeDataRule().EvaluateAsync(context0, default);
+        var gaps = await new IncompleteEmployeeDataRule().EvaluateAsync(alertContext, default);
         Assert.Equal(("L1 Dash", "Falta: cuenta bancaria"), (Assert.Single(gaps!.Items).Subject, gaps.Items[0].Detail));
 
         // The engine runs every rule of the modules shown; none fails on this database.
-        var all = await AlertEngine.EvaluateAsync(context0, DashboardModules.RecursosHumanos | DashboardModules.Nomina, default);
+        var all = await AlertEngine.EvaluateAsync(alertContext, DashboardModules.RecursosHumanos | DashboardModules.Nomina, default);
         Assert.Equal(0, all.FailedRules);
         Assert.Contains(all.Alerts, a => a.Rule == wage.Rule);
-        Assert.Empty((await AlertEngine.EvaluateAsync(context0, DashboardModules.Ponche, default)).Alerts);
+        Assert.Empty((await AlertEngine.EvaluateAsync(alertContext, DashboardModules.Ponche, default)).Alerts);
     }
 
     [Fact]

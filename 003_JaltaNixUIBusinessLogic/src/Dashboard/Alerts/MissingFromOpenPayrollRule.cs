@@ -28,12 +28,12 @@ public sealed class MissingFromOpenPayrollRule : IAlertRule
     public async Task<DashboardAlert?> EvaluateAsync(AlertContext context, CancellationToken ct)
     {
         var filter = context.Filter;
-        var context1 = new JaltanixContext();
+        var db = new JaltanixContext();
         try
         {
             // Payrolls with no detail rows are dropped after loading, so an open payroll nobody
             // has been added to yet raises no alert for its whole type.
-            var payrolls = (await context1.Encabezados.AsNoTracking()
+            var payrolls = (await db.Encabezados.AsNoTracking()
                     .Where(h => h.CiaCodigo == filter.CiaCodigo
                           && h.TipoEstado == NominaAbierta
                           && (filter.PayrollTypeId == null || h.Id == filter.PayrollTypeId))
@@ -54,7 +54,7 @@ public sealed class MissingFromOpenPayrollRule : IAlertRule
                 return null;
 
             var employees = await JaltaNix.UI.BusinessLogic.Dashboard.Queries.EmployeeDashboardQueries
-                .ActiveEmployees(context1, filter)
+                .ActiveEmployees(db, filter)
                 .Select(e => new
                 {
                     e.EmpCod,
@@ -95,7 +95,7 @@ public sealed class MissingFromOpenPayrollRule : IAlertRule
         }
         finally
         {
-            ((IDisposable)context1).Dispose();
+            db.Dispose();
         }
     }
 }

@@ -62,15 +62,15 @@ public partial class AbsenceTypeViewPageViewModel : ListPageViewModel<NomTipoAus
     {
         var mapper = new Mapper(AutoMapperConfig.CreateMap());
         var context = new JaltanixContext();
-        var RenToPv1s = context.NomTipoAusencias
+        var absenceTypes = context.NomTipoAusencias
             ?.ToList();
 
         // Filtering runs in memory over every absence type, not just the current page, so a search
         // can return rows from any page.
-        RenToPv1s = RenToPv1s?.Where(x =>
+        absenceTypes = absenceTypes?.Where(x =>
             (x.IdTipoAusencia.ToString().Contains(searchText, StringComparison.CurrentCultureIgnoreCase) ||
             (x.TipoAusNombre.ToString().Contains(searchText, StringComparison.CurrentCultureIgnoreCase)))).ToList();
-        var resum = mapper.Map<List<NomTipoAusencia>?, List<NomTipoAusenciaViewModel>?>(RenToPv1s);
+        var resum = mapper.Map<List<NomTipoAusencia>?, List<NomTipoAusenciaViewModel>?>(absenceTypes);
         // An empty match list becomes null, so a search with no hits hands the view null rather
         // than an empty list.
         return resum is not { Count: > 0 } ? null : resum;

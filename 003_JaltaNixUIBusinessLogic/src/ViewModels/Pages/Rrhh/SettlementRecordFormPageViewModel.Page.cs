@@ -261,7 +261,7 @@ public partial class SettlementRecordFormPageViewModel
     {
         DocumentosAfectados = new() { Facturas = DocumentosAfectados?.Facturas ?? [] };
         LiquidacionView.TotalAvance = 0;
-        if (Avance) await generarpresatmo();
+        if (Avance) await generarPrestamos();
     }
 
     /// <summary>

@@ -21,21 +21,20 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
     /// sum becomes TotalAvance, and each one is added as an affected loan document. Nothing happens
     /// when EmpCod is null.
     /// </summary>
-    private async Task generarpresatmo()
+    private async Task generarPrestamos()
     {
         if (LiquidacionView.EmpCod != null)
         {
-            var mequipamaper = new Mapper(AutoMapperConfig.CreateMap());
+            var mapper = new Mapper(AutoMapperConfig.CreateMap());
             using(var context = new JaltanixContext())
             {
-                var mequipo = mequipamaper;
-                var precio = await context.NomPrestamos
+                var prestamos = await context.NomPrestamos
                     .Where(x => x.CiaCodigo == SharedData.CiaCodigo &&
                         x.EmpCod == LiquidacionView.EmpCod &&
                         x.PreBalance > 0)
                     .ToListAsync();
 
-                PrestamoList = mequipo.Map<List<NomPrestamoViewModel>>(precio);
+                PrestamoList = mapper.Map<List<NomPrestamoViewModel>>(prestamos);
                 // With no open loans the list is empty and the total is 0.
                 LiquidacionView.TotalAvance = PrestamoList.Sum(x => x.PreBalance);
                 foreach(var prestamo in PrestamoList)
@@ -62,17 +61,16 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
     {
         if (LiquidacionView != null)
         {
-            var mequipamaper = new Mapper(AutoMapperConfig.CreateMap());
+            var mapper = new Mapper(AutoMapperConfig.CreateMap());
             using(var context = new JaltanixContext())
             {
-                var mequipo = mequipamaper;
-                var precio = await context.CxcFacturas
+                var facturas = await context.CxcFacturas
                     .Where(x => x.CiaCodigo == SharedData.CiaCodigo &&
                         x.ClieCodigo == EmpleadoView.ClieCodigo &&
                         x.FactBalance > 0)
                     .ToListAsync();
 
-                FacturaList = mequipo.Map<List<CxcFacturaViewModel>>(precio);
+                FacturaList = mapper.Map<List<CxcFacturaViewModel>>(facturas);
                 LiquidacionView.TotalFactura = FacturaList.Sum(x => x.FactBalance);
                 foreach(var factura in FacturaList)
                 {
@@ -135,7 +133,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
      /// </summary>
      private async Task generarliquidacionporempleado(string codigo)
     {
-        var mequipamaper = new Mapper(AutoMapperConfig.CreateMap());
+        var mapper = new Mapper(AutoMapperConfig.CreateMap());
         using(var context = new JaltanixContext())
         {
             var liquidacion = await context.NomLiquidacions.FirstOrDefaultAsync(x => x.EmpCod == codigo && x.LiqFliquidacion == DateOnly.FromDateTime(DateTime.Now));            
@@ -143,7 +141,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
             var departamentoview = await context.NomDepartamentos.Where(x => x.DepCod == emleadoview.FirstOrDefault()!.DepCod).FirstOrDefaultAsync();
             // When no settlement exists, the map result feeds the LiqAnio and DiasVacaciones
             // assignments that follow.
-            LiquidacionView = mequipamaper.Map<NomLiquidacionViewModel>(liquidacion);
+            LiquidacionView = mapper.Map<NomLiquidacionViewModel>(liquidacion);
             LiquidacionView.LiqAnio = 2025;
 
             if (liquidacion is not null)

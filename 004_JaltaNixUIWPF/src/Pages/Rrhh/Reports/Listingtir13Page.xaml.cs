@@ -179,7 +179,7 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.Reports
         private void ExportToExcel()
         {
             // Exports only the selected rows when any are selected, otherwise every row in
-            // ItemsSource. The cast to Temp throws if the rows are of another type.
+            // ItemsSource. The cast to IR13Row throws if the rows are of another type.
             var selectedItems = FilterDataGrid.SelectedItems?.Count > 0
                 ? FilterDataGrid.SelectedItems
                 : FilterDataGrid.ItemsSource;
@@ -187,7 +187,7 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.Reports
             if (selectedItems == null)
                 return;
 
-            var dataRows = selectedItems.Cast<Temp>().Select(item => 
+            var dataRows = selectedItems.Cast<IR13Row>().Select(item => 
                 new Dictionary<string, object>
             {
                 { "No.", item.cantidad },

@@ -32,11 +32,11 @@ public partial class ListingIR13ReportViewModel : ObservableObject
 
     [ObservableProperty]
     [NotNull]
-    public List<Temp> listTemp = [];
+    public List<IR13Row> listTemp = [];
 
     [ObservableProperty]
     [NotNull]
-    public List<Temp> listTempTwo = [];
+    public List<IR13Row> listTempTwo = [];
 
     [ObservableProperty]
     private int agruparSelecionado;
@@ -123,7 +123,7 @@ public partial class ListingIR13ReportViewModel : ObservableObject
             var reg = regalia.GetValueOrDefault(l.EmpCod);
             var bon = bonificacion.GetValueOrDefault(l.EmpCod);
             var emp = empleados.GetValueOrDefault(l.EmpCod);
-            return new Temp
+            return new IR13Row
             {
                 cantidad = (i + 1).ToString(), codigo = l.EmpCod, nombre = emp?.EmpNom?.Trim(), cedula = emp?.EmpCed?.Trim(),
                 sueldos = l.Sueldo + l.Vacaciones, vacaciones = l.Vacaciones, comision = l.Comision,

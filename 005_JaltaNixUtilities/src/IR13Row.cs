@@ -4,7 +4,7 @@ namespace JaltaNix.Utilities
     /// Row of nullable payroll totals per employee; every amount may be null, so consumers must
     /// handle a missing value rather than assume zero.
     /// </summary>
-    public class Temp
+    public class IR13Row
     {
         public string? cantidad { get; set; }
         public string? nombre { get; set; }
