@@ -8,7 +8,7 @@ namespace JaltaNix.UI.BusinessLogic.Dashboard.Alerts;
 /// </summary>
 public sealed class FrequentMedicalLeaveRule : IAlertRule
 {
-    private const int MinLeaves = 3;
+    private const int MinLeaves = AlertThresholds.MedicalLeavesPerQuarter;
 
     public string Name => "Licencias médicas frecuentes";
 

@@ -7,7 +7,7 @@ public sealed class PendingVacationRule : IAlertRule
 {
     private const char PendingStatus = 'P';
 
-    private const int PendingThresholdDays = 7;
+    private const int PendingThresholdDays = AlertThresholds.PendingVacationDays;
 
     public string Name => "Vacaciones sin aprobar";
 

@@ -24,8 +24,8 @@ public sealed class ProbationEndingRule : IAlertRule
         // Adding 15 days before subtracting 3 months keeps the window anchored on end dates.
         // AddMonths clamps to the month's last day, so both bounds can shift by a day or two near
         // month ends.
-        DateOnly hiredFrom = today.AddMonths(-3);
-        DateOnly hiredTo = today.AddDays(15).AddMonths(-3);
+        DateOnly hiredFrom = today.AddMonths(-AlertThresholds.ProbationMonths);
+        DateOnly hiredTo = today.AddDays(AlertThresholds.ProbationNoticeDays).AddMonths(-AlertThresholds.ProbationMonths);
         using var db = new JaltanixContext();
 
         var rows = await EmployeeDashboardQueries.ActiveEmployees(db, context.Filter)
@@ -39,7 +39,7 @@ public sealed class ProbationEndingRule : IAlertRule
             {
                 // Same clamping as the bounds. A hire on day 31 ends on the last day of a shorter
                 // month, which can fall before today.
-                DateOnly ends = e.EmpFechai.AddMonths(3);
+                DateOnly ends = e.EmpFechai.AddMonths(AlertThresholds.ProbationMonths);
                 // Zero or negative means the end date is today or already passed through clamping;
                 // both print as "hoy".
                 int daysLeft = ends.DayNumber - today.DayNumber;
@@ -54,7 +54,7 @@ public sealed class ProbationEndingRule : IAlertRule
             : new DashboardAlert(
                 Name,
                 AlertSeverity.Warning,
-                $"{AlertText.Count(items.Count, "período de prueba termina", "períodos de prueba terminan")} en {15} días o menos",
+                $"{AlertText.Count(items.Count, "período de prueba termina", "períodos de prueba terminan")} en {AlertThresholds.ProbationNoticeDays} días o menos",
                 AlertText.Names(items),
                 items);
     }
