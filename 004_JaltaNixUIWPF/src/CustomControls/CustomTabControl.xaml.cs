@@ -99,8 +99,8 @@ namespace JaltaNix.UI.WPF.CustomControls
                 {
                     // The secondary window is only ever enlarged here, never shrunk, to fit the
                     // stored size. It is then maximized regardless.
-                    if (secondaryWindow.Height < (double)properties.Height) secondaryWindow.Height = properties.Height;
-                    if (secondaryWindow.Width < (double)properties.Width) secondaryWindow.Width = properties.Width;
+                    if (secondaryWindow.Height < properties.Height) secondaryWindow.Height = properties.Height;
+                    if (secondaryWindow.Width < properties.Width) secondaryWindow.Width = properties.Width;
 
                     secondaryWindow.WindowState = WindowState.Maximized;
                 }
@@ -444,8 +444,8 @@ namespace JaltaNix.UI.WPF.CustomControls
 
                 // The new window's size is clamped to the work area. For example, a stored 1050
                 // width on a 1024-wide work area gives 1024.
-                secondaryWindow.Height = Math.Min((double)tabProperties.Height, SystemParameters.WorkArea.Height);
-                secondaryWindow.Width = Math.Min((double)tabProperties.Width, SystemParameters.WorkArea.Width);
+                secondaryWindow.Height = Math.Min(tabProperties.Height, SystemParameters.WorkArea.Height);
+                secondaryWindow.Width = Math.Min(tabProperties.Width, SystemParameters.WorkArea.Width);
                 secondaryWindow.Title = tabProperties.Path ?? secondaryWindow.Title;
                 newTab.Tag = tabProperties;
             }
@@ -527,8 +527,8 @@ namespace JaltaNix.UI.WPF.CustomControls
             {
                 tabProperties.ParentWindow ??= GetSecondaryWindowByUri(tabProperties.Uri) ?? Window.GetWindow(this);
 
-                secondaryWindow.Height = Math.Min((double)tabProperties.Height, SystemParameters.WorkArea.Height);
-                secondaryWindow.Width = Math.Min((double)tabProperties.Width, SystemParameters.WorkArea.Width);
+                secondaryWindow.Height = Math.Min(tabProperties.Height, SystemParameters.WorkArea.Height);
+                secondaryWindow.Width = Math.Min(tabProperties.Width, SystemParameters.WorkArea.Width);
                 secondaryWindow.Title = tabProperties.Path ?? secondaryWindow.Title;
                 newTab.Tag = tabProperties;
             }

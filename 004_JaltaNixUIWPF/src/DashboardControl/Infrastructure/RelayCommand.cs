@@ -35,7 +35,7 @@ namespace JaltaNix.UI.WPF.DashboardControl.Infrastructure
         [DebuggerStepThrough]
         public bool CanExecute(object parameter)
         {
-            if ((object)this._canExecute == null)
+            if (this._canExecute == null)
             {
                 return true;
             }

@@ -297,13 +297,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Clock
         /// </summary>
         private static bool HasTwoMinutesPassed(string time1, string time2)
         {
-            // Formato de las horas
-            string format = "hh:mmtt";
-
             // Realizar la comparación
-            bool result = Math.Abs((ConvertToDateTime(time2) - ConvertToDateTime(time1)).TotalMinutes) >= 2;
-
-            return result;
+            return Math.Abs((ConvertToDateTime(time2) - ConvertToDateTime(time1)).TotalMinutes) >= 2;
         }
 
         private static DateTime ConvertToDateTime(string input)

@@ -104,7 +104,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
             await GetData();
             // For example, 250 records at 100 per page gives Ceiling(2.5) = 3 pages. When there
             // are zero records, this gives 0.
-            NumberPage = (int)Math.Ceiling((double)TotalRecords / (double)SelectedRecord);
+            NumberPage = (int)Math.Ceiling((double)TotalRecords / SelectedRecord);
             ShowProgressBar = false;
         }
         [ObservableProperty] double progressPercentage;
@@ -165,7 +165,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
         {
             get
             {
-                return (int)Math.Ceiling((double)TotalRecords / (double)SelectedRecord);
+                return (int)Math.Ceiling((double)TotalRecords / SelectedRecord);
             }
         }
 

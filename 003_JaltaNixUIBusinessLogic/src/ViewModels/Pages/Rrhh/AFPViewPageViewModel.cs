@@ -131,7 +131,7 @@ public partial class AFPViewPageViewModel : ListPageViewModel<NomAdmFondosp, Nom
         await GetData();
         // Page count rounds up so a partial last page still counts, e.g. 250 records at 100 per
         // page gives 3 pages; zero records gives 0 pages.
-        NumberPage = (int)Math.Ceiling((double)TotalRecords / (double)SelectedRecord);
+        NumberPage = (int)Math.Ceiling((double)TotalRecords / SelectedRecord);
         ShowProgressBar = false;
     }
     private async Task GetData()
@@ -162,7 +162,7 @@ public partial class AFPViewPageViewModel : ListPageViewModel<NomAdmFondosp, Nom
     {
         get
         {
-            return (int)Math.Ceiling((double)TotalRecords / (double)SelectedRecord);
+            return (int)Math.Ceiling((double)TotalRecords / SelectedRecord);
         }
     }
 

@@ -120,7 +120,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             await GetData();
             // Same formula as NumberOfPages: 250 records at 100 per page gives ceiling(2.5) = 3
             // pages, and zero records gives 0 pages.
-            NumberPage = (int)Math.Ceiling((double)TotalRecords / (double)SelectedRecord);
+            NumberPage = (int)Math.Ceiling((double)TotalRecords / SelectedRecord);
             ShowProgressBar = false;
         }
 
@@ -161,7 +161,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
                 // Used by NextPage and LastPage; SelectedRecord must stay above zero, because a
                 // zero divisor gives infinity and the cast to int does not yield a usable page
                 // count.
-                return (int)Math.Ceiling((double)TotalRecords / (double)SelectedRecord);
+                return (int)Math.Ceiling((double)TotalRecords / SelectedRecord);
             }
         }
 

@@ -182,7 +182,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             await GetData();
             // This rounds up so a partial last page still counts. For example, 250 records at 100
             // per page give 3 pages. Zero records give 0 pages.
-            NumberPage = (int)Math.Ceiling((double)TotalRecords / (double)SelectedRecord);
+            NumberPage = (int)Math.Ceiling((double)TotalRecords / SelectedRecord);
 
             ShowProgressBar = false;
         }
@@ -276,7 +276,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             get
             {
                 // Calcula el número total de páginas
-                return (int)Math.Ceiling((double)TotalRecords / (double)SelectedRecord);
+                return (int)Math.Ceiling((double)TotalRecords / SelectedRecord);
             }
         }
 

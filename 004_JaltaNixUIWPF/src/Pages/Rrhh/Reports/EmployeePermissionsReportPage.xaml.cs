@@ -166,11 +166,9 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.Reports
                 ? FilterDataGrid.SelectedItems
                 : FilterDataGrid.ItemsSource;
 
-            IEnumerable dados = itemsSource;
-
             // Every row must be a NomEmppermisoViewModel or Cast throws; EmpNom and
             // TipoPermisoNombre must be non-null because Trim is called on them.
-            List<Dictionary<string, object>> myData = dados.Cast<NomEmppermisoViewModel>()
+            List<Dictionary<string, object>> myData = itemsSource.Cast<NomEmppermisoViewModel>()
             .Select(item => new Dictionary<string, object>
             {
                 { "codigo", item.IdPermiso },
