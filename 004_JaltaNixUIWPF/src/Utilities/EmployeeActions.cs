@@ -56,11 +56,11 @@ public static class EmployeeActions
         {
             Entry("Otro Ingreso", (PackIconMaterialKind)1543,
                 "Pages/Nom/OtherIncome/NewOtherIncomeFormPage.xaml", emp =>
-                    ("Otros ingresos", new NewOtherIncomeFormPage(emp, 0, 0), 900, 1100)),
+                    ("Otros ingresos", new NewOtherIncomeFormPage(emp, 0, 0), NewOtherIncomeFormPage.WindowHeight, NewOtherIncomeFormPage.WindowWidth)),
 
             Entry("Otro Descuento", (PackIconMaterialKind)1540,
                 "Pages/Nom/OtherDiscount/NewOtherDiscountFormPage.xaml", emp =>
-                    ("Otros descuentos", new NewOtherDiscountFormPage(emp, 0, 0), 900, 1100)),
+                    ("Otros descuentos", new NewOtherDiscountFormPage(emp, 0, 0), NewOtherDiscountFormPage.WindowHeight, NewOtherDiscountFormPage.WindowWidth)),
 
             Entry("Comisión", (PackIconMaterialKind)5192,
                 "Pages/Nom/Commission/CommissionViewPage.xaml", emp =>
@@ -80,7 +80,7 @@ public static class EmployeeActions
 
             Entry("Horas Extra", (PackIconMaterialKind)1853,
                 "Pages/ATT/CompensationAdjustment/CompensationAdjustmentViewPage.xaml", emp =>
-                    ("Nuevas Horas Extra", new CompensationAdjustmentFormPage(emp), 680, 1020)),
+                    ("Nuevas Horas Extra", new CompensationAdjustmentFormPage(emp), CompensationAdjustmentFormPage.WindowHeight, CompensationAdjustmentFormPage.WindowWidth)),
 
             Entry("Bonificación", (PackIconMaterialKind)3507,
                 "Pages/Rrhh/Bonus/BonusFormPage.xaml", emp =>

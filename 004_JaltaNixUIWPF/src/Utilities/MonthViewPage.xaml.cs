@@ -184,7 +184,7 @@ public partial class MonthViewPage : Page
             new HolidayFormPage(
                 diasFestivosViewModel, 
                 diasFestivosViewModel.Id == 0, 
-                "Pages/ATT/Holidays/HolidayViewPage.xaml"), 320, 600);
+                "Pages/ATT/Holidays/HolidayViewPage.xaml"), HolidayFormPage.WindowHeight, HolidayFormPage.WindowWidth);
 
     private void OpenPermiso(NomEmppermisoViewModel nomEmppermisoViewModel)
     {

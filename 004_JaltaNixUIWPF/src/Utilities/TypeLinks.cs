@@ -133,35 +133,35 @@ public static class TypeLinks
     /// <summary>Catalog entry for absence types, keyed by the type id.</summary>
     public static TypeCatalog AbsenceType(System.Func<object, int> idOf, System.Func<object, string> nameOf) =>
         new("tipo de ausencia", "tipos de ausencia", AbsenceTypeRoute, nameOf,
-            item => new AbsenceTypeFormPage(new NomTipoAusenciaViewModel { IdTipoAusencia = idOf(item) }, false, AbsenceTypeRoute), 400, 600);
+            item => new AbsenceTypeFormPage(new NomTipoAusenciaViewModel { IdTipoAusencia = idOf(item) }, false, AbsenceTypeRoute), AbsenceTypeFormPage.WindowHeight, AbsenceTypeFormPage.WindowWidth);
 
     /// <summary>Catalog entry for permission types, keyed by the type id.</summary>
     public static TypeCatalog PermissionType(System.Func<object, int> idOf, System.Func<object, string> nameOf) =>
         new("tipo de permiso", "tipos de permiso", PermissionTypeRoute, nameOf,
-            item => new PermissionTypeFormPage(new NomTippermisoViewModel { IdTipopermiso = idOf(item) }, false, PermissionTypeRoute), 370, 600);
+            item => new PermissionTypeFormPage(new NomTippermisoViewModel { IdTipopermiso = idOf(item) }, false, PermissionTypeRoute), PermissionTypeFormPage.WindowHeight, PermissionTypeFormPage.WindowWidth);
 
     /// <summary>Catalog entry for admonition types, keyed by the type id.</summary>
     public static TypeCatalog AdmonitionType(System.Func<object, int> idOf, System.Func<object, string> nameOf) =>
         new("tipo de amonestación", "tipos de amonestación", AdmonitionTypeRoute, nameOf,
-            item => new AdmonitionTypeFormPage(new NomTipoAmonestacionViewModel { IdTipoAmonestacion = idOf(item) }, false, AdmonitionTypeRoute), 370, 600);
+            item => new AdmonitionTypeFormPage(new NomTipoAmonestacionViewModel { IdTipoAmonestacion = idOf(item) }, false, AdmonitionTypeRoute), AdmonitionTypeFormPage.WindowHeight, AdmonitionTypeFormPage.WindowWidth);
 
     /// <summary>Catalog entry for sanction types, keyed by the type id.</summary>
     public static TypeCatalog SanctionType(System.Func<object, int> idOf, System.Func<object, string> nameOf) =>
         new("tipo de sanción", "tipos de sanción", SanctionTypeRoute, nameOf,
-            item => new SanctionsTypeFormPage(new NomTipoSancioneViewModel { IdTipoSancion = idOf(item) }, false, SanctionTypeRoute), 370, 600);
+            item => new SanctionsTypeFormPage(new NomTipoSancioneViewModel { IdTipoSancion = idOf(item) }, false, SanctionTypeRoute), SanctionsTypeFormPage.WindowHeight, SanctionsTypeFormPage.WindowWidth);
 
     /// <summary>Catalog entry for medical license types, keyed by the type id.</summary>
     public static TypeCatalog MedicalLicenseType(System.Func<object, int> idOf, System.Func<object, string> nameOf) =>
         new("tipo de licencia", "tipos de licencia", MedicalLicenseTypeRoute, nameOf,
-            item => new MedicalLicenseTypeFormPage(new NomTiposLicenciasMedicaViewModel { IdTipoLicencia = idOf(item) }, false, MedicalLicenseTypeRoute), 480, 600);
+            item => new MedicalLicenseTypeFormPage(new NomTiposLicenciasMedicaViewModel { IdTipoLicencia = idOf(item) }, false, MedicalLicenseTypeRoute), MedicalLicenseTypeFormPage.WindowHeight, MedicalLicenseTypeFormPage.WindowWidth);
 
     /// <summary>Catalog entry for recognition motives, keyed by the motive id.</summary>
     public static TypeCatalog RecognitionMotive(System.Func<object, int> idOf, System.Func<object, string> nameOf) =>
         new("motivo", "motivos", MotiveRoute, nameOf,
-            item => new MotiveFormPage(new MotivoViewModel { Id = idOf(item) }, false, MotiveRoute), 280, 600);
+            item => new MotiveFormPage(new MotivoViewModel { Id = idOf(item) }, false, MotiveRoute), MotiveFormPage.WindowHeight, MotiveFormPage.WindowWidth);
 
     /// <summary>Catalog entry for training institutions, keyed by the center id.</summary>
     public static TypeCatalog TrainingInstitution(System.Func<object, int> idOf, System.Func<object, string> nameOf) =>
         new("institución", "instituciones", InstitutionRoute, nameOf,
-            item => new InstitutionFormPage(new CentroViewModel { Id = idOf(item) }, false, InstitutionRoute), 280, 600);
+            item => new InstitutionFormPage(new CentroViewModel { Id = idOf(item) }, false, InstitutionRoute), InstitutionFormPage.WindowHeight, InstitutionFormPage.WindowWidth);
 }

@@ -45,7 +45,7 @@ public partial class CompensationAdjustmentViewPage : Page
             : $"Horas {hora.TipoHora.ToLower()} - {hora.Nombre} ({hora.Fecha:dd/MM/yyyy})";
         
         // Height and width here match the form's WindowHeight and WindowWidth constants.
-        RecordActions.OpenTab(this, header, new CompensationAdjustmentFormPage(hora, isNew, pageUri), 680, 1020);
+        RecordActions.OpenTab(this, header, new CompensationAdjustmentFormPage(hora, isNew, pageUri), CompensationAdjustmentFormPage.WindowHeight, CompensationAdjustmentFormPage.WindowWidth);
     }
 
     private void EmployeeCode_Click(object sender, MouseButtonEventArgs e)

@@ -36,7 +36,7 @@ namespace JaltaNix.UI.WPF.Pages.ATT.Holidays
         {
             string title = isNew ? "Nuevo día feriado" : $"Día feriado {dia.Descripcion}";
             // 320 and 600 equal HolidayFormPage.WindowHeight and WindowWidth.
-            RecordActions.OpenTab(this, title, new HolidayFormPage(dia, isNew, pageUri), 320, 600);
+            RecordActions.OpenTab(this, title, new HolidayFormPage(dia, isNew, pageUri), HolidayFormPage.WindowHeight, HolidayFormPage.WindowWidth);
         }
     }
 }

@@ -96,7 +96,7 @@ public partial class NewOtherDiscountFormPage : Page
     private void TipoLink_Click(object sender, RoutedEventArgs e)
         => RecordActions.OpenTab(this, "Nuevo tipo de descuento",
             new DiscountTypeFormPage(new JaltaNix.UI.BusinessLogic.ViewModels.Models.Nom.TiposDescuentoViewModel(), true,
-                "Pages/Nom/DiscountAndType/DiscountTypeViewPage.xaml"), 380, 640);
+                "Pages/Nom/DiscountAndType/DiscountTypeViewPage.xaml"), DiscountTypeFormPage.WindowHeight, DiscountTypeFormPage.WindowWidth);
 
     /// <summary>
     /// Types are reloaded on every opening, so types added from TipoLink appear without reopening

@@ -40,7 +40,7 @@ namespace JaltaNix.UI.WPF.Pages.Sis.City
 		{
 			string title = isNew ? "Nueva ciudad" : $"Ciudad {item.CiuNombre}";
 			// 340 by 620 matches CityFormPage.WindowHeight and WindowWidth.
-			RecordActions.OpenTab(this, title, new CityFormPage(item, isNew, pageUri), 340, 620);
+			RecordActions.OpenTab(this, title, new CityFormPage(item, isNew, pageUri), CityFormPage.WindowHeight, CityFormPage.WindowWidth);
 		}
 	}
 }

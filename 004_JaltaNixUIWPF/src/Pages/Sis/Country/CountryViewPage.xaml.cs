@@ -41,7 +41,7 @@ namespace JaltaNix.UI.WPF.Pages.Sis.Country
 		{
 			string title = isNew ? "Nuevo país" : $"País {item.PaisNombre}";
 			// 300 by 600 matches CountryFormPage.WindowHeight and WindowWidth.
-			RecordActions.OpenTab(this, title, new CountryFormPage(item, isNew, pageUri), 300, 600);
+			RecordActions.OpenTab(this, title, new CountryFormPage(item, isNew, pageUri), CountryFormPage.WindowHeight, CountryFormPage.WindowWidth);
 		}
 	}
 }

@@ -42,7 +42,7 @@ namespace JaltaNix.UI.WPF.Pages.Sis.District
             string title = isNew ? "Nuevo sector" : $"Sector {item.SecNombre}";
 
             // 340 by 620 matches the CityFormPage window size constants.
-            RecordActions.OpenTab(this, title, new DistrictFormPage(item, isNew, pageUri), 340, 620);
+            RecordActions.OpenTab(this, title, new DistrictFormPage(item, isNew, pageUri), DistrictFormPage.WindowHeight, DistrictFormPage.WindowWidth);
         }
     }
 }
