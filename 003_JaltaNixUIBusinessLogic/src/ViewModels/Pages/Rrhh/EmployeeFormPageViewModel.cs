@@ -838,17 +838,12 @@ public partial class EmployeeFormPageViewModel : ObservableObject
                     return;
                 }
 
-                // The update targets the row for both the code and the company.
-                Expression<Func<NomEmpleado, bool>> UpdateEmployee = x =>
-                                x.EmpCod.Trim() == NomEmpleadoView.EmpCod.Trim() &&
-                                x.CiaCodigo == NomEmpleadoView.CiaCodigo.Trim();
-
-                if (await repository.UpdateAsync(mapper.Map<NomEmpleadoViewModel, NomEmpleado>(NomEmpleadoView),
-                                                            await repository.GetFirstOrDefaultAsync(UpdateEmployee)))
+                // The update targets the row the existence check found, by code and company.
+                if (await repository.UpdateAsync(mapper.Map<NomEmpleadoViewModel, NomEmpleado>(NomEmpleadoView), validate))
                 {
                     Result.Success = true;
                     Result.Message = "Registro actualizado con éxito";
-                    Result.Data = await repository.GetFirstOrDefaultAsync(UpdateEmployee);
+                    Result.Data = await repository.GetFirstOrDefaultAsync(filter);
                     RefresViewPage();
                     await SaveFamily();
 
