@@ -10,6 +10,7 @@ using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Linq.Expressions;
 using System.Threading.Tasks;
 
 namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
@@ -252,7 +253,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
             // Any row of the current company with this EmpCod and an EmpAcumulado above zero blocks
             // the save. A zero or negative balance counts as none. This check runs before UpdateAsync,
             // so a blocked save writes nothing.
-            var entity = await genericServices.GetFirstOrDefaultAsync(x => x.CiaCodigo.Trim() == SharedData.CiaCodigo.Trim() && x.EmpCod.Trim() == updateEntity.EmpCod.Trim() && x.EmpAcumulado > 0);
+            Expression<Func<NomEmpleado, bool>> withBalance = x => x.CiaCodigo.Trim() == SharedData.CiaCodigo.Trim() && x.EmpCod.Trim() == updateEntity.EmpCod.Trim() && x.EmpAcumulado > 0;
+            var entity = await genericServices.GetFirstOrDefaultAsync(withBalance);
 
             if (entity != null)
             {
@@ -269,7 +271,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Rrhh
                 Result.Message = "Registro actualizado con éxito";
                 // This re-reads with the same filter as the duplicate check. Data is therefore
                 // null when the saved EmpAcumulado is not above zero.
-                Result.Data = await genericServices.GetFirstOrDefaultAsync(x => x.CiaCodigo.Trim() == SharedData.CiaCodigo.Trim() && x.EmpCod.Trim() == updateEntity.EmpCod.Trim() && x.EmpAcumulado > 0);
+                Result.Data = await genericServices.GetFirstOrDefaultAsync(withBalance);
                 // The view refresh is raised only on success, and before Notification, so the page
                 // reloads before the message appears.
                 RefresViewPage();
