@@ -67,6 +67,10 @@ public class AttendanceWorkTests
         Assert.Equal("Ya existe un Ponche con esta fecha y hora", clock.Result.Message);
         await clock.FilterEmployee("999");
         Assert.Equal("No se encontro un nomEmpleado activo con este valor: 999", clock.Result.Message);
+        // A mistyped cédula that holds another employee's shorter stored one matches nobody.
+        await AddEmployee("K2", "1234567");
+        await clock.FilterEmployee("0011234567");
+        Assert.Equal("No se encontro un nomEmpleado activo con este valor: 0011234567", clock.Result.Message);
 
         // The welcome card (EmployeeDataViewModel) names the punching employee's department.
         await using (var context = new JaltanixContext())

@@ -145,10 +145,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Clock
                     filter = filter.Replace("-", "").Replace(" ", "").ToLower().Trim();
 
                     // The query keeps only rows with EmpAct == 'A', and a row matches when its
-                    // cleaned EmpCed occurs inside the cleaned input, so input "001-1234567-8"
-                    // becomes "00112345678" and matches a stored "001 1234567 8"; an empty stored
-                    // EmpCed would match any input.
-                    NomEmpleado query = await dbContext.NomEmpleados.Where(empleado => filter.Contains(empleado.EmpCed.Replace("-", "").Replace(" ", "").ToLower().Trim()) && empleado.EmpAct == 'A').FirstOrDefaultAsync();
+                    // cleaned EmpCed equals the cleaned input, so input "001-1234567-8"
+                    // becomes "00112345678" and matches a stored "001 1234567 8".
+                    NomEmpleado query = await dbContext.NomEmpleados.Where(empleado => filter == empleado.EmpCed.Replace("-", "").Replace(" ", "").ToLower().Trim() && empleado.EmpAct == 'A').FirstOrDefaultAsync();
 
                     if (query != null)
                     {
