@@ -151,8 +151,28 @@ public class PayrollCatalogTests
         var advance = Assert.Single(list.Items);
         Assert.Equal((3000m, DateOnly.FromDateTime(DateTime.Today)), (advance.PreBalance, advance.PreFecha));
         Assert.Equal("Registro actualizado con éxito", await Save(new SalaryAdvanceFormPageViewModel(), advance, p => p.PreCuotas = 6, isNew: false));
+
+        // Its cheque is voided with it, on a bank that checks the signed-in user's rights (not ADMIN's).
+        await using (var context = new JaltanixContext())
+        {
+            context.SisUsuarios.Add(new SisUsuario { UsuaItem = 2, UsuaLogin = "CAJA", UsuaNombre = "Caja", UsuaClave = "", UsuaStatus = ' ', UsuaAutoriza = ' ' });
+            context.SisMovCia.Add(new SisMovCium { UsuaItem = 2, CiaCodigo = "0001" });
+            await context.SaveChangesAsync();
+            await context.Database.ExecuteSqlRawAsync($"""
+                INSERT INTO cntrecue (cia_codigo, cuecue) VALUES ('0001', '1101');
+                INSERT INTO cntretip (cia_codigo, tiptip) VALUES ('0001', 'CK');
+                INSERT INTO cntrebat (cia_codigo, cueban, cuecue, tipban, validarperban) VALUES ('0001', 'BP', '1101', 'BP', true);
+                INSERT INTO cntbancocentro (cia_codigo, usua_item, numcen, codban, usua_cheque) VALUES ('0001', 2, '', 'BP', 1);
+                INSERT INTO cntretra (cia_codigo, pertra, lottra, tiptra, doctra, codban) VALUES ('0001', '202603', '202603', 'CK', 'BP000001', 'BP');
+                INSERT INTO cntreite (cia_codigo, pertra, lottra, tiptra, doctra) VALUES ('0001', '202603', '202603', 'CK', 'BP000001');
+                UPDATE nom_prestamo SET documento_generado = 'BP000001' WHERE prestamo_id = {advance.PrestamoId};
+                """);
+        }
+        SharedData.UsuaItem = 2;
         Assert.Equal("Se ha eliminado con exito el registro", await Delete(list, p => p.PrestamoId == advance.PrestamoId));
         Assert.Empty(list.Items);
+        await using (var context = new JaltanixContext())
+            Assert.Equal('*', (await context.Cntretras.SingleAsync()).Estado);
     }
 
     [Fact]
