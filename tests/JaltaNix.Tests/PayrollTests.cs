@@ -158,6 +158,9 @@ public class PayrollTests
         reverse.SelectedEncabezado = Assert.Single(reverse.SelectedTipoNomina.Encabezados);
         reverse.RevertirNomina.BorrarPrestamos = true;
         reverse.RevertirNomina.BorrarIngresos = true;
+        // The authorization dialog asks for the signed-in user's own password.
+        SharedData.UsuaItem = 1;
+        Assert.Equal("ADMIN", reverse.GetAuthorizationPassword());
         await reverse.ProccesPayroll();
         Assert.True(reverse.Result.Success, reverse.Result.Message);
         Assert.Equal(('A', 2500m), await Stored(type, emp1));

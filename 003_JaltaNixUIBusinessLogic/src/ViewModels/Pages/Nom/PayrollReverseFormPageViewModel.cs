@@ -138,7 +138,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom
             CryptoEngineUtil cryp = new();
             JaltanixContext data = new();
             var encryp = data.SisUsuarios.FirstOrDefault(x => x.UsuaItem == SharedData.UsuaItem).UsuaClave.Trim();
-            return cryp.Decrypt(encryp);
+            return cryp.Domit_Encrypt_Decrypt(encryp);
         }
     }
 }
