@@ -3,6 +3,7 @@ using JaltaNix.Data.Models;
 using JaltaNix.UI.BusinessLogic.Dashboard;
 using JaltaNix.UI.BusinessLogic.Dashboard.Alerts;
 using JaltaNix.UI.BusinessLogic.Dashboard.Queries;
+using JaltaNix.UI.BusinessLogic.ViewModels.Models.Inv;
 using JaltaNix.UI.BusinessLogic.ViewModels.Models.Logistic;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics;
 using JaltaNix.UI.BusinessLogic.ViewModels.Pages.Reusable;
@@ -144,10 +145,10 @@ public class DashboardTests
         Assert.Equal(DashboardRole.RecursosHumanos, DashboardAccess.ResolveRole(DashboardModules.None));
     }
 
-    private static async Task<(int Id, string Message)> SaveLiquidationAsync(LiquidacionViewModel item)
+    private static async Task<(int Id, string Message)> SaveLiquidationAsync(LiquidacionViewModel item, params InvMovHeadViewModel[] invoices)
     {
-        // As LiquidacionFormPage: the item handed over by the list, then the ribbon's save.
-        var form = new LiquidacionFormPageViewModel { Liquidacion = item };
+        // As LiquidacionFormPage: the item handed over by the list, the invoices ticked, then the ribbon's save.
+        var form = new LiquidacionFormPageViewModel { Liquidacion = item, ListInvMovHead = [.. invoices] };
         form.LoadDetails();
         await form.Save();
         return (form.Result.Success ? form.Liquidacion.Id : -1, form.Result.Message);
@@ -186,6 +187,12 @@ public class DashboardTests
         Assert.Empty(list.LiquidacionesList);
         // Saving the form of the deleted liquidation blanks it instead.
         Assert.Equal("El elemento ya había sido eliminado previamente", (await SaveLiquidationAsync(opened)).Message);
+
+        // A new liquidation keeps each ticked invoice as a detail naming it.
+        await SaveLiquidationAsync(new LiquidacionViewModel { FechaCreacion = new(2026, 3, 1), FechaInicio = new(2026, 3, 2), IdRepartidor = repartidor, RutaCodigo = 7 },
+            new InvMovHeadViewModel { MovTransaccion = 'F', MovCodigo = "F1" });
+        await using var check = new JaltanixContext();
+        Assert.Equal(("F1", "F"), Assert.Single(await check.LiquidacionDetalles.Select(d => new ValueTuple<string, string>(d.CodigoDocumento, d.TipoDocumento)).ToListAsync()));
     }
 
     [Fact]

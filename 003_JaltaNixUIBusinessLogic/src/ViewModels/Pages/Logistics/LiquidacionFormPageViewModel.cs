@@ -74,7 +74,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
                             {
                                 LiquidacionDetalle liquidacionDetalle = new()
                                 {
-                                    IdLiquidacion = liquidacionEntity.Id
+                                    IdLiquidacion = liquidacionEntity.Id,
+                                    CodigoDocumento = item.MovCodigo,
+                                    TipoDocumento = item.MovTransaccion.ToString()
                                 };
                                 await dbContext.LiquidacionDetalles.AddAsync(liquidacionDetalle);
                             }
