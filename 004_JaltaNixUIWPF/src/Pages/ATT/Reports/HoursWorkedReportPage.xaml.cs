@@ -147,17 +147,17 @@ public partial class HoursWorkedReportPage
         HoursWorkedReportPageViewModel viewModel = (HoursWorkedReportPageViewModel)DataContext;
         // Every row in ItemsSource goes to the report, whatever is selected; Excel export, by
         // contrast, prefers the selection. The date cell is filled from the selected view: with
-        // "Agrupado" it carries the row's own PonFecha, otherwise the chosen range as text, for
-        // example "01/03/2024 - 31/03/2024".
+        // "Agrupado" (one row an employee, no date column) it carries the chosen range as text,
+        // for example "01/03/2024 - 31/03/2024", otherwise the row's own PonFecha.
         List<Dictionary<string, dynamic>> dataToExport = this.FilterDataGrid.ItemsSource.Cast<NomPonchViewModel>().Select(item => new Dictionary<string, dynamic>
         {
             { "PonSerial", item.PonSerial },
             { "EmpCod", item.EmpCod },
             { "EmpNom", item.EmpNom },
             { "PonFecha",
-                viewModel.VistaSeleccionada == "Agrupado"
-                    ? item.PonFecha
-                    : $"{viewModel.StartDate:dd/MM/yyyy} - {viewModel.EndDate:dd/MM/yyyy}"
+                (viewModel.VistaSeleccionada as ComboBoxItem)?.Content?.ToString() == "Agrupado"
+                    ? $"{viewModel.StartDate:dd/MM/yyyy} - {viewModel.EndDate:dd/MM/yyyy}"
+                    : item.PonFecha
             },
             { "Esperadas", item.Esperadas },
             { "Registradas", item.Registradas },
@@ -401,15 +401,14 @@ public partial class HoursWorkedReportPage
     private void startDatePicker_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
     {
         HoursWorkedReportPageViewModel viewModel = (HoursWorkedReportPageViewModel)DataContext;
-        // The picker's text is parsed with the current culture. Text that cannot be parsed,
-        // including an empty string, makes DateTime.Parse throw inside this handler.
-        viewModel.StartDate = DateTime.Parse(startDatePicker.Text ?? "");
+        // A cleared picker keeps the previous date.
+        if (startDatePicker.SelectedDate is DateTime date) viewModel.StartDate = date;
     }
 
     private void endDatePicker_SelectedDateChanged(object sender, SelectionChangedEventArgs e)
     {
         HoursWorkedReportPageViewModel viewModel = (HoursWorkedReportPageViewModel)DataContext;
-        viewModel.EndDate = DateTime.Parse(endDatePicker.Text ?? "");
+        if (endDatePicker.SelectedDate is DateTime date) viewModel.EndDate = date;
     }
 
     private NomEmpleado? SearchEmployee()
