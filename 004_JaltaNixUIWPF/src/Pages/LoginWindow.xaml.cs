@@ -167,8 +167,8 @@ public partial class LoginWindow : Window
         {
             ConnectionSettingsWindow connectionSettingsWindow = new();
             connectionSettingsWindow.ShowDialog();
+            FillConnectionsCombo();
         }
-        FillConnectionsCombo();
     }
 
     private void FillConnectionsCombo()
