@@ -79,7 +79,8 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
                 await viewModel.LoadData();
 
                 if (viewModel.RepresentanteLegal is not null && viewModel.Empleado is not null)
-                    Print();
+                    try { Print(); }
+                    catch (Exception ex) { this.msgbar.SetWarningAlert("Error al imprimir el contrato: " + ex.Message, duration: 5); }
             }
             else if (sender == this.customRibbon.btnNew)
             {
