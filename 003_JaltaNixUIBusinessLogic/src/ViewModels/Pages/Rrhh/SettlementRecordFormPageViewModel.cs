@@ -139,10 +139,10 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
             var liquidacion = await context.NomLiquidacions.FirstOrDefaultAsync(x => x.EmpCod == codigo && x.LiqFliquidacion == DateOnly.FromDateTime(DateTime.Now));            
             var emleadoview = await context.NomEmpleados.Where(x => x.EmpCod == codigo).ToListAsync();
             var departamentoview = await context.NomDepartamentos.Where(x => x.DepCod == emleadoview.FirstOrDefault()!.DepCod).FirstOrDefaultAsync();
-            // When no settlement exists, the map result feeds the LiqAnio and DiasVacaciones
+            // When no settlement exists, a blank one takes the LiqAnio and DiasVacaciones
             // assignments that follow.
-            LiquidacionView = mapper.Map<NomLiquidacionViewModel>(liquidacion);
-            LiquidacionView.LiqAnio = 2025;
+            LiquidacionView = mapper.Map<NomLiquidacionViewModel>(liquidacion) ?? new();
+            LiquidacionView.LiqAnio = DateTime.Today.Year;
 
             if (liquidacion is not null)
             {
@@ -155,7 +155,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
 
                 // This assumes the employee exists and EmpFingreso parses as a date, or an
                 // exception is thrown.
-                var serviceYears = 2025 - DateTime.Parse(empleado!.EmpFingreso).Year;
+                var serviceYears = DateTime.Today.Year - DateTime.Parse(empleado!.EmpFingreso).Year;
 
                 var vacationDays = VacationCalculator.Calculate(serviceYears);
 
@@ -356,10 +356,9 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
         // SUELDO ACTUAL 
         sueldos.Add(new Sueldo { Monto = (decimal)sueldoPromedio, Cantidad = diasTrabajadosActual });
 
-        // Ascending by FecIngr, so for i > 0 the previous row is older and `anterior - FecIngr`
-        // comes out negative. Only the first row, measured from EmpFechaultpago (or today), can
-        // give a positive day count.
-        sueldosRecibidos = sueldosRecibidos.OrderBy(t => t.FecIngr).ToList();
+        // Newest first by FecIngr, so each row is measured up to the newer row before it; the
+        // first row is measured from EmpFechaultpago (or today).
+        sueldosRecibidos = sueldosRecibidos.OrderByDescending(t => t.FecIngr).ToList();
 
         for (int i = 0; i < sueldosRecibidos.Count; i++)
         {
@@ -410,11 +409,9 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
             if (tieneAntiguedad)
                 foreach (var item in sueldosPorAnioLocal)
                 {
-                    // The day rate divides by 30.4. The string round-trip gives 30.4 under
-                    // cultures that print a decimal comma; under cultures that use a comma as a
-                    // group separator, the parse can give a different value. The rounding to 5
-                    // places applies only to bucket i and not to the i+1 terms below.
-                    var montoDesahucioDiario = Math.Round(item.Monto / Convert.ToDecimal(30.4.ToString().Replace(",", ".")), 5);
+                    // The day rate divides by 30.4. The rounding to 5 places applies only to
+                    // bucket i and not to the i+1 terms below.
+                    var montoDesahucioDiario = Math.Round(item.Monto / 30.4m, 5);
                     montoDesahucioMensual += montoDesahucioDiario * item.Cantidad;
 
                     dias += item.Cantidad;
@@ -423,7 +420,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
             if (tieneMeses)
                 foreach (var item in sueldosPorAnioSiguiente)
                 {
-                    var montoDesahucioDiario = item.Monto / Convert.ToDecimal(30.4.ToString().Replace(",", "."));
+                    var montoDesahucioDiario = item.Monto / 30.4m;
                     montoDesahucioMensual += montoDesahucioDiario * item.Cantidad;
 
                     dias += item.Cantidad;
@@ -463,7 +460,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
 
         // Severance is the summed monthly amount divided by 30.4, then multiplied by the factor.
         // For example, 3040 gives 100 × 30 = 3000.00.
-        valorDesahucio = Math.Round(valorDesahucio / Convert.ToDecimal(30.4.ToString().Replace(",", ".")) * factorPorAntiguedad, 2);
+        valorDesahucio = Math.Round(valorDesahucio / 30.4m * factorPorAntiguedad, 2);
 
         var montoRenunciaJubilacion = Math.Round(valorJubilacion * 20 / 100, 2);
         var montoRenunciaDesahucio = Math.Round(valorDesahucio * 50 / 100, 2);
@@ -540,7 +537,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
         var diasDisfrutados = !isModified ? await jaltanixContext.NomPlanificacionVacaciones.Where(t => t.EmpCod == codigo).Select(t => t.DiasDisfrutados).SumAsync() : await jaltanixContext.NomPlanificacionVacaciones.Where(t => t.EmpCod == codigo).Select(t => t.DiasDisfrutados).SumAsync();
 
         var vacacionesPendientes =
-            (empleado.EmpFechai.Date - DateTime.Now.Date).Days / 365 * 15 -
+            (DateTime.Now.Date - empleado.EmpFechai.Date).Days / 365 * 15 -
             (!isModified ? await jaltanixContext.NomPlanificacionVacaciones.Where(t => t.EmpCod == codigo).Select(t => t.DiasAneg).SumAsync() : await jaltanixContext.NomPlanificacionVacaciones.Where(t => t.EmpCod == codigo).Select(t => t.DiasAneg).SumAsync());
 
         // Replaces the value computed at 273: 60 × average × 0.2 × 100/110. For example, an
@@ -584,25 +581,18 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
         EmployeeToEdit.IndemnizacionVacacionesIva = indemnizacionVacacionesIva;
         EmployeeToEdit.IndemnizacionVacacionesTotal = indemnizacionVacacionesTotal;
 
-        // Adds a literal 7 rather than factor7m. Each vacation total is added together with its
-        // own amount and tax parts, so those parts count twice.
+        // Each vacation total already holds its own amount and tax parts.
         EmployeeToEdit.TotalFinal =
             montoRenunciaJubilacion +
             montoRenunciaDesahucio +
-            7 +
+            factor7m +
             iv7mo +
             empleado.EmpSue +
             igssMasIv13ero +
             vacacionesActualPorCalendario +
-            vacacionesMontoPorCalendario +
-            vacacionesIvaPorCalendario +
             vacacionesTotalPorCalendario +
             vacacionesActualPorAniversario +
-            vacacionesMontoPorAniversario +
-            vacacionesIvaPorAniversario +
             vacacionesTotalPorAniversario +
-            indemnizacionVacacionesMonto +
-            indemnizacionVacacionesIva +
             indemnizacionVacacionesTotal;
 
         EmployeeToEdit.TotalDiasIndemAniversario = (int)((DateTime.Now.Date - empleado.EmpFechai.Date).TotalDays / 365 * 15);
