@@ -71,6 +71,14 @@ public class AttendanceWorkTests
         await AddEmployee("K2", "1234567");
         await clock.FilterEmployee("0011234567");
         Assert.Equal("No se encontro un nomEmpleado activo con este valor: 0011234567", clock.Result.Message);
+        // A punch entered by hand today, in the attendance form's 24-hour time, leaves the clock working.
+        var manual = new AttendanceControlXFormPageViewModel { Ponche = new PoncheViewModel() };
+        await manual.OpenAsync(true);
+        await manual.SetEmployeeAsync("K1");
+        (manual.Item!.Fecha, manual.Item.Hora) = (DateOnly.FromDateTime(DateTime.Today), "03:00");
+        await manual.RibbonSaveCommand.ExecuteAsync(null);
+        await clock.FilterEmployee("00112345678");
+        Assert.Equal("Ya existe un Ponche con esta fecha y hora", clock.Result.Message);
 
         // The welcome card (EmployeeDataViewModel) names the punching employee's department.
         await using (var context = new JaltanixContext())

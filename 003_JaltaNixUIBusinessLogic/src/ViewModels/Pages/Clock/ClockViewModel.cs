@@ -310,13 +310,13 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Clock
             // Pasa el texto a minúscula y Elimina espacios en blanco
             string horaTrim = time.ToLower().Replace(" ", "").Replace(".", "");
 
-            // Formato de las horas
+            // Formato de las horas: el del reloj, o las 24 horas de un ponche entrado a mano
             string format = "hh:mmtt";
 
             // Convertir a DateTime
-            DateTime dateTime = DateTime.ParseExact(horaTrim, format, System.Globalization.CultureInfo.InvariantCulture);
+            DateTime dateTime = DateTime.ParseExact(horaTrim, [format, "HH:mm"], System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None);
 
-            // ParseExact throws FormatException on a stored Hora that does not fit "hh:mmtt";
+            // ParseExact throws FormatException on a stored Hora that fits neither format;
             // VerificationEmployee only catches NpgsqlException, so that error reaches the catch
             // in FilterEmployee.
             return dateTime;
