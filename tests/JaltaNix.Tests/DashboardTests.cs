@@ -161,6 +161,7 @@ public class DashboardTests
         await using (var context = new JaltanixContext())
         {
             context.Add(new CxcRuta { CiaCodigo = "0001", RutaCodigo = 7, RutaNombre = "Norte" });
+            context.Add(new CxcRuta { CiaCodigo = "0001", RutaCodigo = 8, RutaNombre = "Sur" });
             var rep = new CxcRepartidore { CiaCodigo = "0001", RepCodigo = "R1", RepNombre = "Pedro", Ayudante1 = "", Ayudante2 = "", Ayudante3 = "" };
             context.Add(rep);
             await context.SaveChangesAsync();
@@ -172,15 +173,16 @@ public class DashboardTests
         var list = new LiquidacionViewPageViewModel();
         await list.LoadDataCommand.ExecuteAsync(null);
         var row = Assert.Single(list.LiquidacionesList);
-        Assert.Equal(('1', "Pedro", 1), (row.Estado, row.CxcRepartidoreView!.RepNombre, list.NumberPage));
+        Assert.Equal(('1', "Pedro", 1, row.Id), (row.Estado, row.CxcRepartidoreView!.RepNombre, list.NumberPage, saved.Id));
         list.SelectedLiquidaciones = row;
         Assert.True(list.VerBool && list.IsEditable && !list.IsClose);
 
         var opened = await list.GetLiquidation(row.Id);
         Assert.Equal("Norte", opened.RutaCodigoNavigation!.RutaNombre);
-        opened.FechaInicio = new(2026, 3, 9);
+        (opened.FechaInicio, opened.RutaCodigo) = (new(2026, 3, 9), 8);
         Assert.Equal("Cambios aplicados con exito", (await SaveLiquidationAsync(opened)).Message);
-        Assert.Equal(new DateOnly(2026, 3, 9), (await list.GetLiquidation(row.Id)).FechaInicio);
+        var reopened = await list.GetLiquidation(row.Id);
+        Assert.Equal((new DateOnly(2026, 3, 9), 8), (reopened.FechaInicio, reopened.RutaCodigo));
 
         await list.DeleteCommand.ExecuteAsync(null);
         Assert.True(list.Result.Success, list.Result.Message);

@@ -53,6 +53,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
             {
                 using (var transaction = dbContext.Database.BeginTransaction())
                 {
+                    int newId = 0;
                     try
                     {
                         // An Id of 0 marks a new settlement; any other Id is treated as an
@@ -66,6 +67,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
                             // liquidacionEntity.Id, which each detail row needs as its
                             // IdLiquidacion.
                             await dbContext.SaveChangesAsync();
+                            newId = liquidacionEntity.Id;
 
                             //Respositorio de movimiento activos
                             InvMovHeadx? repositoryActions = dbContext.InvMovHeadxes.FirstOrDefault(x => x.MovSecuencia == 0);
@@ -102,9 +104,11 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
                             List<int> nuevosDetalles = ListInvMovHead.Select(item => item.MovSecuencia).ToList();
 
                             // The details are cleared before mapping so that Update attaches only
-                            // the header.
+                            // the header; the route is its RutaCodigo, not the route last loaded.
                             Liquidacion.LiquidacionDetalles = null;
-                            dbContext.Liquidacions.Update(mapper.Map<Liquidacion>(Liquidacion));
+                            var liquidacionEntity = mapper.Map<Liquidacion>(Liquidacion);
+                            liquidacionEntity.RutaCodigoNavigation = null!;
+                            dbContext.Liquidacions.Update(liquidacionEntity);
 
                             foreach (LiquidacionDetalle detalleActual in currentDetails)
                             {
@@ -119,6 +123,7 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Logistics
                         // persist together or not at all.
                         await dbContext.SaveChangesAsync();
                         await transaction.CommitAsync();
+                        if (newId != 0) Liquidacion.Id = newId;
 
                         Result.Success = true;
                         Result.Message = "Cambios aplicados con exito";
