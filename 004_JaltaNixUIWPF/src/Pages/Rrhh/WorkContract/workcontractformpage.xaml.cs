@@ -352,7 +352,7 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
             {
                 // Nacionalidad is loaded eagerly because the placeholders read
                 // Empleado.Nacionalidad after this context is disposed.
-                var request = new ObservableCollection<Data.Models.NomEmpleado>(db.NomEmpleados.Include(x => x.Nacionalidad));
+                var request = new ObservableCollection<Data.Models.NomEmpleado>(db.NomEmpleados.Include(x => x.Nacionalidad).Where(x => x.CiaCodigo == SharedData.CiaCodigo));
 
                 var columns = new List<GenericColumn>()
                     {
@@ -398,9 +398,9 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
             using (var db = new JaltanixContext())
             {
                 var request = new ObservableCollection<Data.Models.NomEmpleado>(db.NomEmpleados.Include(x => x.Nacionalidad));
-                // The typed code must equal the stored EmpCod exactly. If nothing matches,
-                // Empleado is left unchanged.
-                Data.Models.NomEmpleado? employee = request.FirstOrDefault(emp => emp.EmpCod == code);
+                // The typed code must equal the stored EmpCod of the current company exactly. If
+                // nothing matches, Empleado is left unchanged.
+                Data.Models.NomEmpleado? employee = request.FirstOrDefault(emp => emp.CiaCodigo == SharedData.CiaCodigo && emp.EmpCod == code);
 
                 if (employee is not null)
                 {
