@@ -397,10 +397,10 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
         {
             using (var db = new JaltanixContext())
             {
-                var request = new ObservableCollection<Data.Models.NomEmpleado>(db.NomEmpleados.Include(x => x.Nacionalidad));
+                var request = new ObservableCollection<Data.Models.NomEmpleado>(db.NomEmpleados.Include(x => x.Nacionalidad).Where(x => x.CiaCodigo == SharedData.CiaCodigo));
                 // The typed code must equal the stored EmpCod of the current company exactly. If
                 // nothing matches, Empleado is left unchanged.
-                Data.Models.NomEmpleado? employee = request.FirstOrDefault(emp => emp.CiaCodigo == SharedData.CiaCodigo && emp.EmpCod == code);
+                Data.Models.NomEmpleado? employee = request.FirstOrDefault(emp => emp.EmpCod == code);
 
                 if (employee is not null)
                 {
