@@ -90,6 +90,15 @@ public class AttendanceWorkTests
         card.EmployeeView.DepCodigo = "DW";
         card.LoadDepartamento();
         Assert.Equal("Almacén", card.EmployeeView.DepNombre);
+
+        // With the database gone after a punch, the clock's department lookup (ClockWindow runs it
+        // after each punch) shows the connection error instead of raising it on the window.
+        File.WriteAllText("App.Select.config", File.ReadAllText("App.Select.config").Replace($"<Port>{c.Port}</Port>", "<Port>1</Port>"));
+        var shown = new TaskCompletionSource();
+        clock.Notification += (_, _) => shown.TrySetResult();
+        clock.LoadDepartamento();
+        await shown.Task.WaitAsync(TimeSpan.FromSeconds(60));
+        Assert.StartsWith("Error de conexion", clock.Result.Message);
     }
 
     [Fact]

@@ -223,8 +223,16 @@ public class VacationSettlementTests
         await again.Save();
         Assert.True(again.Result.Success, again.Result.Message);
         Assert.Equal(135000m, (await new JaltanixContext().NomLiquidacions.SingleAsync(x => x.EmpCod == "LIQ1")).TotalC);
+        // Another company's employee under the same code neither doubles the settlement row nor lends it a name.
+        await using (var other = new JaltanixContext())
+        {
+            other.SisCompanias.Add(new SisCompania { CiaCodigo = "0002", CiaNombre = "Otra SRL" });
+            other.NomEmpleados.Add(new NomEmpleado { CiaCodigo = "0002", EmpCod = "LIQ1", EmpNom = "Otro LIQ1", EmpImagen = [] });
+            await other.SaveChangesAsync();
+        }
         var twice = new SettlementRecordFormPageViewModel();
         await twice.LoadRazonLiquidacion();
+        Assert.Equal("Ana LIQ1", Assert.Single(twice.LiquidacionList, x => x.EmpCod == "LIQ1").NombreEmpleado);
         await twice.SelectedEmployeeLink(twice.EmpleadoList.Single(e => e.EmpCod == "LIQ1"));
         twice.LiquidacionView.IdRazon = reason.Item.Id;
         await twice.Save();

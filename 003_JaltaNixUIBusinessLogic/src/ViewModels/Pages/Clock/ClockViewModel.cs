@@ -341,20 +341,28 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Clock
         }
 
         /// <summary>
-        /// async void: exceptions here cannot be awaited by the caller and are raised on the
-        /// synchronization context.
+        /// async void: the caller cannot await it, so a failure (no database, no EmployeeView) is
+        /// caught here and shown as the other lookups show theirs.
         /// </summary>
         public async void LoadDepartamento()
         {
-            using var DbContext = new ClockContext();
-
-            // EmployeeView must be set before this runs; a null EmployeeView throws inside the
-            // query expression.
-            NomDepartamento departamento = await DbContext.NomDepartamentos.FirstOrDefaultAsync(x => x.DepCodigo == EmployeeView.DepCodigo);
-
-            if (departamento != null)
+            try
             {
-                EmployeeView.DepNombre = departamento.DepNombre.Trim();
+                using var DbContext = new ClockContext();
+
+                NomDepartamento departamento = await DbContext.NomDepartamentos.FirstOrDefaultAsync(x => x.DepCodigo == EmployeeView.DepCodigo);
+
+                if (departamento != null)
+                {
+                    EmployeeView.DepNombre = departamento.DepNombre.Trim();
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorNotifyEmail(ex);
+
+                Result = new Result { Success = false, Message = $"Error de conexion: {ex.Message}" };
+                OpenNotification();
             }
         }
 

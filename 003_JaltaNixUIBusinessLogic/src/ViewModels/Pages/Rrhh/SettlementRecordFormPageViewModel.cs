@@ -207,10 +207,10 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
 
         EmpleadoList = empleadoList;
 
-        // This join matches on EmpCod alone. An employee code shared across companies can
-        // duplicate settlement rows.
+        // The employee is joined in the settlement's own company, as an employee code may stand in
+        // several companies.
         var liquidaciones = await jaltanixContext.NomLiquidacions
-            .Join(jaltanixContext.NomEmpleados, liquidacion => liquidacion.EmpCod, empleado => empleado.EmpCod,
+            .Join(jaltanixContext.NomEmpleados, liquidacion => new { liquidacion.CiaCodigo, liquidacion.EmpCod }, empleado => new { empleado.CiaCodigo, empleado.EmpCod },
                 (liquidacion, empleado) => new { liquidacion, empleado })
             .Where(x => x.liquidacion.CiaCodigo == SharedData.CiaCodigo)
             .Select(x => new {x.liquidacion, x.empleado.EmpNom})
@@ -294,9 +294,8 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
 
         if (forPreview)
         {
-            // Looks up by EmpCod only, without CiaCodigo, and takes an arbitrary first match
-            // because there is no ordering.
-            var settlementRecord = await jaltanixContext.NomLiquidacions.Where(t => t.EmpCod == codigo).FirstOrDefaultAsync();
+            // The employee's latest settlement in the current company.
+            var settlementRecord = await jaltanixContext.NomLiquidacions.Where(t => t.CiaCodigo == SharedData.CiaCodigo && t.EmpCod == codigo).OrderByDescending(t => t.FecLiq).FirstOrDefaultAsync();
 
             if (settlementRecord == null)
                 return;
@@ -444,17 +443,17 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
                 valorDesahucio += montoDesahucioMensual;
         }
 
-        // Maps the summed seniority amount to a day factor. The ranges have gaps between whole
-        // values: 2880.5 or 43200.4 match no range and fall to 45, as do negative totals.
+        // Maps the summed seniority amount to a day factor. Each range runs up to its upper
+        // bound, so 2880.5 gives 32 and a total of 0 or less gives 30; above 126000 it is 45.
         decimal factorPorAntiguedad = antiguedad switch
         {
-            >= 0 and <= 2880 => 30,
-            >= 2881 and <= 43200 => 32,
-            >= 43201 and <= 57600 => 34,
-            >= 57601 and <= 72000 => 36,
-            >= 72001 and <= 90000 => 40,
-            >= 90001 and <= 108000 => 42,
-            >= 108001 and <= 126000 => 44,
+            <= 2880 => 30,
+            <= 43200 => 32,
+            <= 57600 => 34,
+            <= 72000 => 36,
+            <= 90000 => 40,
+            <= 108000 => 42,
+            <= 126000 => 44,
             _ => 45
         };
 

@@ -202,9 +202,10 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
             // from the resulting year. A person born 30 years and 2 months ago lands in year 31,
             // which gives 30.
             int years = (born + ts).Year - 1;
-            // TrimEnd(':') drops a trailing colon left by a half-typed entry so TimeSpan.Parse can
-            // read it. With 12:00 and 13:30 this gives 1.5, shown as "1.5 hora/s".
-            TimeSpan timeStart = (TimeSpan.Parse(viewModel.HoraFinAlmuerzo!.Trim().TrimEnd(':')) - TimeSpan.Parse(viewModel.HoraInicioAlmuerzo!.Trim().TrimEnd(':')));
+            // The boxes take digits and put the colon themselves, so they hold "12", "12:" or "12:30".
+            // The trailing colon is dropped and ":00" added, so a bare hour reads as hours, not
+            // as days. With 12:00 and 13:30 this gives 1.5, shown as "1.5 hora/s".
+            TimeSpan timeStart = (TimeSpan.Parse(viewModel.HoraFinAlmuerzo!.Trim().TrimEnd(':') + ":00") - TimeSpan.Parse(viewModel.HoraInicioAlmuerzo!.Trim().TrimEnd(':') + ":00"));
 
             return new Dictionary<string, string?>
             {
@@ -287,7 +288,7 @@ namespace JaltaNix.UI.WPF.Pages.Rrhh.WorkContract
                 { "horario_semanal_fin", viewModel.HoraFinLunes?.Trim() },
                 { "horario_finsemanal_inicio", viewModel.HoraInicioSabado?.Trim() },
                 { "horario_finsemanal_fin", viewModel.HoraFinSabado?.Trim() },
-                { "cant_horas_almuerzo", ((TimeSpan.Parse(viewModel.HoraFinAlmuerzo?.Trim().TrimEnd(':')) - TimeSpan.Parse(viewModel.HoraInicioAlmuerzo?.Trim().TrimEnd(':'))).TotalHours.ToString() + "hora/s") },
+                { "cant_horas_almuerzo", ((TimeSpan.Parse(viewModel.HoraFinAlmuerzo?.Trim().TrimEnd(':') + ":00") - TimeSpan.Parse(viewModel.HoraInicioAlmuerzo?.Trim().TrimEnd(':') + ":00")).TotalHours.ToString() + "hora/s") },
                 { "horario_almuerzo_inicio", viewModel.HoraInicioAlmuerzo?.Trim() },
                 { "horario_almuerzo_fin", viewModel.HoraFinAlmuerzo?.Trim() }
             };

@@ -18,7 +18,9 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.Functions
             // which is not equal to 2.
             if (manageForShifts?.SisManejoturnos == 2) return response;
 
-            var cuadreActivo =  dbContext.InvCuadres.FirstOrDefault(x => x.CiaCodigo == SharedData.CiaRDatos);
+            // The shift of the signed-in user's cashier that is not closed (CuadCierre 'S').
+            string? cajero = dbContext.SisUsuarios.FirstOrDefault(x => x.UsuaItem == SharedData.UsuaItem)?.UsuaCajero;
+            var cuadreActivo =  dbContext.InvCuadres.FirstOrDefault(x => x.CiaCodigo == SharedData.CiaRDatos && x.CajeCodigo == cajero && x.CuadCierre != 'S');
             if (cuadreActivo == null)
             {
                 response.Message = "El cajero asociado al usuario no tiene un turno activo";
