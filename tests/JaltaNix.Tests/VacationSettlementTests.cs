@@ -183,6 +183,16 @@ public class VacationSettlementTests
         await reason.RibbonSaveCommand.ExecuteAsync(null);
         Assert.True(Of(reason).Success, Of(reason).Message);
 
+        // Another company's employee under the same code lends the settlement neither its vacation
+        // days, nor its name in the list, nor a second row there.
+        await using (var other = new JaltanixContext())
+        {
+            other.SisCompanias.Add(new SisCompania { CiaCodigo = "0002", CiaNombre = "Otra SRL" });
+            other.NomEmpleados.Add(new NomEmpleado { CiaCodigo = "0002", EmpCod = "LIQ1", EmpNom = "Otro LIQ1", EmpImagen = [] });
+            other.NomVacaciones.Add(new NomVacacione { CiaCodigo = "0002", EmpCod = "LIQ1", VacFanio = DateTime.Today.Year, VacDias = 10 });
+            await other.SaveChangesAsync();
+        }
+
         // As SettlementRecordFormPage: lists load, the employee is picked, the dates and the
         // pending days are set, "Completar" computes, the ribbon saves.
         var form = new SettlementRecordFormPageViewModel();
@@ -223,13 +233,6 @@ public class VacationSettlementTests
         await again.Save();
         Assert.True(again.Result.Success, again.Result.Message);
         Assert.Equal(135000m, (await new JaltanixContext().NomLiquidacions.SingleAsync(x => x.EmpCod == "LIQ1")).TotalC);
-        // Another company's employee under the same code neither doubles the settlement row nor lends it a name.
-        await using (var other = new JaltanixContext())
-        {
-            other.SisCompanias.Add(new SisCompania { CiaCodigo = "0002", CiaNombre = "Otra SRL" });
-            other.NomEmpleados.Add(new NomEmpleado { CiaCodigo = "0002", EmpCod = "LIQ1", EmpNom = "Otro LIQ1", EmpImagen = [] });
-            await other.SaveChangesAsync();
-        }
         var twice = new SettlementRecordFormPageViewModel();
         await twice.LoadRazonLiquidacion();
         Assert.Equal("Ana LIQ1", Assert.Single(twice.LiquidacionList, x => x.EmpCod == "LIQ1").NombreEmpleado);

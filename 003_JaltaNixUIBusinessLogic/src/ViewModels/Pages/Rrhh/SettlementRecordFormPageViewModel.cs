@@ -100,7 +100,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
         var fechaActual = DateOnly.FromDateTime(DateTime.Today);
         using(var context = new JaltanixContext())
         {
-            var salida = await context.NomVacaciones.Where(v => v.EmpCod == codigo && v.VacFanio == year).FirstOrDefaultAsync();
+            var salida = await context.NomVacaciones.Where(v => v.CiaCodigo == SharedData.CiaCodigo && v.EmpCod == codigo && v.VacFanio == year).FirstOrDefaultAsync();
             if(salida != null)
             {
                 FechaSalida = salida.VacFsalida;
@@ -110,7 +110,7 @@ public partial class SettlementRecordFormPageViewModel : ObservableObject
             }
             else
             {    
-                var empleado = await context.NomEmpleados.FirstOrDefaultAsync(e => e.EmpCod == codigo);
+                var empleado = await context.NomEmpleados.FirstOrDefaultAsync(e => e.CiaCodigo == SharedData.CiaCodigo && e.EmpCod == codigo);
                 if (empleado is null) return;
 
                 // Only calendar years are compared, so an entry date of 2020-12-31 counts as 5
