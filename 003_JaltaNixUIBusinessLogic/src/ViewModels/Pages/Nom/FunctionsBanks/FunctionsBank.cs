@@ -190,8 +190,8 @@ namespace JaltaNix.UI.BusinessLogic.ViewModels.Pages.Nom.FunctionsBanks
 
             bool isValid = false;
 
-            // The user is the signed-in one, as recorded on its movement row for the current company.
-            var userItem = new JaltanixContext().SisMovCia.FirstOrDefault(x => x.CiaCodigo == SharedData.CiaCodigo && x.UsuaItem == SharedData.UsuaItem).UsuaItem;
+            // The user is the signed-in one.
+            var userItem = SharedData.UsuaItem;
 
             var banc = new JaltanixContext().Cntbancocentros.FirstOrDefault(x => x.CiaCodigo == SharedData.CiaCodigo && x.UsuaItem == userItem && x.Codban.Trim() == tipban.Trim());
             if (banc == null) return false;
